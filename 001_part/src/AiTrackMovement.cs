@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This class adds nothing to AiBehaviour.
+/// </summary>
+public class AiTrackMovement : AiBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Movement behaviour comes from NodeMovement.
+/// </summary>
+public class ReverseMissileObject : NodeMovement
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses PowerupRender behaviour unchanged.
+/// </summary>
+public class TikiManObject : PowerupRender
+{
+	
+}

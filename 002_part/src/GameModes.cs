@@ -1,0 +1,13 @@
+/// <summary>
+/// END is not a mode; it equals the count of modes and can bound loops or arrays.
+/// </summary>
+public enum GameModes
+{
+	SINGLERACE = 0,
+	COLLECTION_RACE,
+	SURVIVAL,
+	DASH_AND_SMASH,
+	TIMEATTACK,
+	GRAND_PRIX,
+	END
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Empty extension type that holds no data or behaviour.
+/// </summary>
+public class ItemsInStoreDataExt
+{
+
+}

@@ -1,0 +1,21 @@
+/// <summary>
+/// Holds three display names. The shared instance stays null until something assigns it.
+/// </summary>
+[System.Serializable]
+public class ProfileDisplayData
+{
+	private static ProfileDisplayData mInstance = null;
+	private string[] mDisplayNames = new string[3];
+	
+	public static ProfileDisplayData pInstance
+	{
+		get { return mInstance; }
+		set { mInstance = value; }
+	}
+	
+	public string[] pDisplayNames
+	{
+		get { return mDisplayNames; }
+	}
+
+}

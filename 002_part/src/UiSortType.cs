@@ -1,0 +1,9 @@
+/// <summary>
+/// END equals the number of sort kinds and is not itself a sort kind.
+/// </summary>
+public enum UiSortType
+{
+	PRIORITY = 0,
+	TAB_ORDER,
+	END
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Pairs a uint key with a uint ID.
+/// </summary>
+public struct UtIDResEntry
+{
+	public uint		mKey;
+	public uint		mID;
+}
