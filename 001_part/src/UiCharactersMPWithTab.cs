@@ -656,7 +656,7 @@ public class UiCharactersMPWithTab : UiInterface
 		
 		UiItem lItem = mItems[mCurrentTabIndex];
 		
-		if(lItem.IsDisabled() || lItem.GetType() != UiItemType.UiButton || lItem.IsVisible() == false || lItem.IsInteractive() == false)
+		if(lItem.IsDisabled() || lItem.GetType() != UiItemType.BUTTON || lItem.IsVisible() == false || lItem.IsInteractive() == false)
 			return false;
 		
 		return true;
@@ -758,7 +758,7 @@ public class UiCharactersMPWithTab : UiInterface
 			{
 				UiItem lCheckValidButton =  mItems[lCurButtonIdx];
 				while(
-				lCheckValidButton.IsDisabled() || lCheckValidButton.GetType() != UiItemType.UiButton || lCheckValidButton.IsVisible() == false || lCheckValidButton.IsInteractive() == false)
+				lCheckValidButton.IsDisabled() || lCheckValidButton.GetType() != UiItemType.BUTTON || lCheckValidButton.IsVisible() == false || lCheckValidButton.IsInteractive() == false)
 				{					
 					lCurButtonIdx++;
 					lCheckValidButton = mItems[lCurButtonIdx];

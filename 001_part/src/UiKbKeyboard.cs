@@ -147,7 +147,7 @@ public class UiKbKeyboard : UiInterface
 
 		foreach (UiItem item in mItems)
 		{//making sure that hover items are not still hovered
-			item.SetState(UiItemState.Normal, true);
+			item.SetState(UiItemState.NORMAL, true);
 		}
 
 		Show(true);
@@ -439,7 +439,7 @@ public class UiKbKeyboard : UiInterface
 		for (int i = 0; i < mItems.Count; i++)
 		{ //if UiItem is a panel load it and determine its children
 			int childCount = mItems[i].GetNumChildren();
-			if (childCount == 0 && mItems[i].GetType() == UiItemType.Button)
+			if (childCount == 0 && mItems[i].GetType() == UiItemType.BUTTON)
 			{ //Only added if a key
 				mKeyList.Add(mItems[i]);
 			}
@@ -475,7 +475,7 @@ public class UiKbKeyboard : UiInterface
 
 				foreach (UiItem item in mItems)
 				{//making sure that hover items are not still hovered
-					item.SetState(UiItemState.Normal, true);
+					item.SetState(UiItemState.NORMAL, true);
 				}
 			}
 

@@ -146,14 +146,14 @@ public class UiProfiles : UiScrollButtons
         {
             // A left or right move starts only when the slot is not scaled above its first size.
             if (currScale.x <= mOrgScale[0].x)
-                UtUtilities.AnimateItemsLR(ItemMoveDirection.ItemMoveLeft, mButtons, 0.4f, 0.5f);
+                UtUtilities.AnimateItemsLR(ItemMoveDirection.RIGHT_TO_LEFT, mButtons, 0.4f, 0.5f);
         }
         else if ((aRemote.GetButtonUp(WiiButton.WiiButtonRight)) ||
             Input.GetKeyDown(KeyCode.E))
         {
             if (currScale.x <= mOrgScale[0].x)
             {
-                UtUtilities.AnimateItemsLR(ItemMoveDirection.ItemMoveRight, mButtons, 0.4f, 0.5f);
+                UtUtilities.AnimateItemsLR(ItemMoveDirection.LEFT_TO_RIGHT, mButtons, 0.4f, 0.5f);
                 mItems.Sort(mItemComparer);
             }
 

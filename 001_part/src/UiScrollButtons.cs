@@ -44,7 +44,7 @@ public class UiScrollButtons : UiInterface
         if (pSlideTimer != 0)
             return;
         item.ProcessClicked();
-        item.SetState(UiItemState.Hover, false);
+        item.SetState(UiItemState.HIGHLIGHT, false);
     }
 
     public override void Update()
@@ -81,7 +81,7 @@ public class UiScrollButtons : UiInterface
         }
 
         // Keeps the focused button in Hover state so a confirm press can click it.
-        if (mButtons[mItemIndex].GetState() != UiItemState.Hover)
+        if (mButtons[mItemIndex].GetState() != UiItemState.HIGHLIGHT)
         {
             ProcessHoverEnter(mButtons[mItemIndex]);
         }
@@ -98,7 +98,7 @@ public class UiScrollButtons : UiInterface
         // both clicked.
         if ((GetMouseOverItem() != mBtnBack) &&
             WiiInputControl.WiiCheckForButtonDown(0, WiiButton.WiiButtonPlus, WiiButton.WiiButtonTwo, WiiButton.WiiButtonA, KeyCode.A) &&
-            _Visible && mButtons[mItemIndex].GetState() == UiItemState.Hover)
+            _Visible && mButtons[mItemIndex].GetState() == UiItemState.HIGHLIGHT)
         {
                 ProcessClicked(mButtons[mItemIndex]);
         }
@@ -129,11 +129,11 @@ public class UiScrollButtons : UiInterface
 
             if (movedRight)
             {
-                ScrollToNext(ItemMoveDirection.ItemMoveLeft);
+                ScrollToNext(ItemMoveDirection.RIGHT_TO_LEFT);
             }
             else if (movedLeft)
             {
-                ScrollToNext(ItemMoveDirection.ItemMoveRight);
+                ScrollToNext(ItemMoveDirection.LEFT_TO_RIGHT);
             }
         }
     }
@@ -148,15 +148,15 @@ public class UiScrollButtons : UiInterface
         int lastIndex = mItemIndex;
         // Only leftward moves set mIsAnimating, so Update sorts once they finish; rightward moves
         // sort at once below.
-        mIsAnimating = (inDirection == ItemMoveDirection.ItemMoveLeft);
+        mIsAnimating = (inDirection == ItemMoveDirection.RIGHT_TO_LEFT);
         UtUtilities.AnimateItemsLR(inDirection, mButtons, 0.5f, 0.5f, ref mItemIndex);
-        if (inDirection == ItemMoveDirection.ItemMoveRight)
+        if (inDirection == ItemMoveDirection.LEFT_TO_RIGHT)
         {
             mItems.Sort(mItemComparer);
         }
         // Moves hover to the new index, clears the old one and plays the new item's tooltip.
         ItemEnterExit(lastIndex);
-        if (inDirection == ItemMoveDirection.ItemMoveRight)
+        if (inDirection == ItemMoveDirection.LEFT_TO_RIGHT)
         {
             UiMainMenu.PlayMenuRotateSound(true);
         }
@@ -256,7 +256,7 @@ public class UiScrollButtons : UiInterface
         base.StopToolTipVO();
         foreach (UiItem anItem in mItems)
         {
-            if (anItem.GetType() == UiItemType.Button)
+            if (anItem.GetType() == UiItemType.BUTTON)
             {
                 ProcessHoverExit(anItem);
             }

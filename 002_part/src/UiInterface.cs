@@ -1114,13 +1114,13 @@ public class UiInterface : MonoBehaviour
 	public virtual void	ProcessMouseDown(UiItem item)
 		{
 		StopToolTipVO();
-		item.SetState(UiItemState.CLICKED);
+		item.SetState(UiItemState.CLICKED, false);
 		}
 
 	public virtual void	ProcessHoverExit(UiItem item)
 		{
 		mIsItemInFocus = false;
-		item.SetState(UiItemState.NORMAL);
+		item.SetState(UiItemState.NORMAL, false);
 		UiCursorManager.SetDefaultCursor();
 		UiCursorManager.SetHoverAutoHide(true);
 
@@ -1131,7 +1131,7 @@ public class UiInterface : MonoBehaviour
 		{
 		mIsItemInFocus = true;
 		UiCursorManager.SetHoverAutoHide(false);
-		item.SetState(UiItemState.HIGHLIGHT);
+		item.SetState(UiItemState.HIGHLIGHT, false);
 
 		if (item.mItemInfo._RollOverCursorName.Length > 0)
 			{

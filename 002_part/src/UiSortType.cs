@@ -3,6 +3,7 @@
 /// </summary>
 public enum UiSortType
 {
+	NONE = -1,
 	PRIORITY = 0,
 	TAB_ORDER,
 	END

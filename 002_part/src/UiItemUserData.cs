@@ -1,0 +1,5 @@
+public class UiItemUserData
+{
+	public int _Index = 0;
+	public UiItem _Item = null;
+}

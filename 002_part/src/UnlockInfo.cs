@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Which characters and karts the loaded profile has unlocked: each entry unlocks once the profile
+/// holds at least its number of medals (gold, silver and bronze together). Kept through level loads.
+/// </summary>
+public class UnlockInfo : MonoBehaviour
+{
+	[System.Serializable]
+	public class CharacterUnlock
+	{
+		public Characters _Character;
+		public int _MedalCount;
+	}
+
+	[System.Serializable]
+	public class KartUnlock
+	{
+		public KartType _Kart;
+		public int _MedalCount;
+	}
+
+	private static UnlockInfo mInstance;
+
+	public CharacterUnlock[] _Characters = new CharacterUnlock[0];
+	public KartUnlock[] _Karts = new KartUnlock[0];
+	public AudioClip _UnlockVO;
+
+	public static UnlockInfo pInstance
+	{
+		get { return mInstance; }
+	}
+
+	void Awake()
+	{
+		mInstance = this;
+		DontDestroyOnLoad(this);
+	}
+
+	public Characters[] UnlockedCharacters()
+	{
+		List<Characters> unlocked = new List<Characters>();
+		foreach (CharacterUnlock unlock in _Characters)
+		{
+			if (MedalCount() >= unlock._MedalCount)
+			{
+				unlocked.Add(unlock._Character);
+			}
+		}
+		return unlocked.ToArray();
+	}
+
+	public KartType[] UnlockedKarts()
+	{
+		List<KartType> unlocked = new List<KartType>();
+		foreach (KartUnlock unlock in _Karts)
+		{
+			if (MedalCount() >= unlock._MedalCount)
+			{
+				unlocked.Add(unlock._Kart);
+			}
+		}
+		return unlocked.ToArray();
+	}
+
+	/// <summary>
+	/// The voice line that goes with an unlock announcement.
+	/// </summary>
+	public void PlayVO()
+	{
+		SoundManager.PlayVO(_UnlockVO, false);
+	}
+
+	private int MedalCount()
+	{
+		ProfileData profile = PlayerData.pProfileData;
+		if (profile == null)
+		{
+			return -1;
+		}
+		return profile.TotalMedals(Medal.GOLD) + profile.TotalMedals(Medal.SILVER) + profile.TotalMedals(Medal.BRONZE);
+	}
+}
