@@ -1,4 +1,3 @@
-using NodeGraph;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using NodeGraph;
 using UnityEngine;
 /// <summary>
 /// Ai Manager for Modual Racing
@@ -236,11 +235,11 @@ public class AiManager : MonoBehaviour
         if (GameManager.pGameMode == GameModes.GRAND_PRIX && UiGrandPrix.pGrandPrixIdx != 0)
         {
             _charList.Clear();
-            // Skips the six vehicle slots marked WOMAN or END, so the order lines up with the AI
+            // Skips the six vehicle slots marked USER or END, so the order lines up with the AI
             // spawn order.
             for (int iVehicle = 0; iVehicle < 6; iVehicle++)
             {
-                if (Vehicle.GetVehicleTypeAt(iVehicle) == Vehicle.Type.WOMAN
+                if (Vehicle.GetVehicleTypeAt(iVehicle) == Vehicle.Type.USER
                     || Vehicle.GetVehicleTypeAt(iVehicle) == Vehicle.Type.END)
                     continue;
                 _charList.Add(Vehicle.GetCharacterAt(iVehicle));
@@ -294,7 +293,7 @@ public class AiManager : MonoBehaviour
             _kartList.Clear();
             for (int iVehicle = 0; iVehicle < 6; iVehicle++)
             {
-                if (Vehicle.GetVehicleTypeAt(iVehicle) == Vehicle.Type.WOMAN
+                if (Vehicle.GetVehicleTypeAt(iVehicle) == Vehicle.Type.USER
                     || Vehicle.GetVehicleTypeAt(iVehicle) == Vehicle.Type.END)
                     continue;
                _kartList.Add(Vehicle.GetKartAt(iVehicle));
@@ -328,7 +327,7 @@ public class AiManager : MonoBehaviour
         List<Characters> _charList = GetValidCharacters(totalAiCount);
         
 		GameObject aiCarPref = _AiCar;
-        KartType _kartType = KartType.STICKLEBRICK;
+        KartType _kartType = KartType.END;
 
         for (int iSpawn = humanCount; iSpawn < endAiIndex; ++iSpawn)
         {

@@ -1,5 +1,3 @@
-using NodeGraph;
-using PriorityQueues;
 using UnityEngine;
 
 /// <summary>

@@ -130,7 +130,7 @@ public class AiPhysCar : AiBehaviour
 		if(_DisableMove)
 			return;
 
-		if(mCollidedWith != CollidedObj.NONE)
+		if(mCollidedWith != CollisionType.NONE)
 			return;
 
 		// Safeguard ...
@@ -258,7 +258,7 @@ public class AiPhysCar : AiBehaviour
 		}
 
 		if(UnityEngine.Debug.isDebugBuild)
-		mDebugString = name + " class: " + mProperties._Class + " WayPt " + mCurrentWaypointIdx + " pathID: " + pCurrentPathID + " LapCnt: " + pLapCount + " cover: " + mForwardDistance + " EngPo: " + mCurrentEnginePower +
+		mDebugString = name + " class: " + mProperties._Class + " WayPt " + mCurrentWaypointIdx + " pathID: " + pCurrentPathID + " LapCnt: " + pLapsCompleted + " cover: " + mForwardDistance + " EngPo: " + mCurrentEnginePower +
 						" Speed: " + mKartRigidbody.velocity.magnitude +  " TOP:" + GetEffectiveSpeed(_TopSpeed) + "Boost: " + mBoostFactor + " Brake: " + mBrakeConstant;
 		// For Debugging 
 		if (_NodeObj != null)
@@ -277,9 +277,9 @@ public class AiPhysCar : AiBehaviour
 	private void SetBrake(bool inForce, float inBrakeForce) {
 
 		// Edge Case
-		if (pCurrentPowerUpOnMe == PhysCar.PowerupType.FROST_BLOCK || 
-		    pCurrentPowerUpOnMe ==  PhysCar.PowerupType.BOXING_GLOVE ||
-		    pCurrentPowerUpOnMe == PhysCar.PowerupType.EMP)
+		if (pCurrentPowerUpOnMe == PowerupType.FROST_BLOCK || 
+		    pCurrentPowerUpOnMe ==  PowerupType.BOXING_GLOVE ||
+		    pCurrentPowerUpOnMe == PowerupType.EMP)
 			return;
 		// Rough ground (surface constant above 1) or a negative force releases the brake to 1.
 		if(mSurfaceConstant > 1.0f || inBrakeForce < 0.0f) {
@@ -317,7 +317,7 @@ public class AiPhysCar : AiBehaviour
 	/// below 1 to ease off, and 1 when there is no leader or the car is disabled.
 	/// </summary>
 	private float MySkills() {
-		if(_GameCompleted || pCurrentPowerUpOnMe == PhysCar.PowerupType.FROST_BLOCK || 
+		if(_GameCompleted || pCurrentPowerUpOnMe == PowerupType.FROST_BLOCK || 
 		   pCurrentPowerUpOnMe == PowerupType.BOXING_GLOVE ||
 		   pCurrentPowerUpOnMe == PowerupType.EMP)
 			return 1.0f;
@@ -740,7 +740,7 @@ public class AiPhysCar : AiBehaviour
 	public override void OnEnterShortcutPath(int inPathID, int inStartNode, int inResumeNode) {
 		// Shortcut paths are driven on the centre line.
 		mNodeOffset = 0;
-		mLastWayPtIdx = inStartNode;
+		mLastWayPointIndex = inStartNode;
 		mResumeNode = inResumeNode;
 		base.OnEnterShortcutPath(inPathID, inStartNode, inResumeNode);
 	}

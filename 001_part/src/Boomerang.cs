@@ -116,7 +116,7 @@ public class Boomerang : Powerup
 						  lDuration,
 						  mPrefab);
 		
-		if(SoundManager.pInstance != null && mPhysCar.pType == PhysCar.CarType.HUMAN)
+		if(SoundManager.pInstance != null && mPhysCar.pType == Vehicle.Type.USER)
 		{	
 			SoundManager.pInstance.PlayPowerupSound(PowerupType.BOOMERANG,
 													mPhysCar.pPlayerId,

@@ -100,7 +100,7 @@ public class BoxingGlove : Powerup
 				{
 					if(mPhysCar != null)
 					{
-						if(mPhysCar.pType == PlayerType.HUMAN)
+						if(mPhysCar.pType == Vehicle.Type.USER)
 						{
 							SoundManager.pInstance.PlayPowerupSound(PowerupType.BOXING_GLOVE,
 																	mPhysCar.pPlayerId, 0, false);

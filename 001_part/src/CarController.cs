@@ -12,7 +12,7 @@ public class CarController : MonoBehaviour
 
     PhysCar mPhysCar = null;
 
-    InputStyle mControlScheme = InputStyle.IN_WIIREMOTE;
+    InputStyle mControlScheme = InputStyle.REMOTE;
 	
 	public InputStyle pControlScheme
 	{
@@ -43,18 +43,18 @@ public class CarController : MonoBehaviour
 
         // Reset first so that an unlisted device type leaves the shared style entry below
         // untouched.
-        mControlScheme = InputStyle.IN_UNKNOWN;
+        mControlScheme = InputStyle.UNKNOWN;
 
         switch (baseControllerState.deviceType)
         {
-            case WiiDevType.WII_CLASSIC: mControlScheme = InputStyle.IN_CLASSIC; break;
-            case WiiDevType.WII_NUNCHUK: mControlScheme = InputStyle.IN_NUNCHUK; break;
-            case WiiDevType.WII_REMOTE: mControlScheme = InputStyle.IN_WIIREMOTE; break;
-            case WiiDevType.JLAP_7INCH: mControlScheme = InputStyle.IN_WIIREMOTE; break;
-            case WiiDevType.JLAP_10INCH: mControlScheme = InputStyle.IN_WIIREMOTE; break;
+            case WiiDevType.WII_CLASSIC: mControlScheme = InputStyle.CLASSIC; break;
+            case WiiDevType.WII_NUNCHUK: mControlScheme = InputStyle.NUNCHUK; break;
+            case WiiDevType.WII_REMOTE: mControlScheme = InputStyle.REMOTE; break;
+            case WiiDevType.JLAP_7INCH: mControlScheme = InputStyle.REMOTE; break;
+            case WiiDevType.JLAP_10INCH: mControlScheme = InputStyle.REMOTE; break;
         }
 
-        if (mControlScheme != InputStyle.IN_UNKNOWN)
+        if (mControlScheme != InputStyle.UNKNOWN)
         {
             // ControllerInputs reads the scheme back from this shared table every frame, so the
             // table, not this field, decides the mapping.
@@ -130,11 +130,11 @@ public class CarController : MonoBehaviour
 		
         if (Input.GetKeyDown(KeyCode.L))
         {		
-            if (GameManager.pGameMode == GameModes.CYBER_HP_CATCH_JSCOIN)
+            if (GameManager.pGameMode == GameModes.COLLECTION_RACE)
             {
                 mPhysCar.OnCollectiblePickup(ObPickups.Type.JSCOIN);
             }
-            else if (GameManager.pGameMode == GameModes.KART_HP_CHECK_POINT)
+            else if (GameManager.pGameMode == GameModes.TIMEATTACK)
             {
                 // Testing reach a check point.
                 mPhysCar.OnReachCheckPoint(10.0f, mPhysCar.pNumCheckPointsReached);
@@ -176,11 +176,11 @@ public class CarController : MonoBehaviour
 
 	    ReadDebugKeys();
 		
-        if( mControlScheme != InputStyle.IN_UNKNOWN )
+        if( mControlScheme != InputStyle.UNKNOWN )
         {
             WiiRemote baseControllerState = WiiInput.GetControllerState(mControlNum);
 
-            if (mControlScheme == InputStyle.IN_WIIREMOTE)
+            if (mControlScheme == InputStyle.REMOTE)
             {
                 // The remote's vertical orientation y is passed straight through as the steering
                 // value, with no dead zone or scaling.
@@ -227,7 +227,7 @@ public class CarController : MonoBehaviour
                 }
 
             }
-            else if (mControlScheme == InputStyle.IN_NUNCHUK)
+            else if (mControlScheme == InputStyle.NUNCHUK)
             {
 
                 mPhysCar.Steer(baseControllerState.nunchuk.stick.x);
@@ -270,7 +270,7 @@ public class CarController : MonoBehaviour
                     mPhysCar.Boost(false);
                 }
             }
-            else if (mControlScheme == InputStyle.IN_CLASSIC)
+            else if (mControlScheme == InputStyle.CLASSIC)
             {
                 WiiClassic classicExtension = baseControllerState.classic;
 
@@ -338,7 +338,7 @@ public class CarController : MonoBehaviour
         // Debug: extend the duration of the first powerup.
         if (Application.isEditor)
         {
-            if (mPhysCar.pCurrentPowerUpOnMe == Powerup.Type.POWERUP_NONE &&
+            if (mPhysCar.pCurrentPowerUpOnMe == PowerupType.NONE &&
                 Input.GetKeyDown(KeyCode.UpArrow))
             {
                 Dragon item = mPhysCar.pPowerupManager.pAllPowerups[ 0 ] as Dragon;
@@ -352,7 +352,7 @@ public class CarController : MonoBehaviour
             }
         }
 
-        if (!mPhysCar.enabled || mPhysCar.pCurrentPowerUpOnMe == Powerup.Type.POWERUP_NONE)   
+        if (!mPhysCar.enabled || mPhysCar.pCurrentPowerUpOnMe == PowerupType.NONE)   
         {
 			mPhysCar.LookBack( false );
             return;
@@ -416,12 +416,12 @@ public class CarController : MonoBehaviour
                 if (controllerState.GetButtonDown(WiiButton.Up))
                 {
                     // Test for coin mode.
-                    if (GameManager.pGameMode == GameModes.CYBER_HP_CATCH_JSCOIN)
+                    if (GameManager.pGameMode == GameModes.COLLECTION_RACE)
                     {
                         mPhysCar.OnCollectiblePickup(ObPickups.Type.JSCOIN);
                     }
                     // Test for check point mode.
-                    else if (GameManager.pGameMode == GameModes.KART_HP_CHECK_POINT)
+                    else if (GameManager.pGameMode == GameModes.TIMEATTACK)
                     {
                         mPhysCar.OnReachCheckPoint(10.0f, mPhysCar.pNumCheckPointsReached);
                     }

@@ -142,9 +142,9 @@ public class DestructibleAnim : MonoBehaviour {
 			{
 				PhysCar pPhysCar = parent.GetComponent(typeof(PhysCar)) as PhysCar;
 				// The break sound plays only for the player's car.
-				if(pPhysCar != null && SoundManager.pInstance != null && pPhysCar.pType == PhysCar.CarType.PLAYER)
+				if(pPhysCar != null && SoundManager.pInstance != null && pPhysCar.pType == Vehicle.Type.USER)
 				{
-					SoundManager.pInstance.PlayGameplaySound(SoundType.BREAK_HAZARD);	
+					SoundManager.pInstance.PlayGameplaySound(SoundType.BREAK_HAZARD, pPhysCar.pPlayerId);	
 				}
 			}
 		}

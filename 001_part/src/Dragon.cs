@@ -164,7 +164,7 @@ public class Dragon : Powerup
 		
 		if(SoundManager.pInstance != null)
 		{
-			if(mPhysCar.pType == PlayerType.HUMAN)
+			if(mPhysCar.pType == Vehicle.Type.USER)
 			{	
 				SoundManager.pInstance.PlayPowerupSound(PowerupType.DRAGON, mPhysCar.pPlayerId, 0, false);
 				SoundManager.pInstance.PlayPowerupFeedback(true);

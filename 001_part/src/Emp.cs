@@ -84,7 +84,7 @@ public class Emp : Powerup
 		
 		if(SoundManager.pInstance != null)
 		{
-			if(mPhysCar.pType == PlayerType.HUMAN)
+			if(mPhysCar.pType == Vehicle.Type.USER)
 			{
 				SoundManager.pInstance.PlayPowerupSound(PowerupType.EMP, mPhysCar.pPlayerId, 0, false);
 				SoundManager.pInstance.PlayPowerupFeedback(true);

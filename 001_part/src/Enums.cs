@@ -20,7 +20,6 @@ public enum AvAvatarControlMode { KEYBOARD, MOUSE, BOTH, NONE };
 
 public enum LapPhase { PHASE_1, PHASE_2, END };
 
-public delegate void FUNC0();
 
 /// <summary>
 /// None is -1, outside the 0-based cup order, so casting a valid cup index never gives None.

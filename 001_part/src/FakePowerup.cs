@@ -56,7 +56,7 @@ public class FakePowerup : Powerup
 					{
 						if(mPhysCar != null)
 						{
-							if(mPhysCar.pType == PlayerType.HUMAN)
+							if(mPhysCar.pType == Vehicle.Type.USER)
 							{
 								SoundManager.pInstance.PlayPowerupFeedback(true);
 							}

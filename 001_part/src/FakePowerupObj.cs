@@ -25,9 +25,9 @@ public class FakePowerupObj : PowerupRender
             {
                 if (phyCar.pCurrentPowerUpOnMe == PowerupType.SHIELD || phyCar.pCurrentPowerUpOnMe == PowerupType.NONE)
                 {
-                    if (SoundManager.pInstance != null && phyCar.pType == CarController.AI)
+                    if (SoundManager.pInstance != null && phyCar.pType == Vehicle.Type.USER)
                     {
-                        SoundManager.pInstance.PlayPowerupSound(PowerupType.FAKE_POWERUP, phyCar.pPlayerId);
+                        SoundManager.pInstance.PlayPowerupSound(PowerupType.FAKE_POWERUP, phyCar.pPlayerId, 0, false);
                     }
                 }
 
@@ -40,7 +40,7 @@ public class FakePowerupObj : PowerupRender
                 {
                     phyCar.Reset(true);
 
-                    if (SoundManager.pInstance != null && phyCar.pType == CarController.AI)
+                    if (SoundManager.pInstance != null && phyCar.pType == Vehicle.Type.USER)
                     {
                         SoundManager.pInstance.PlayPowerupFeedback(false);
                     }

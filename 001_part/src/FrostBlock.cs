@@ -62,7 +62,7 @@ public class FrostBlock : Powerup
 		
 		if(SoundManager.pInstance != null)
 		{
-			if(pPhysCar.pType == PlayerType.HUMAN)
+			if(pPhysCar.pType == Vehicle.Type.USER)
 			{
 				SoundManager.pInstance.PlayPowerupFeedback(true);
 			}

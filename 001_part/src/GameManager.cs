@@ -546,7 +546,7 @@ public sealed class GameManager : MonoBehaviour
 	{
 		// Show the Game Under Way.
 		UiMessages messages = mUiGameInstanceObject.GetComponent(typeof(UiMessages)) as UiMessages;
-		if(pGameMode == GameModes.MINI_GAME_PASS_THROUGH)
+		if(pGameMode == GameModes.TIMEATTACK)
 		{
 			string gold		= mMinScoreForGold + " checkpoints.";
 			string silver	= mMinScoreForSilver + " checkpoints.";
@@ -557,7 +557,7 @@ public sealed class GameManager : MonoBehaviour
 			messages.SetMessage(bronze, 2);
 			messages.SetObjective("Pass through following number of checkpoints before the time runs out.");
 		}
-		else if(pGameMode == GameModes.MINI_GAME_COLLECTIBLE)
+		else if(pGameMode == GameModes.COLLECTION_RACE)
 		{
             // The count of 100 only chooses the plural form of the item name.
             string item = " " + GetCurrentCollectibleItemName(100);
@@ -571,7 +571,7 @@ public sealed class GameManager : MonoBehaviour
 			messages.SetMessage(bronze, 2);
 			messages.SetObjective("Collect as many " + item + " as you can before the time " + "\n" + "runs out.");
 		}
-		else if(pGameMode == GameModes.SINGLE_RACE)
+		else if(pGameMode == GameModes.SINGLERACE)
 		{
 			string first  = "1st Place";
 			string second = "2nd Place";
@@ -582,7 +582,7 @@ public sealed class GameManager : MonoBehaviour
 			messages.SetMessage(third, 2);
 			messages.SetObjective("Finish in 1st, 2nd or 3rd place!");
 		}
-		else if(pGameMode == GameModes.LAST_CAR_POS)
+		else if(pGameMode == GameModes.SURVIVAL)
 		{
 			string first  = "1st Place";
 			string second = "2nd Place";
@@ -682,7 +682,7 @@ public sealed class GameManager : MonoBehaviour
 
 	void SetupRequiredScores()
 	{
-		if(pGameMode == GameModes.MINI_GAME_PASS_THROUGH)
+		if(pGameMode == GameModes.TIMEATTACK)
 		{
 			// Gold needs every checkpoint, and the others round down; e.g. 7 checkpoints at 75%
 			// and 50% give silver 5 and bronze 3.
@@ -690,7 +690,7 @@ public sealed class GameManager : MonoBehaviour
 			mMinScoreForSilver = Mathf.FloorToInt(mLevelManager.pNumCheckPosts * (PercentageForSilver / 100.0f));
 			mMinScoreForBronze = Mathf.FloorToInt(mLevelManager.pNumCheckPosts * (PercentageForBronze / 100.0f));
 		}
-		else if(pGameMode == GameModes.MINI_GAME_COLLECTIBLE)
+		else if(pGameMode == GameModes.COLLECTION_RACE)
 		{
 			if(pDifficulty == Difficulty.HARD)
 			{
@@ -812,11 +812,11 @@ public sealed class GameManager : MonoBehaviour
 
     public static string GetCharacterName(Characters character)
     {
-        if (character == Characters.RAG_DOLL)
+        if (character == Characters.CJ)
         {
             return "CJ";
         }
-        else if (character == Characters.RAG_DOLL2)
+        else if (character == Characters.DARK_KNIGHT)
         {
             return "Dark Knight";
         }
@@ -824,31 +824,31 @@ public sealed class GameManager : MonoBehaviour
         {
             return "Dino";
         }
-        else if (character == Characters.RAG_DOLL3)
+        else if (character == Characters.DOG_TOUGH)
         {
             return "Dog Tough";
         }
-        else if (character == Characters.RAG_DOLLGIRL)
+        else if (character == Characters.ELEANOR)
         {
             return "Eleanor";
         }
-        else if (character == Characters.RAG_DOLLGIRL2)
+        else if (character == Characters.FRANKIE)
         {
             return "Frankie";
         }
-        else if (character == Characters.RAG_DOLL4)
+        else if (character == Characters.HOPS)
         {
             return "Hops";
         }
-        else if (character == Characters.RAG_DOLL5)
+        else if (character == Characters.JACK)
         {
             return "Jack";
         }
-        else if (character == Characters.RAG_DOLLGIRL3)
+        else if (character == Characters.KISHA)
         {
             return "Kisha";
         }
-        else if (character == Characters.RAG_DOLLGIRL4)
+        else if (character == Characters.MUMMY)
         {
             return "Mummy";
         }
@@ -856,7 +856,7 @@ public sealed class GameManager : MonoBehaviour
         {
             return "Ninja";
         }
-        else if (character == Characters.PINK_NINJA)
+        else if (character == Characters.NINJA_PINK)
         {
             return "Pink Ninja";
         }
@@ -864,11 +864,11 @@ public sealed class GameManager : MonoBehaviour
         {
             return "Pierre";
         }
-        else if (character == Characters.RAG_DOLL6)
+        else if (character == Characters.RAG_DOLL)
         {
             return "Rag Doll";
         }
-        else if (character == Characters.RAG_DOLLGIRL5)
+        else if (character == Characters.SKELEY)
         {
             return "Skeley";
         }
@@ -891,9 +891,9 @@ public sealed class GameManager : MonoBehaviour
 	
 	public static string GetMedalName(Medal mdl)
 	{
-		if(mdl == Medal.MEDAL_GOLD) { return "Gold"; }
-		else if(mdl == Medal.MEDAL_SILVER) { return "Silver"; }
-		else if(mdl == Medal.MEDAL_BRONZE) { return "Bronze"; }
+		if(mdl == Medal.GOLD) { return "Gold"; }
+		else if(mdl == Medal.SILVER) { return "Silver"; }
+		else if(mdl == Medal.BRONZE) { return "Bronze"; }
 		return "No Medal";
 	}
 

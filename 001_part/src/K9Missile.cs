@@ -73,7 +73,7 @@ public class K9Missile : MonoBehaviour
                 if (mOwner != null)
                 {
                     mTargetPhysCar.pUiGameInstance.ShowK9MissileIcon(true, mOwner.pType);
-                    if (SoundManager.pInstance != null && mTargetPhysCar.pType == CarController.AI)
+                    if (SoundManager.pInstance != null && mTargetPhysCar.pType == Vehicle.Type.USER)
                     {
                         SoundManager.pInstance.PlayGameplaySound(SoundType.POWERUP_INCOMING, mTargetPhysCar.pPlayerId);
                     }
@@ -175,12 +175,12 @@ public class K9Missile : MonoBehaviour
             {
                 Debug.LogError("mTargetPhysCar is null");
             }
-            else if (mTargetPhysCar.pType == CarController.AI)
+            else if (mTargetPhysCar.pType == Vehicle.Type.USER)
             {
                 if (ParticleManager.pInstance != null && mTargetPhysCar.pCurrentPowerUpOnMe == PowerupType.K9MISSILE)
                 {
                     ParticleManager.pInstance.PlayParticle(ParticleManager.ParticleFor.MISSILE, mTargetPhysCar.transform.position,
-                        (int)mTargetPhysCar.pPlayerId);
+                        (int)mTargetPhysCar.pPlayerId, 1.0f, null);
                 }
             }
 
@@ -193,20 +193,20 @@ public class K9Missile : MonoBehaviour
     {
         if (mTargetPhysCar != null)
         {
-            if (SoundManager.pInstance != null && mTargetPhysCar.pType == CarController.AI)
+            if (SoundManager.pInstance != null && mTargetPhysCar.pType == Vehicle.Type.USER)
             {
                 WiiInputControl.PlayWiiMoteRumble((int)mTargetPhysCar.pPlayerId);
                 if (mOwner.pType == PowerupType.K9MISSILE)
                 {
-                    SoundManager.pInstance.PlayPowerupSound(PowerupType.K9MISSILE, mTargetPhysCar.pPlayerId, 1);
+                    SoundManager.pInstance.PlayPowerupSound(PowerupType.K9MISSILE, mTargetPhysCar.pPlayerId, 1, false);
                 }
                 else if (mOwner.pType == PowerupType.BOOMERANG)
                 {
-                    SoundManager.pInstance.PlayPowerupSound(PowerupType.BOOMERANG, mTargetPhysCar.pPlayerId, 1);
+                    SoundManager.pInstance.PlayPowerupSound(PowerupType.BOOMERANG, mTargetPhysCar.pPlayerId, 1, false);
                 }
                 else if (mOwner.pType == PowerupType.BOXING_GLOVE)
                 {
-                    SoundManager.pInstance.PlayPowerupSound(PowerupType.BOXING_GLOVE, mTargetPhysCar.pPlayerId, 1);
+                    SoundManager.pInstance.PlayPowerupSound(PowerupType.BOXING_GLOVE, mTargetPhysCar.pPlayerId, 1, false);
                 }
 
                 SoundManager.pInstance.PlayPowerupFeedback(false);

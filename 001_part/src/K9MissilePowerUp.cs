@@ -67,7 +67,7 @@ public class K9MissilePowerUp : Powerup
             {
                 if(mis != null)
                 {
-                    if(mPhysCar != null && SoundManager.pInstance != null && mPhysCar.pType == Vehicle.Type.PLAYER)
+                    if(mPhysCar != null && SoundManager.pInstance != null && mPhysCar.pType == Vehicle.Type.USER)
                     {
                         SoundManager.pInstance.PlayPowerupSound(PowerupType.K9MISSILE, mPhysCar.pPlayerId, 0, false);
                         SoundManager.pInstance.PlayPowerupFeedback(true);

@@ -58,7 +58,7 @@ public class LevelManager : MonoBehaviour
 	private static LevelManager mInstance			= null;
 	
 	/// <summary>
-	/// Amount of time left in a game if pGameMode is set to COLLECTIBLES.
+	/// Amount of time left in a game if pGameMode is set to COLLECTION_RACE.
 	/// </summary>
 	public static float mTimeRemaining				= 0;
 	
@@ -202,7 +202,7 @@ public class LevelManager : MonoBehaviour
 	/// <summary>
 	/// Which character to play for testing the game scene.
 	/// </summary>
-	public Characters _Character				= Characters.NILL;
+	public Characters _Character				= Characters.END;
 	
 	public Transform _StartPost					= null;
 	/// <summary>
@@ -291,7 +291,7 @@ public class LevelManager : MonoBehaviour
 
 	void SetupSceneForTest()
 	{
-		GameManager.pGameMode = GameModes.QUICK;
+		GameManager.pGameMode = GameModes.SINGLERACE;
 		GameObject playerKart = Instantiate(_PlayerCar) as GameObject;
 		
 		if(_NumAiCars == 0)
@@ -340,7 +340,7 @@ public class LevelManager : MonoBehaviour
 		
 		mPhysCarComparer = new PhysCarComparer();
 		
-		if(GameManager.pGameMode == GameModes.NONE)
+		if(GameManager.pGameMode == GameModes.END)
 		{
 			Debug.LogError("You have to set GameMode.");
 		}
@@ -370,7 +370,7 @@ public class LevelManager : MonoBehaviour
 	
 		switch(GameManager.pGameMode)
 		{
-		case GameModes.COLLECTIBLES:
+		case GameModes.COLLECTION_RACE:
 			if(_Collectibles != null)
 			{
 				// One collectible group is picked at random and all the other groups are
@@ -430,7 +430,7 @@ public class LevelManager : MonoBehaviour
 			break;
 			
 			
-		case GameModes.QUICK:
+		case GameModes.SINGLERACE:
 			mPhysCarComparer.pComparisonMethod = PhysCarComparer.ComparisonMethod.DISTANCE_COVERED;
 			break;
 			
@@ -439,7 +439,7 @@ public class LevelManager : MonoBehaviour
 			_NumLaps = _NumLapsInSurvivalMode;
 			break;
 			
-		case GameModes.CHAMPIONSHIP:
+		case GameModes.GRAND_PRIX:
 			mPhysCarComparer.pComparisonMethod = PhysCarComparer.ComparisonMethod.POINTS;
 			break;
 		}
@@ -474,7 +474,7 @@ public class LevelManager : MonoBehaviour
 		
 		mElapsedTime += Time.deltaTime;
 		
-		if(GameManager.pGameMode == GameModes.COLLECTIBLES && !mShowingScores)
+		if(GameManager.pGameMode == GameModes.COLLECTION_RACE && !mShowingScores)
 		{
 			// Time remaining is _TimeDuration minus elapsed time. When it goes below zero, it is
 			// clamped to 0 and every kart is completed at once.
@@ -538,7 +538,7 @@ public class LevelManager : MonoBehaviour
 		}
 		
 		
-		if(GameManager.pGameMode != GameModes.COLLECTIBLES && GameManager.pGameMode != GameModes.TIMEATTACK && !mShowingScores) 
+		if(GameManager.pGameMode != GameModes.COLLECTION_RACE && GameManager.pGameMode != GameModes.TIMEATTACK && !mShowingScores) 
 		{
 			UpdateLapPosition();
 		}
@@ -623,7 +623,7 @@ public class LevelManager : MonoBehaviour
 		SetupUserShortcuts();
 		
 		// The minimap is shown only in modes that track lap positions.
-		if(GameManager.pGameMode == GameModes.COLLECTIBLES || GameManager.pGameMode == GameModes.TIMEATTACK)
+		if(GameManager.pGameMode == GameModes.COLLECTION_RACE || GameManager.pGameMode == GameModes.TIMEATTACK)
 		{
 			mMiniMap.enabled = false;
 		}
@@ -866,11 +866,11 @@ public class LevelManager : MonoBehaviour
 		bool enableRaceTimeMessage	= false;
 		bool showSpeedMeter			= false;
 		
-		if(GameManager.pGameMode == GameModes.COLLECTIBLES)
+		if(GameManager.pGameMode == GameModes.COLLECTION_RACE)
 		{
 			enableRaceTimeMessage = true;
 		}
-		else if(GameManager.pGameMode == GameModes.QUICK || GameManager.pGameMode == GameModes.GRANDPRIX)
+		else if(GameManager.pGameMode == GameModes.SINGLERACE || GameManager.pGameMode == GameModes.GRAND_PRIX)
 		{
 			enableHealthBars	= true;
 			showSpeedMeter		= true;
@@ -1018,7 +1018,7 @@ public class LevelManager : MonoBehaviour
 		// finished by force in the loop below.
 		if(mNumberOfUserCarsCompletedGame >= mUserCars.Count)
 		{
-			if(GameManager.pGameMode == GameModes.GRANDPRIX)
+			if(GameManager.pGameMode == GameModes.GRAND_PRIX)
 			{
 				foreach(PhysCar phy in mPhysCars)
 				{
@@ -1348,7 +1348,7 @@ public class LevelManager : MonoBehaviour
 		{
 			Vehicle phys = mGameCompletedCars[i];
 			
-			if(GameManager.pGameMode == GameModes.COLLECTIBLES)
+			if(GameManager.pGameMode == GameModes.COLLECTION_RACE)
 			{
 				phys.StopGame(true);
 				
@@ -1557,7 +1557,7 @@ public class LevelManager : MonoBehaviour
 	{
 		// Objects unused by the current mode are destroyed. Collectibles and check posts only
 		// survive in their own modes.
-		if(GameManager.pGameMode == GameModes.QUICK || GameManager.pGameMode == GameModes.SURVIVAL || GameManager.pGameMode == GameModes.GRANDPRIX)
+		if(GameManager.pGameMode == GameModes.SINGLERACE || GameManager.pGameMode == GameModes.SURVIVAL || GameManager.pGameMode == GameModes.GRAND_PRIX)
 		{
 			if(_Collectibles != null)
 			{
@@ -1569,7 +1569,7 @@ public class LevelManager : MonoBehaviour
 				Destroy(_CheckPosts.gameObject);
 			}
 		}
-		else if(GameManager.pGameMode == GameModes.COLLECTIBLES)
+		else if(GameManager.pGameMode == GameModes.COLLECTION_RACE)
 		{
 			if(mPowerups != null)
 			{

@@ -64,9 +64,9 @@ public class Lightning : Powerup
         {
             // Feedback is positive when a player hits an AI and negative when an AI hits a player;
             // player-vs-player and AI-vs-AI give none.
-            if(mPhysCar.pType == Vehicle.Type.PLAYER && target.pType == Vehicle.Type.AI)
+            if(mPhysCar.pType == Vehicle.Type.USER && target.pType == Vehicle.Type.AI)
                 SoundManager.pInstance.PlayPowerupFeedback(true);
-            else if(mPhysCar.pType == Vehicle.Type.AI && target.pType == Vehicle.Type.PLAYER)
+            else if(mPhysCar.pType == Vehicle.Type.AI && target.pType == Vehicle.Type.USER)
                 SoundManager.pInstance.PlayPowerupFeedback(false);
         }
 

@@ -144,9 +144,9 @@ public class LightningObject : MonoBehaviour
 
                     mTime = 0.0f;
 
-                    if (SoundManager.pInstance != null && mCarComponent.pType == CarController.AI)
+                    if (SoundManager.pInstance != null && mCarComponent.pType == Vehicle.Type.USER)
                     {
-                        SoundManager.pInstance.PlayPowerupSound(PowerupType.LIGHTNING, mCarComponent.pPlayerId, 0);
+                        SoundManager.pInstance.PlayPowerupSound(PowerupType.LIGHTNING, mCarComponent.pPlayerId, 0, false);
                     }
 
                 }

@@ -40,7 +40,7 @@ public class NavigationPath : MonoBehaviour
 			// The chassis collider sits below the kart root, so the PhysCar is searched from the
 			// root; only human karts are routed.
 			PhysCar physCar = inColl.gameObject.transform.root.GetComponentInChildren(typeof(PhysCar)) as PhysCar;
-			if(physCar != null && physCar.pType == PhysCar.CarType.HUMAN)
+			if(physCar != null && physCar.pType == Vehicle.Type.USER)
 			{
 				physCar.OnEnterShortcutPath(_PathID, mStartNodeIndex, mResumeNodeIndex);
 			}
@@ -51,7 +51,7 @@ public class NavigationPath : MonoBehaviour
 		if(_Type == Type.EXIT && inColl.gameObject.layer == GameUtilities.mChassisMask)
 		{
 			PhysCar physCar = inColl.gameObject.transform.root.GetComponentInChildren(typeof(PhysCar)) as PhysCar;
-			if(physCar != null && physCar.pType == PhysCar.CarType.HUMAN)
+			if(physCar != null && physCar.pType == Vehicle.Type.USER)
 			{
 				physCar.OnExitShortcutPath(_PathID, mResumeNodeIndex);
 			}

@@ -100,7 +100,7 @@ public class ObPickups : MonoBehaviour
 						// this check.
 						if(_PhysCar.pCurrentPowerUpOnMe == PowerupType.NONE && _PhysCar.pPowerupManager.pCurrentPowerupType == PowerupType.NONE)
 						{
-			                if (_PhysCar.pType == PhysCar.Type.HUMAN)
+			                if (_PhysCar.pType == Vehicle.Type.USER)
 			                {
 			                    if (_PhysCar.pUiGameInstance != null && !_PhysCar.pUiGameInstance.IsRandomPowerupVisible())
 									_IsAllowed = true;								
@@ -115,7 +115,7 @@ public class ObPickups : MonoBehaviour
 						{
 							// Particles and sound are only played for ids below the player count.
 							if(_PhysCar.pPlayerId < PlayerManager.pNumPlayers)
-			                    ParticleManager.pInstance.PlayParticle(ParticleManager.ParticleFor.COLLECT, transform.position, (int)_PhysCar.pPlayerId, 1f);
+			                    ParticleManager.pInstance.PlayParticle(ParticleManager.ParticleFor.COLLECT, transform.position, (int)_PhysCar.pPlayerId, 1f, null);
 
 							_PhysCar.OnCollectiblePickup(_Type);
 							// Moving the pickup far above the track keeps its trigger from being

@@ -24,7 +24,7 @@ public class ObRampTrigger : MonoBehaviour
 					// Passing _DragScale happens only on exit, and the ramp sound is only for
 					// human karts.
 					_PhysCar.OnExitRampTrigger(_DragScale);
-					if(SoundManager.pInstance != null && _PhysCar.pType == PhysCar.Type.HUMAN)
+					if(SoundManager.pInstance != null && _PhysCar.pType == Vehicle.Type.USER)
 					{
 						SoundManager.pInstance.PlayGameplaySound(SoundType.RAMP, _PhysCar.pPlayerId);
 					}

@@ -29,7 +29,7 @@ public class ObSpeedBooster : MonoBehaviour
 				}
 				
 				// The sound only plays for human karts with a non-default pCurrentPowerUpOnMe.
-				if(SoundManager.pInstance != null && _Driver.pType == PhysCar.Type.HUMAN && _Driver.pCurrentPowerUpOnMe != default(PowerupType))
+				if(SoundManager.pInstance != null && _Driver.pType == Vehicle.Type.USER && _Driver.pCurrentPowerUpOnMe != default(PowerupType))
 			    {
 			        SoundManager.pInstance.PlayGameplaySound(SoundType.TRACK_BOOST, _Driver.pPlayerId);
 			    }

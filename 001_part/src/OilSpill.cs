@@ -87,7 +87,7 @@ public class OilSpill : Powerup
         }
 
         // Play the powerup sound if player has used it.
-        if(SoundManager.pInstance != null && mPhysCar != null && mPhysCar.pType == Vehicle.Type.PLAYER)
+        if(SoundManager.pInstance != null && mPhysCar != null && mPhysCar.pType == Vehicle.Type.USER)
         {
             // Only the human player's kart plays the sound and feedback.
             SoundManager.pInstance.PlayPowerupSound(PowerupType.OIL_SPILL, mPhysCar.pPlayerId, 1, false);

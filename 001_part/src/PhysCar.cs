@@ -500,12 +500,12 @@ public class PhysCar : Vehicle
 	}
 
 	/// <summary>
-	/// Stops the kart and flickers it (ObResetEffect) with control off: thrown up where it is when
-	/// inFlip, otherwise put back on the path at the last waypoint passed.
+	/// Stops the kart and flickers it (ObResetEffect) with control off: somersaulting where it is
+	/// when inFlip, otherwise put back on the path at the last waypoint passed.
 	/// </summary>
 	public void Reset(bool inFlip)
 	{
-		mKartRigidbody.velocity = inFlip ? Vector3.up * _FlipSpeed : Vector3.zero;
+		mKartRigidbody.Sleep();
 		if (inFlip)
 		{
 			PlayAnimation(Vehicle.ANIM_SOMERSAULT, WrapMode.Once);
@@ -513,7 +513,7 @@ public class PhysCar : Vehicle
 		else if (GetNodeCount() > 0)
 		{
 			int node = pPrevWaypointIdx;
-			mKartTransform.position = GetWayPointAt(node) + Vector3.up * _GroundCheckHeight;
+			mKartTransform.position = GetWayPointAt(node);
 			mKartTransform.rotation = GetWayPointRotation(node);
 		}
 		mIsOutOfWorld = false;
@@ -617,9 +617,9 @@ public class PhysCar : Vehicle
 	}
 
 	/// <summary>
-	/// Moves on to the next waypoint once the kart is past the current one (a shortcut's end leads
-	/// back to path 0 at its resume node). Passing node 0 of path 0 after more than half of the
-	/// nodes completes a lap.
+	/// Moves on to the next waypoint once the kart is past the current one, that is past the line
+	/// through it that halves the turn there (a shortcut's end leads back to path 0 at its resume
+	/// node). Passing node 0 of path 0 after more than half of the nodes completes a lap.
 	/// </summary>
 	protected void MoveToNextNode()
 	{
@@ -637,10 +637,10 @@ public class PhysCar : Vehicle
 		}
 		Vector3 node = GetWayPointAt(mCurrentWaypointIdx);
 		Vector3 toKart = mKartTransform.position - node;
-		Vector3 toNext = PathManager.GetNodePosition(path, next) - node;
+		Vector3 across = (PathManager.GetNodePosition(path, next) - node).normalized + (node - GetWayPointAt(pPrevWaypointIdx)).normalized;
 		toKart.y = 0.0f;
-		toNext.y = 0.0f;
-		if (Vector3.Dot(toKart, toNext) < 0.0f)
+		across.y = 0.0f;
+		if (Vector3.Dot(toKart, across) < 0.0f)
 		{
 			return;
 		}

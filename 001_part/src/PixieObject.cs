@@ -112,7 +112,7 @@ public class PixieObject : MonoBehaviour
         mPixieState = PixieStates.CLOUD_APPEAR;
 
         // play powerup sound
-        if (SoundManager.pInstance != null && mCarComponent != null && mCarComponent.pType == PlayerType.HUMAN)
+        if (SoundManager.pInstance != null && mCarComponent != null && mCarComponent.pType == Vehicle.Type.USER)
         {
             SoundManager.pInstance.PlayPowerupFeedback(false);
         }
@@ -186,7 +186,7 @@ public class PixieObject : MonoBehaviour
             _IceCubeTransform.animation.Play("Idle");
 
             // play powerup sound
-            if (SoundManager.pInstance != null && mCarComponent.pType == PlayerType.HUMAN)
+            if (SoundManager.pInstance != null && mCarComponent.pType == Vehicle.Type.USER)
             {
                 SoundManager.pInstance.PlayPowerupSound(PowerupType.FROST_BLOCK, mCarComponent.pPlayerId, 0, false);
             }
@@ -228,7 +228,7 @@ public class PixieObject : MonoBehaviour
                 _IceCubeTransform.animation.Play("Play");
 
                 // 2nd powerup sound
-                if (SoundManager.pInstance != null && mCarComponent.pType == PlayerType.HUMAN)
+                if (SoundManager.pInstance != null && mCarComponent.pType == Vehicle.Type.USER)
                 {
                     SoundManager.pInstance.PlayPowerupSound(PowerupType.FROST_BLOCK, mCarComponent.pPlayerId, 1, false);
                 }

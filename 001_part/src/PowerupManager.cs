@@ -21,7 +21,7 @@ public class PowerupManager : MonoBehaviour
         {
             // These modes skip Start, so mPowerups is never created there; this check must come
             // first.
-            if( GameManager.pGameMode == GameModes.TIME_TRIAL || GameManager.pGameMode == GameModes.FRIENDLY )
+            if( GameManager.pGameMode == GameModes.TIMEATTACK || GameManager.pGameMode == GameModes.FRIENDLY )
             {
                 return PowerupType.NONE;
             }
@@ -67,7 +67,7 @@ public class PowerupManager : MonoBehaviour
     
     public void Start()
     {
-        if( GameManager.pGameMode == GameModes.TIME_TRIAL || GameManager.pGameMode == GameModes.FRIENDLY )
+        if( GameManager.pGameMode == GameModes.TIMEATTACK || GameManager.pGameMode == GameModes.FRIENDLY )
         {
             return;
         }
@@ -75,25 +75,25 @@ public class PowerupManager : MonoBehaviour
         mPowerups       = new List<Powerup>(_NumberOfPowerups);
         mActivePowerups = new List<Powerup>(1);
             
-        // The array length is the REVERSE_MISSILE value, so that type and any after it have no
+        // The array length is the END value, so that type and any after it have no
         // slot.
-        mAllPowerups    = new Powerup[(int)PowerupType.REVERSE_MISSILE];
+        mAllPowerups    = new Powerup[(int)PowerupType.END];
 
-        mAllPowerups[(int)PowerupType.WHIRLWIND]      = gameObject.GetComponent(typeof(WhirlWind)) as WhirlWind;
+        mAllPowerups[(int)PowerupType.WHIRL_WIND]      = gameObject.GetComponent(typeof(WhirlWind)) as WhirlWind;
         mAllPowerups[(int)PowerupType.K9MISSILE]      = gameObject.GetComponent(typeof(K9MissilePowerUp)) as K9MissilePowerUp;
-        mAllPowerups[(int)PowerupType.FAKE]           = gameObject.GetComponent(typeof(FakePowerup)) as FakePowerup;
+        mAllPowerups[(int)PowerupType.FAKE_POWERUP]           = gameObject.GetComponent(typeof(FakePowerup)) as FakePowerup;
         mAllPowerups[(int)PowerupType.DRAGON]         = gameObject.GetComponent(typeof(Dragon)) as Dragon;
         mAllPowerups[(int)PowerupType.TOMATO]         = gameObject.GetComponent(typeof(Tomato)) as Tomato;
         mAllPowerups[(int)PowerupType.SHIELD]         = gameObject.GetComponent(typeof(Shield)) as Shield;
         mAllPowerups[(int)PowerupType.OIL_SPILL]      = gameObject.GetComponent(typeof(OilSpill)) as OilSpill;
         mAllPowerups[(int)PowerupType.LIGHTNING]      = gameObject.GetComponent(typeof(Lightning)) as Lightning;
-        mAllPowerups[(int)PowerupType.FROST]          = gameObject.GetComponent(typeof(FrostBlock)) as FrostBlock;
+        mAllPowerups[(int)PowerupType.FROST_BLOCK]          = gameObject.GetComponent(typeof(FrostBlock)) as FrostBlock;
         mAllPowerups[(int)PowerupType.EMP]            = gameObject.GetComponent(typeof(Emp)) as Emp;
-        mAllPowerups[(int)PowerupType.GLOVE]          = gameObject.GetComponent(typeof(BoxingGlove)) as BoxingGlove;
+        mAllPowerups[(int)PowerupType.BOXING_GLOVE]          = gameObject.GetComponent(typeof(BoxingGlove)) as BoxingGlove;
         mAllPowerups[(int)PowerupType.BOOMERANG]      = gameObject.GetComponent(typeof(Boomerang)) as Boomerang;
 
         // Debug Utilities
-        for(int i = 0; i < ((int)PowerupType.REVERSE_MISSILE); ++i)
+        for(int i = 0; i < ((int)PowerupType.END); ++i)
         {
             if(mAllPowerups[i] == null) {
                 PowerupType t = (PowerupType)i;
@@ -111,7 +111,7 @@ public class PowerupManager : MonoBehaviour
 
     public void Update()
     {
-        if( GameManager.pGameMode == GameModes.TIME_TRIAL || GameManager.pGameMode == GameModes.FRIENDLY )
+        if( GameManager.pGameMode == GameModes.TIMEATTACK || GameManager.pGameMode == GameModes.FRIENDLY )
         {
             return;
         }
@@ -124,7 +124,7 @@ public class PowerupManager : MonoBehaviour
      // remove all powerups that are done.
     public void RemoveIfDone()
     {
-        if( GameManager.pGameMode == GameModes.TIME_TRIAL || GameManager.pGameMode == GameModes.FRIENDLY )
+        if( GameManager.pGameMode == GameModes.TIMEATTACK || GameManager.pGameMode == GameModes.FRIENDLY )
         {
             return;
         }
@@ -149,7 +149,7 @@ public class PowerupManager : MonoBehaviour
     // remove currently used powerup.
     public void Remove()
     {
-        if( GameManager.pGameMode == GameModes.TIME_TRIAL || GameManager.pGameMode == GameModes.FRIENDLY )
+        if( GameManager.pGameMode == GameModes.TIMEATTACK || GameManager.pGameMode == GameModes.FRIENDLY )
         {
             return;
         }
@@ -169,7 +169,7 @@ public class PowerupManager : MonoBehaviour
 
     public void RemoveFromList()
     {
-        if( GameManager.pGameMode == GameModes.TIME_TRIAL || GameManager.pGameMode == GameModes.FRIENDLY )
+        if( GameManager.pGameMode == GameModes.TIMEATTACK || GameManager.pGameMode == GameModes.FRIENDLY )
         {
             return;
         }
@@ -187,7 +187,7 @@ public class PowerupManager : MonoBehaviour
 
     public void RemoveAll()
     {
-        if( GameManager.pGameMode == GameModes.TIME_TRIAL || GameManager.pGameMode == GameModes.FRIENDLY )
+        if( GameManager.pGameMode == GameModes.TIMEATTACK || GameManager.pGameMode == GameModes.FRIENDLY )
         {
             return;
         }
@@ -217,7 +217,7 @@ public class PowerupManager : MonoBehaviour
 
     public void RemoveAllActive()
     {
-        if( GameManager.pGameMode == GameModes.TIME_TRIAL || GameManager.pGameMode == GameModes.FRIENDLY )
+        if( GameManager.pGameMode == GameModes.TIMEATTACK || GameManager.pGameMode == GameModes.FRIENDLY )
         {
             return;
         }
@@ -238,7 +238,7 @@ public class PowerupManager : MonoBehaviour
     // Use first element in our list of powerups.
     public void Use(Transform transform)
     {
-        if( GameManager.pGameMode == GameModes.TIME_TRIAL || GameManager.pGameMode == GameModes.FRIENDLY )
+        if( GameManager.pGameMode == GameModes.TIMEATTACK || GameManager.pGameMode == GameModes.FRIENDLY )
         {
             return;
         }
@@ -267,7 +267,7 @@ public class PowerupManager : MonoBehaviour
     // Add a new random powerup to our list.
     public void AddPowerup(int playerPos)
     {
-        if( GameManager.pGameMode == GameModes.TIME_TRIAL || GameManager.pGameMode == GameModes.FRIENDLY )
+        if( GameManager.pGameMode == GameModes.TIMEATTACK || GameManager.pGameMode == GameModes.FRIENDLY )
         {
             return;
         }
@@ -282,7 +282,7 @@ public class PowerupManager : MonoBehaviour
     // Add a new powerup given type..
     public void AddPowerupOfType(PowerupType inType)
     {
-        if( GameManager.pGameMode == GameModes.TIME_TRIAL || GameManager.pGameMode == GameModes.FRIENDLY )
+        if( GameManager.pGameMode == GameModes.TIMEATTACK || GameManager.pGameMode == GameModes.FRIENDLY )
         {
             return;
         }

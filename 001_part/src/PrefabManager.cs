@@ -47,7 +47,7 @@ public sealed class PrefabManager : MonoBehaviour
 	
 	private void Start ()
 	{
-		if (GameManager.pGameMode == GameModes.TIME_TRIALS ||
+		if (GameManager.pGameMode == GameModes.TIMEATTACK ||
 			GameManager.pGameMode == GameModes.TIME_TRIALS_CHALLENGE) {
 			return;
 		}
@@ -87,7 +87,7 @@ public sealed class PrefabManager : MonoBehaviour
 	}
 	
 	public PowerupTransforms GetInstance (PowerupType type, int position) {
-		if(GameManager.pGameMode == GameModes.TIME_TRIALS ||
+		if(GameManager.pGameMode == GameModes.TIMEATTACK ||
 			GameManager.pGameMode == GameModes.TIME_TRIALS_CHALLENGE) {
 			return null;
 		}
@@ -117,7 +117,7 @@ public sealed class PrefabManager : MonoBehaviour
 	}
 	
 	public void Done (PowerupType type, PowerupTransforms pt) {
-		if(GameManager.pGameMode == GameModes.TIME_TRIALS ||
+		if(GameManager.pGameMode == GameModes.TIMEATTACK ||
 			GameManager.pGameMode == GameModes.TIME_TRIALS_CHALLENGE) {
 			return;
 		}
@@ -148,7 +148,7 @@ public sealed class PrefabManager : MonoBehaviour
 	}
 	
 	public void Reset () {
-		if(GameManager.pGameMode == GameModes.TIME_TRIALS ||
+		if(GameManager.pGameMode == GameModes.TIMEATTACK ||
 			GameManager.pGameMode == GameModes.TIME_TRIALS_CHALLENGE) {
 			return;
 		}
@@ -170,7 +170,7 @@ public sealed class PrefabManager : MonoBehaviour
 	}
 	
 	public bool IsAvailable (PowerupType type) {
-		if(GameManager.pGameMode == GameModes.TIME_TRIALS ||
+		if(GameManager.pGameMode == GameModes.TIMEATTACK ||
 			GameManager.pGameMode == GameModes.TIME_TRIALS_CHALLENGE) {
 			return false;
 		}
@@ -187,7 +187,7 @@ public sealed class PrefabManager : MonoBehaviour
 	}
 	
 	public PowerupTransforms[] GetActiveTransforms (PowerupType type) {
-		if(GameManager.pGameMode == GameModes.TIME_TRIALS ||
+		if(GameManager.pGameMode == GameModes.TIMEATTACK ||
 			GameManager.pGameMode == GameModes.TIME_TRIALS_CHALLENGE) {
 			return null;
 		}
@@ -218,7 +218,7 @@ public sealed class PrefabManager : MonoBehaviour
 	/// Despite its name this increases _Available, capped at _Count.
 	/// </summary>
 	public void DecreaseAvailableCount (PowerupType type) {
-		if(GameManager.pGameMode == GameModes.TIME_TRIALS ||
+		if(GameManager.pGameMode == GameModes.TIMEATTACK ||
 			GameManager.pGameMode == GameModes.TIME_TRIALS_CHALLENGE) {
 			return;
 		}

@@ -86,8 +86,8 @@ public class Shield : Powerup {
 			// Infinity keeps the blink branch off until Done calls StartBlink.
 			mBlinkStartPoint = float.PositiveInfinity;
 			
-			if (SoundManager.pInstance != null && mPhysCar.pType == PhysCar.CarType.LOCAL_HUMAN) {
-				SoundManager.pInstance.PlayPowerupSound(PowerupType.SHIELD, mPhysCar.pPlayerId, SoundManager.PowerupClip.POWERUP_USE, false);
+			if (SoundManager.pInstance != null && mPhysCar.pType == Vehicle.Type.USER) {
+				SoundManager.pInstance.PlayPowerupSound(PowerupType.SHIELD, mPhysCar.pPlayerId, 0, false);
 				SoundManager.pInstance.PlayPowerupFeedback(true);
 			}
 			
@@ -151,7 +151,7 @@ public class Shield : Powerup {
 	
 	private void DisableShield ()
 	{
-		if (SoundManager.pInstance != null && mPhysCar.pType == PhysCar.CarType.LOCAL_HUMAN) {
+		if (SoundManager.pInstance != null && mPhysCar.pType == Vehicle.Type.USER) {
 			SoundManager.StopPool(mPhysCar.pPlayerId,"PowerupPool");
 		}
 		

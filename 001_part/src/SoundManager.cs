@@ -603,7 +603,7 @@ public class SoundManager : MonoBehaviour
 	{
 		// The race intro is queued only in time trial, and not when this end event follows a
 		// win/lose sound.
-		if ( ( mPlayingWinLose == false ) && ( GameManager.pGameMode == GameModes.GM_TIME_TRIAL ) )
+		if ( ( mPlayingWinLose == false ) && ( GameManager.pGameMode == GameModes.TIMEATTACK ) )
 		{
 			if ( _RaceIntroVOs != null && _RaceIntroVOs.Length > 0 )
 			{

@@ -19,7 +19,7 @@ public class SpinKart : MonoBehaviour {
 					lPhysCar.HitWithObstacle(true);
 					
 					// Play the spin sound for the player's kart
-					if (SoundManager.pInstance != null && lPhysCar.pType == KartType.USER) {
+					if (SoundManager.pInstance != null && lPhysCar.pType == Vehicle.Type.USER) {
 						SoundManager.pInstance.PlayGameplaySound(SoundType.REVERSER, lPhysCar.pPlayerId);
 					}
 				}

@@ -142,7 +142,7 @@ public class SplineJump : MonoBehaviour {
 			mCarInfo[i].mPhysCar.pDistanceCovered += 5f * Time.deltaTime;
 			
 			if (lEnd) {
-				if (mCarInfo[i].mPhysCar.pType == KartType.USER && SoundManager.pInstance != null) {
+				if (mCarInfo[i].mPhysCar.pType == Vehicle.Type.USER && SoundManager.pInstance != null) {
 					SoundManager.pInstance.PlayGameplaySound(SoundType.KART_SPLINE_JUMP, mCarInfo[i].mPhysCar.pPlayerId);
 				}
 				// Set Animation Speed

@@ -24,7 +24,7 @@ public class Teleport : MonoBehaviour {
 						lTransform.rotation = _TeleportToTransform.rotation;
 					}
 					// The sound plays for user karts whichever transform was moved.
-					if (SoundManager.pInstance != null && lPhysCar.pType == KartType.USER) {
+					if (SoundManager.pInstance != null && lPhysCar.pType == Vehicle.Type.USER) {
 						SoundManager.pInstance.PlayGameplaySound(SoundType.TELEPORT_GO, lPhysCar.pPlayerId);
 					}
 				}

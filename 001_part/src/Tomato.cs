@@ -43,7 +43,7 @@ public class Tomato : Powerup {
 		if (tomatoSplat != null) {
 			Done();
 			tomatoSplat.Activate(karts, _Duration, mPrefab, _FadeoutStartDelay);
-			if (SoundManager.pInstance != null && pPhysCar.pType == PhysCar.CarType.LOCAL_HUMAN) {
+			if (SoundManager.pInstance != null && pPhysCar.pType == Vehicle.Type.USER) {
 				SoundManager.pInstance.PlayPowerupFeedback(true);
 			}
 		} else {

@@ -167,7 +167,7 @@ public class TomatoSplat : MonoBehaviour
                 GameUtilities.SetLayerRecursively(mSplats[i].gameObject, car.pThisPlayerOnlyMask);
 
                 // play powerup sound
-                if (SoundManager.pInstance != null && car != null && car.pType == PlayerType.HUMAN)
+                if (SoundManager.pInstance != null && car != null && car.pType == Vehicle.Type.USER)
                 {
                     SoundManager.pInstance.PlayPowerupSound(PowerupType.TOMATO, car.pPlayerId, 0, false);
                     SoundManager.pInstance.PlayPowerupFeedback(false);

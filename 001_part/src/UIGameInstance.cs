@@ -191,7 +191,7 @@ public class  UiGameInstance : UiInterface
 	{
 		// Only the collection and challenge modes move the race time. This runs once inside
 		// GetReferences, so the 50 pixel upward shift is never applied twice.
-		if(GameManager.pGameMode != GameModes.COLLECTION && GameManager.pGameMode != GameModes.CHALLENGE)
+		if(GameManager.pGameMode != GameModes.COLLECTION_RACE && GameManager.pGameMode != GameModes.TIMEATTACK)
 			return;
 
 		Vector2 pos = mRaceTime.GetPosition();
@@ -356,7 +356,7 @@ public class  UiGameInstance : UiInterface
 
 		// Challenge mode always shows the checkpoint flag and hides the lap counter, whatever
 		// value is passed for lap.
-		if(GameManager.pGameMode == GameModes.CHALLENGE)
+		if(GameManager.pGameMode == GameModes.TIMEATTACK)
 		{
 			mCheckeredFlag.SetVisibility(true);
 			mLapCount.SetVisibility(false);
@@ -365,7 +365,7 @@ public class  UiGameInstance : UiInterface
 		
 		if(mMedals != null)
 		{
-			mMedals.SetVisibility(GameManager.pGameMode == GameModes.CHALLENGE || GameManager.pGameMode == GameModes.COLLECTION);
+			mMedals.SetVisibility(GameManager.pGameMode == GameModes.TIMEATTACK || GameManager.pGameMode == GameModes.COLLECTION_RACE);
 		}
 		
 		if(mBoostParent != null)

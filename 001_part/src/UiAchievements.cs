@@ -13,7 +13,7 @@ public class UiAchievements : UiInterface
     UiItem mBkgUnlockedStarAndStatuette = null;
     Characters mUnlockedCharacter = Characters.END;
     KartType mUnlockedKart = KartType.END;
-    Medal mMedalAwarded = Medal.END;
+    Medal mMedalAwarded = Medal.NONE;
     UiItem[] mAButtons = new UiItem[2];
 
     /// <summary>
@@ -99,13 +99,13 @@ public class UiAchievements : UiInterface
         {
             GetReferences();
         }
-        // Medal.END means no medal was awarded, so the whole sequence is skipped and only the
+        // Medal.NONE means no medal was awarded, so the whole sequence is skipped and only the
         // closing screen is reached.
         mState = State.STAR_UNLOCKED;
         mMedalAwarded = mdl;
 
         // If it is warm up medal, then not to show award screen
-        if (mMedalAwarded == Medal.END) 
+        if (mMedalAwarded == Medal.NONE) 
         {
             mState = State.NONE;
         }
@@ -191,7 +191,7 @@ public class UiAchievements : UiInterface
         {
             // VS ends on the end-game menu; other modes go through ShowResultsScreen, which only
             // opens the result screen outside GP.
-            if (GameManager.pGameMode == GameModes.VS)
+            if (GameManager.pGameMode == GameModes.GRAND_PRIX)
             {
                 enabled = false;
                 WiiCursorManager.pShowCursor = true;
@@ -206,7 +206,7 @@ public class UiAchievements : UiInterface
     void ShowResultsScreen()
     {
         enabled = false;
-        if (GameManager.pGameMode != GameModes.GP)
+        if (GameManager.pGameMode != GameModes.GRAND_PRIX)
         {
             UiResultScreen ui = (UiResultScreen)GameManager.pUiGameInstanceObject.GetComponent(typeof(UiResultScreen));
             ui.enabled = true;
@@ -310,23 +310,23 @@ public class UiAchievements : UiInterface
             // the index order must match the child order of BkgUnlockedKarts.
             GameUtilities.SetChildrenVisibility(mBkgUnlockedKarts, false);
             mBkgUnlockedKarts.SetVisibility(true);
-            if (mUnlockedKart == KartType.MEDIC_KART)
+            if (mUnlockedKart == KartType.P9000)
             {
                 mBkgUnlockedKarts.FindChildItemAt(0).SetVisibility(true);
             }
-            else if (mUnlockedKart == KartType.LEAF_KART)
+            else if (mUnlockedKart == KartType.ELIMINATOR)
             {
                 mBkgUnlockedKarts.FindChildItemAt(1).SetVisibility(true);
             }
-            else if (mUnlockedKart == KartType.WHITE_KART)
+            else if (mUnlockedKart == KartType.DT500)
             {
                 mBkgUnlockedKarts.FindChildItemAt(2).SetVisibility(true);
             }
-            else if (mUnlockedKart == KartType.SHADOW_KART)
+            else if (mUnlockedKart == KartType.TOMAHAWK)
             {
                 mBkgUnlockedKarts.FindChildItemAt(3).SetVisibility(true);
             }
-            else if (mUnlockedKart == KartType.BLUE_KART)
+            else if (mUnlockedKart == KartType.TM1000)
             {
                 mBkgUnlockedKarts.FindChildItemAt(4).SetVisibility(true);
             }

@@ -280,7 +280,7 @@ public class UiCareerAchievements : UiTabButton
 		}
 		else if (achievement == Achievements.CJ_STATUETTE)
 		{
-			return Characters.RUBY;
+			return Characters.CJ;
 		}
 		else if (achievement == Achievements.HOPS_STATUETTE)
 		{
@@ -296,6 +296,6 @@ public class UiCareerAchievements : UiTabButton
 		}
 
 		// Default
-		return Characters.NONE;
+		return Characters.END;
 	}
 }

@@ -366,24 +366,24 @@ public class UiCharacters : UiTabButton
         {
             switch (allCharacters)
             {
-                case Characters.TUX:
+                case Characters.DARK_KNIGHT:
                     inItem = FindItem(mLockedCharacterNames[0]);
                     inIndex = 0;
                     break;
 
-                case Characters.ANTON:
+                case Characters.DINO:
                     inItem = FindItem(mLockedCharacterNames[1]);
                     inIndex = 1;
                     break;
-                case Characters.WOODY:
+                case Characters.JACK:
                     inItem = FindItem(mLockedCharacterNames[2]);
                     inIndex = 2;
                     break;
-                case Characters.CHARLIE:
+                case Characters.MUMMY:
                     inItem = FindItem(mLockedCharacterNames[3]);
                     inIndex = 3;
                     break;
-                case Characters.AXEL:
+                case Characters.NINJA:
                     inItem = FindItem(mLockedCharacterNames[4]);
                     inIndex = 4;
                     break;

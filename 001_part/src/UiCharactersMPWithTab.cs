@@ -875,27 +875,27 @@ public class UiCharactersMPWithTab : UiInterface
         {
             switch (lCharacter)
             {
-                case Characters.Koopa:
+                case Characters.DARK_KNIGHT:
                     lItem = FindItem(lUiCharacter.mLockedCharacterNames[0]);
                     lIndex = 0;
                     break;
 
-                case Characters.Yoshi:
+                case Characters.DINO:
                     lItem = FindItem(lUiCharacter.mLockedCharacterNames[1]);
                     lIndex = 1;
                     break;
 
-                case Characters.Luigi:
+                case Characters.JACK:
                     lItem = FindItem(lUiCharacter.mLockedCharacterNames[2]);
                     lIndex = 2;
                     break;
 
-                case Characters.Pauline:
+                case Characters.MUMMY:
                     lItem = FindItem(lUiCharacter.mLockedCharacterNames[3]);
                     lIndex = 3;
                     break;
 
-                case Characters.Toad:
+                case Characters.NINJA:
                     lItem = FindItem(lUiCharacter.mLockedCharacterNames[4]);
                     lIndex = 4;
                     break;

@@ -44,9 +44,9 @@ public class UiCrazyKartsCredits : UiCredits
 	    // Only allow a player to exit the screen once the movie has finished
         if (UiGenericDB.pInstance.enabled == false && 
             WiiInputControl.WiiCheckForButtonDown(
-            (uint)WiiButton.Minus | (uint)WiiButton.Plus | (uint)WiiButton.B | (uint)WiiButton.Up | (uint)WiiButton.Down | (uint)WiiButton.Left | (uint)WiiButton.Right,
-            (uint)WiiButton.Minus | (uint)WiiButton.Plus | (uint)WiiButton.One | (uint)WiiButton.Two | (uint)WiiButton.B | (uint)WiiButton.Up | (uint)WiiButton.Down | (uint)WiiButton.Left | (uint)WiiButton.Right,
-            (uint)WiiButton.Minus | (uint)WiiButton.Left | (uint)WiiButton.Up,
+            0, WiiButton.Minus | WiiButton.Plus | WiiButton.B | WiiButton.Up | WiiButton.Down | WiiButton.Left | WiiButton.Right,
+            WiiButton.Minus | WiiButton.Plus | WiiButton.One | WiiButton.Two | WiiButton.B | WiiButton.Up | WiiButton.Down | WiiButton.Left | WiiButton.Right,
+            WiiButton.Minus | WiiButton.Left | WiiButton.Up,
                 KeyCode.B) && mCloseButton != null)
         {
             // Closing goes through the normal click path so the close button behaves the same as

@@ -78,8 +78,8 @@ public class UiDifficulty : UiScrollButtons
 		if (mIsError)
 		{
             if (WiiInputControl.WiiCheckForButtonDown(
-			    (uint)WiiButton.B,
-			    (uint)WiiButton.B | (uint)WiiButton.Minus | (uint)WiiButton.Left | (uint)WiiButton.Up,
+			    0, WiiButton.B,
+			    WiiButton.B | WiiButton.Minus | WiiButton.Left | WiiButton.Up,
 			    KeyCode.B))
 			{
 				ProcessClicked(FindItem(ButtonConfig.BTN_BACK));
@@ -163,7 +163,7 @@ public class UiDifficulty : UiScrollButtons
 
         // In grand prix mode this screen is handed to the grand prix screen as the one to return
         // to; otherwise the world map comes next.
-        if (GameManager.pGameMode == GameModes.GrandPrix)
+        if (GameManager.pGameMode == GameModes.GRAND_PRIX)
         {
             if (mGrandPrix != null)
             {

@@ -22,7 +22,7 @@ public class UiEndGame : UiTabButton
         base.OnEnable();
 
         // adjust the position of the buttons depending on the mode we are in (vs or single)
-        if (GameManager.pGameMode == GameModes.GP)
+        if (GameManager.pGameMode == GameModes.GRAND_PRIX)
         {
             SetPosition(0.0f, 0.0f);
         }
@@ -49,7 +49,7 @@ public class UiEndGame : UiTabButton
         //Turn them all off first.
         mNextRaceBtn.SetVisibility(false);
 
-        if (GameManager.pGameMode == GameModes.GP)
+        if (GameManager.pGameMode == GameModes.GRAND_PRIX)
         {
             int nextLevel = UiGrandPrix.pGrandPrixIdx;
 
@@ -82,7 +82,7 @@ public class UiEndGame : UiTabButton
         mItemName = inItem.GetName();
         if (mItemName == "BtnRetry" || mItemName == "BtnRetryGP")
         {
-            if (GameManager.pGameMode != GameModes.GP)//Not GP Mode
+            if (GameManager.pGameMode != GameModes.GRAND_PRIX)//Not GP Mode
             {
                 GameManager.pInstance.StartGame();
                 GameManager.pLevelManager.RestartLevel();

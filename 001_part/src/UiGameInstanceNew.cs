@@ -297,7 +297,7 @@ public class UiGameInstanceNew : MonoBehaviour
 
         SetCoins("00");
 
-        if (GameManager.pGameMode == GameModes.MULTI_HOTPOTATO || GameManager.pGameMode == GameModes.MULTI_RACE)
+        if (GameManager.pGameMode == GameModes.COLLECTION_RACE || GameManager.pGameMode == GameModes.TIMEATTACK)
         {
             // find the label bkg object and align it
             TimerPosition();
@@ -651,7 +651,7 @@ public class UiGameInstanceNew : MonoBehaviour
         
         // Race mode swaps the lap counter for the checkpoint flag; this needs the "BkgFlag" item,
         // since a -1 index throws.
-        if (GameManager.pGameMode == GameModes.MULTI_RACE)
+        if (GameManager.pGameMode == GameModes.TIMEATTACK)
         {
             _Items[mFlagID]._IsVisible = true;
             mLap._IsVisible = false;
@@ -661,8 +661,8 @@ public class UiGameInstanceNew : MonoBehaviour
 
          if (mMedals != null)
          {
-             mMedals._IsVisible = (GameManager.pGameMode == GameModes.MULTI_RACE ||
-                GameManager.pGameMode == GameModes.MULTI_HOTPOTATO);
+             mMedals._IsVisible = (GameManager.pGameMode == GameModes.TIMEATTACK ||
+                GameManager.pGameMode == GameModes.COLLECTION_RACE);
 
          }
 
@@ -1067,9 +1067,9 @@ public class UiGameInstanceNew : MonoBehaviour
 
     public void UpdateMedal(Medal medal, int count)
     {
-        // Counts of zero or less and STAR medals leave the display unchanged; the medal enum value
+        // Counts of zero or less and NONE medals leave the display unchanged; the medal enum value
         // is used directly as the texture index.
-        if (count > 0 && medal != Medal.STAR && mMedals != null)
+        if (count > 0 && medal != Medal.NONE && mMedals != null)
         {
             mMedals.mTexIndex = (int)medal;
             mMedals._Text = count + " for ";

@@ -16,7 +16,7 @@ public class UiGameMenu : UiInterface
     /// <summary>
 	/// Indicates the menu screen currently in play.
 	/// </summary>
-	private static PersistInt mMenuScreen = new PersistInt("Fu_mMenuScreen", (int)MenuScreen.MAIN_MENU_MODE);
+	private static PersistInt mMenuScreen = new PersistInt("Fu_mMenuScreen", (int)MenuScreen.NONE);
     #endregion
 
     /// <summary>
@@ -69,7 +69,7 @@ public class UiGameMenu : UiInterface
 
         // Disables itself only once the Wii manager has loaded and its state is no longer
         // AvailableController.
-        if (mWaitingState && WiiManager.pIsLoaded && WiiManager.pWiiState != WiiState.AvailableController)
+        if (mWaitingState && WiiManager.pIsLoaded && WiiManager.pWiiState != WiiState.READY)
         {
             enabled = false;
             mWaitingState = false;

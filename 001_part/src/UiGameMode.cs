@@ -66,27 +66,27 @@ public class UiGameMode : UiScrollButtons
 
 		if (buttonClicked == "BtnSingleRace")
 		{
-            GameManager.pGameMode = GameModes.Race;
+            GameManager.pGameMode = GameModes.SINGLERACE;
 			MoveToNextScreen();
 		}
 		else if (buttonClicked == "BtnTimeAttack")
 		{
-            GameManager.pGameMode = GameModes.TimeAttack;
+            GameManager.pGameMode = GameModes.TIMEATTACK;
 			MoveToNextScreen();
 		}
         else if (buttonClicked == "BtnSurvival")
 		{
-            GameManager.pGameMode = GameModes.Survival;
+            GameManager.pGameMode = GameModes.SURVIVAL;
 			MoveToNextScreen();
 		}
         else if (buttonClicked == "BtnCollection")
         {
-            GameManager.pGameMode = GameModes.Collection;
+            GameManager.pGameMode = GameModes.COLLECTION_RACE;
             MoveToNextScreen();
         }
         else if (buttonClicked == "BtnGrandPrix")
         {
-            GameManager.pGameMode = GameModes.GrandPrix;
+            GameManager.pGameMode = GameModes.GRAND_PRIX;
             MoveToNextScreen();
         }
 		else if (buttonClicked == "BtnBack")

@@ -214,15 +214,15 @@ public class UiGrandPrix : UiScrollButtons
             // example, Second shows child 1 and hides 0, 2 and 3.
             for (int index = 0; index < 4; index++)
             {
-                if (inMedalPlace == Medal.First && index == 0)
+                if (inMedalPlace == Medal.GOLD && index == 0)
                 {
                     inPlaceText.FindChildItemAt(0).SetVisibility(true);
                 }
-                else if (inMedalPlace == Medal.Second && index == 1)
+                else if (inMedalPlace == Medal.SILVER && index == 1)
                 {
                     inPlaceText.FindChildItemAt(1).SetVisibility(true);
                 }
-                else if (inMedalPlace == Medal.Third && index == 2)
+                else if (inMedalPlace == Medal.BRONZE && index == 2)
                 {
                     inPlaceText.FindChildItemAt(2).SetVisibility(true);
                 }
@@ -234,7 +234,7 @@ public class UiGrandPrix : UiScrollButtons
 
             // Fourth is handled after the loop because the loop's else branch has already hidden
             // child 3.
-            if (inMedalPlace == Medal.Fourth)
+            if (inMedalPlace == Medal.NONE)
             {
                 inPlaceText.FindChildItemAt(3).SetVisibility(true);
             }
@@ -340,9 +340,9 @@ public class UiGrandPrix : UiScrollButtons
         CheckControllerType();
 
         if (mIsError && WiiInputControl.WiiCheckForButtonDown(
-            (uint)WiiButton.Minus | (uint)WiiButton.Plus | (uint)WiiButton.B | (uint)WiiButton.Up | (uint)WiiButton.Down | (uint)WiiButton.Left | (uint)WiiButton.Right,
-            (uint)WiiButton.Minus | (uint)WiiButton.Plus | (uint)WiiButton.One | (uint)WiiButton.Two | (uint)WiiButton.B | (uint)WiiButton.Up | (uint)WiiButton.Down | (uint)WiiButton.Left | (uint)WiiButton.Right,
-            (uint)WiiButton.Minus | (uint)WiiButton.Up | (uint)WiiButton.Left,
+            0, WiiButton.Minus | WiiButton.Plus | WiiButton.B | WiiButton.Up | WiiButton.Down | WiiButton.Left | WiiButton.Right,
+            WiiButton.Minus | WiiButton.Plus | WiiButton.One | WiiButton.Two | WiiButton.B | WiiButton.Up | WiiButton.Down | WiiButton.Left | WiiButton.Right,
+            WiiButton.Minus | WiiButton.Up | WiiButton.Left,
             KeyCode.B))
         {
             ProcessClicked(FindItem(ButtonConfig.BTN_BACK));

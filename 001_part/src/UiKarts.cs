@@ -644,11 +644,11 @@ public class UiKarts : UiTabButton
         {
             switch (kCycle)
             {
-                case KartType.Boomerang: kartItem = FindItem(mLockedKartNames[0]); kartIndex = 0; break;
-                case KartType.Force3:    kartItem = FindItem(mLockedKartNames[1]); kartIndex = 1; break;
-                case KartType.Thunder:   kartItem = FindItem(mLockedKartNames[2]); kartIndex = 2; break;
-                case KartType.Tiger:     kartItem = FindItem(mLockedKartNames[3]); kartIndex = 3; break;
-                case KartType.Zoom:      kartItem = FindItem(mLockedKartNames[4]); kartIndex = 4; break;
+                case KartType.P9000:      kartItem = FindItem(mLockedKartNames[0]); kartIndex = 0; break;
+                case KartType.ELIMINATOR: kartItem = FindItem(mLockedKartNames[1]); kartIndex = 1; break;
+                case KartType.DT500:      kartItem = FindItem(mLockedKartNames[2]); kartIndex = 2; break;
+                case KartType.TOMAHAWK:   kartItem = FindItem(mLockedKartNames[3]); kartIndex = 3; break;
+                case KartType.TM1000:     kartItem = FindItem(mLockedKartNames[4]); kartIndex = 4; break;
                 default:                 kartIndex = 5; break;
             }
 

@@ -216,11 +216,11 @@ public class UiKartsMP : UiInterface
 		switch(nextKartId)
 		{
 		//Locked Karts
-		case(int)KartType.Car_New_Speedster :
-		case(int)KartType.Choo_Choo_Charles :
-		case(int)KartType.Peanut_Butter_Jelly_Time :
-		case(int)KartType.Silver_Surfer :
-		case(int)KartType.Sol_Badguy :
+		case(int)KartType.P9000 :
+		case(int)KartType.ELIMINATOR :
+		case(int)KartType.DT500 :
+		case(int)KartType.TOMAHAWK :
+		case(int)KartType.TM1000 :
 		{
 			// CharacterIsLocked(KartType) returns true when the kart is in the unlocked list, so
 			// this branch is the one for a kart that is not unlocked.
@@ -481,17 +481,17 @@ public class UiKartsMP : UiInterface
 	/// </summary>
 	int CalculateNextKartId(int inIdx, int inDirection)
 	{
-		// Wraps both ways: going past the last kart returns to Car_Scooby_Doo, going below it
-		// jumps to Max - 1.
+		// Wraps both ways: going past the last kart returns to WOOD_CUTTER, going below it
+		// jumps to END - 1.
 		int lNextKart = mSelectedKartIdx[inIdx] + inDirection;
 		
-		if(lNextKart >= (int)KartType.Max)
+		if(lNextKart >= (int)KartType.END)
 		{
-			lNextKart = (int)(KartType.Car_Scooby_Doo);
+			lNextKart = (int)(KartType.WOOD_CUTTER);
 		}
-		else if(lNextKart < (int)(KartType.Car_Scooby_Doo))
+		else if(lNextKart < (int)(KartType.WOOD_CUTTER))
 		{
-			lNextKart = (int)KartType.Max - 1;
+			lNextKart = (int)KartType.END - 1;
 		}
 		
 		// With direction 0 the current kart is kept even when it matches another player's index.
@@ -505,13 +505,13 @@ public class UiKartsMP : UiInterface
 				{
 					lNextKart += inDirection;
 					
-					if(lNextKart >= (int)KartType.Max)
+					if(lNextKart >= (int)KartType.END)
 					{
-						lNextKart = (int)(KartType.Car_Scooby_Doo);
+						lNextKart = (int)(KartType.WOOD_CUTTER);
 					}
-					else if(lNextKart < (int)(KartType.Car_Scooby_Doo))
+					else if(lNextKart < (int)(KartType.WOOD_CUTTER))
 					{
-						lNextKart = (int)KartType.Max - 1;
+						lNextKart = (int)KartType.END - 1;
 					}
 					// Setting i to -1 restarts the scan after each step, so the result is free for
 					// every player; this ends only if some kart is free.

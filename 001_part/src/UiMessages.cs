@@ -41,8 +41,8 @@ public class UiMessages : UiInterface
 		if (mTxtObjectives == null)
 		{
 			//Buttons
-			mAButtons[(int)WiiInputControl.Inputs.eRemote] = FindItem("BtnRemoteA");
-			mAButtons[(int)WiiInputControl.Inputs.eClassic] = FindItem("BtnClassicA");
+			mAButtons[0] = FindItem("BtnRemoteA");
+			mAButtons[1] = FindItem("BtnClassicA");
 
 			//--mTxtObjectives
 			UiItem bkgMessage = FindItem("BkgMessages");
@@ -87,7 +87,7 @@ public class UiMessages : UiInterface
 			return;
 
 		// Shows the A prompt that matches the active controller.
-		WiiInputControl.ShowCorrectItem(0, mAButtons[(int)WiiInputControl.Inputs.eRemote], mAButtons[(int)WiiInputControl.Inputs.eClassic]);
+		WiiInputControl.ShowCorrectItem(0, mAButtons[0], mAButtons[1]);
 		if (enabled)
 		{
 			//-------remote A button pressed

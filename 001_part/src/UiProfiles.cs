@@ -23,7 +23,7 @@ public class UiProfiles : UiScrollButtons
 
         // On return from a game the profile screen stays disabled and control goes to the main
         // menu or the matching game-mode screen.
-        if (UiGameMenu.pMenuScreen != MenuScreen.None)//Back from game mode
+        if (UiGameMenu.pMenuScreen != MenuScreen.NONE)//Back from game mode
         {
             if (mCharacterPlane == null)
             {

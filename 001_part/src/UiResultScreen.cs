@@ -226,8 +226,8 @@ public class UiResultScreen : UiInterface
                     mTxtHeader.SetText("Grand Prix Results - " + UiGrandPrix.pGrandPrixIdx + " of " + UiGrandPrix.mGrandPrixTheme.Length);
 
                 break;
-            case GameModes.SINGLE_RACE: 
-            case GameModes.TRACK_TIMING:
+            case GameModes.SINGLERACE: 
+            case GameModes.TIMEATTACK:
                 mTxtHeader.SetText("Single Race Results :");
                 comparer.pComparisonMethod = PhysCarComparer.ComparisonMethod.RACE_TIME;
                 mHdrTxtColumn4.SetVisibility(false);
@@ -235,7 +235,7 @@ public class UiResultScreen : UiInterface
                 for (int i = 1; i < mUiItems.Length; i++)
                     mUiItems[i].SetVisibility(false);
                 break;
-            case GameModes.KNOCKOUT_RACE:
+            case GameModes.SURVIVAL:
                 mTxtHeader.SetText("Knock Out Results :");
                 comparer.pComparisonMethod = PhysCarComparer.ComparisonMethod.POSITION;
                 mHdrTxtColumn4.SetVisibility(false);
@@ -265,12 +265,12 @@ public class UiResultScreen : UiInterface
             carIcon.SetText("");
             txtName.SetText(mPhysCars[i].name);
 
-            if (GameManager.pGameMode == GameModes.SINGLE_RACE)
+            if (GameManager.pGameMode == GameModes.SINGLERACE)
             {
                 txtPoints.SetVisibility(false);
                 txtScore.SetText(GameUtilities.TimeFormat(mPhysCars[i].pRaceTime));
             }
-            else if (GameManager.pGameMode == GameModes.KNOCKOUT_RACE)
+            else if (GameManager.pGameMode == GameModes.SURVIVAL)
             {
                 bool bEliminated = mPhysCars[i].pIsEliminated;
                 txtPoints.SetText(bEliminated ? "Eliminated" : "");

@@ -77,14 +77,14 @@ public partial class UiScores : UiInterface
 		
 					for (int i = 0; i < mPhysCars.Count; ++i)
 					{
-						if (mPhysCars[i].pType == PhysCarTypes.PLAYER)
+						if (mPhysCars[i].pType == Vehicle.Type.USER)
 						{					
 							physCar = mPhysCars[i];
 							// Used for every mode except grand prix, where it is replaced below.
 							mMedalAwarded = GetMedal(physCar);
 							
 							//Display appropriate info
-							if (GameManager.pGameMode == GameModes.SINGLE_RACE)
+							if (GameManager.pGameMode == GameModes.SINGLERACE)
 							{
 								if (mMedalAwarded == Medal.NONE)
 								{
@@ -121,7 +121,7 @@ public partial class UiScores : UiInterface
                                     
                                 }
                             }
-                            else if (GameManager.pGameMode == GameModes.KNOCKOUT_RACE)
+                            else if (GameManager.pGameMode == GameModes.SURVIVAL)
 							{
 								if (mMedalAwarded == Medal.NONE)
 								{
@@ -136,7 +136,7 @@ public partial class UiScores : UiInterface
 							{
 								txtMessage.SetText("You have collected " + physCar.pCoinsCollected + " " + GameManager.GetCurrentCollectibleItemName(physCar.pCoinsCollected) + ".");
 							}
-							else if (GameManager.pGameMode == GameModes.TRACK_TIMING)
+							else if (GameManager.pGameMode == GameModes.TIMEATTACK)
 							{
 								if (physCar.pNumCheckPointsReached == 1)
 									txtMessage.SetText("You passed through " + physCar.pNumCheckPointsReached + " checkpoint.");
@@ -156,7 +156,7 @@ public partial class UiScores : UiInterface
 
 							// Collection races and time trials play a separate no-medal line
 							// before the loss sting. The other modes only use PlayWinLose.
-							if (GameManager.pGameMode == GameModes.COLLECTION_RACE || GameManager.pGameMode == GameModes.TRACK_TIMING)
+							if (GameManager.pGameMode == GameModes.COLLECTION_RACE || GameManager.pGameMode == GameModes.TIMEATTACK)
 							{
 								if (mMedalAwarded == Medal.NONE)
 									PlayNoMedalVO();
@@ -245,7 +245,7 @@ public partial class UiScores : UiInterface
 			
 			return Medal.NONE;
 		}
-		else if(GameManager.pGameMode == GameModes.TRACK_TIMING)
+		else if(GameManager.pGameMode == GameModes.TIMEATTACK)
 		{
 			score = physCar.pNumCheckPointsReached;
 			
@@ -299,7 +299,7 @@ public partial class UiScores : UiInterface
         {
             physCar = car;
 
-            if (physCar.pType != PhysCarTypes.PLAYER)
+            if (physCar.pType != Vehicle.Type.USER)
                 continue;
 
             physCar.pUiGameInstance.ShowEliminatedMessage(false);
@@ -348,7 +348,7 @@ public partial class UiScores : UiInterface
         int index = -1;
         for (int i = 0; i < mPhysCars.Count; i++)
         {
-            if (mPhysCars[i].pType == PhysCarTypes.PLAYER)
+            if (mPhysCars[i].pType == Vehicle.Type.USER)
             {
                 index = i;
                 break;

@@ -90,7 +90,7 @@ public class UiTrackSelection : UiScrollButtons
             }
             // Child 3 is hidden in the loop above, so the participant marker has to be turned back
             // on here.
-            if (bestMedal == Medal.PARTICPANT)
+            if (bestMedal == Medal.NONE)
             {
                 bestResult.FindChildItemAt(3).SetVisibility(true);
             }
@@ -225,7 +225,7 @@ public class UiTrackSelection : UiScrollButtons
         {
             mCurrentAnimIdx = 1;
         }
-        else if (GameManager.pSelectedTheme == Themes.ADVENTURE_ALLEY)
+        else if (GameManager.pSelectedTheme == Themes.PREHISTORIC)
         {
             mCurrentAnimIdx = 2;
         }

@@ -54,7 +54,7 @@ public class UiTransition : MonoBehaviour
                 channel.pAudioSource.maxVolume = 0.5f;
             }
 
-            if (GameManager.pGameMode == GameModes.TRACK_TIMING)
+            if (GameManager.pGameMode == GameModes.TIMEATTACK)
             {
                 SoundManager.pInstance.PlayGameplaySoundLooped(SoundType.PRE_RACE_SINGLE, (uint)1);
             }

@@ -69,7 +69,7 @@ public class UiWorldMap : UiScrollButtons
         }
         else if (name == "BtnAdventureAlley")
         {
-            SetTheme(Themes.ADVENTURE_ALLEY);
+            SetTheme(Themes.PREHISTORIC);
         }
         else if (name == "BtnScuba")
         {
@@ -78,9 +78,9 @@ public class UiWorldMap : UiScrollButtons
 
         else if (name == "BtnBack")
         {
-            // The theme goes back to SELECTTHEMES so the next screens don't use a theme from an
+            // The theme goes back to END so the next screens don't use a theme from an
             // earlier visit.
-            GameManager.pSelectedTheme = Themes.SELECTTHEMES;      // reset selected theme
+            GameManager.pSelectedTheme = Themes.END;      // reset selected theme
             this.enabled = false;
             Show(false);
 

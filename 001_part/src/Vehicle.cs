@@ -195,9 +195,9 @@ public class Vehicle : MonoBehaviour
 
 	protected CarController mCarController;
 
-	protected KartType mKartType = KartType.MAX;
+	protected KartType mKartType = KartType.END;
 
-	protected Characters mCharacter = Characters.MAX;
+	protected Characters mCharacter = Characters.END;
 
 	protected Pet mPet;
 
@@ -742,7 +742,7 @@ public class Vehicle : MonoBehaviour
 			return;
 		}
 		// In coin challenge, laps are not counted. That mode ends by reaching the gold coin score.
-		if (GameManager.pGameMode == GameModes.COIN_CHALLENGE)
+		if (GameManager.pGameMode == GameModes.COLLECTION_RACE)
 		{
 			return;
 		}
@@ -758,7 +758,7 @@ public class Vehicle : MonoBehaviour
 			}
 		}
 		this.mLapsCompleted++;
-		if (GameManager.pGameMode == GameModes.TIME_CHALLENGE && GameManager.pInstance != null)
+		if (GameManager.pGameMode == GameModes.SURVIVAL && GameManager.pInstance != null)
 		{
 			GameManager.pLevelManager.OnLapComplete();
 		}
@@ -798,7 +798,7 @@ public class Vehicle : MonoBehaviour
 		}
 		// Lap time is reset only after it has been shown.
 		this.mLapTime = 0f;
-		if (this.mUiGameInstance != null && GameManager.pGameMode != GameModes.CHECK_POST_CHALLENGE)
+		if (this.mUiGameInstance != null && GameManager.pGameMode != GameModes.TIMEATTACK)
 		{
 			this.mUiGameInstance.SetLap(this.mLapsCompleted + "/" + LevelManager.pNumLaps);
 		}
@@ -810,10 +810,10 @@ public class Vehicle : MonoBehaviour
 		{
 			return;
 		}
-		if (type == ObPickups.Type.COLLECTIBLE)
+		if (type == ObPickups.Type.JSCOIN)
 		{
 			this.pCoinsCollected++;
-			if (GameManager.pGameMode == GameModes.COIN_CHALLENGE)
+			if (GameManager.pGameMode == GameModes.COLLECTION_RACE)
 			{
 				if (this.mUiGameInstance != null)
 				{
@@ -822,7 +822,7 @@ public class Vehicle : MonoBehaviour
 					// for, and GOLD stays GOLD. For example, with 12 coins and a silver target of
 					// 15, the HUD shows SILVER with 3 to go. The count can reach zero or below
 					// once gold is met.
-					if (medal == Medal.NO_MEDEL)
+					if (medal == Medal.NONE)
 					{
 						medal = Medal.BRONZE;
 					}
@@ -863,7 +863,7 @@ public class Vehicle : MonoBehaviour
 					this.mUiGameInstance.ShowRandomPowerupAnim(true, false);
 					// For the user, the powerup is added 2 seconds later, after the random-powerup
 					// animation. AI karts get it at once, ranked by current position.
-					Scheduler.pInstance.Schedule(2f, new Scheduler.Delegate(this.OnPickupPowerup), 1);
+					Scheduler.pInstance.Schedule(2f, new FUNC0(this.OnPickupPowerup), 1);
 				}
 				else
 				{
@@ -991,11 +991,11 @@ public class Vehicle : MonoBehaviour
 			GameModes pGameMode = GameManager.pGameMode;
 			switch (pGameMode)
 			{
-			case GameModes.CHECK_POST_CHALLENGE:
+			case GameModes.TIMEATTACK:
 				this.mUiGameInstance.SetCheckPost(this.mNumCheckPointsReached + "/" + GameManager.pLevelManager.pNumCheckPosts);
 				break;
-			case GameModes.RACE:
-			case GameModes.TIME_CHALLENGE:
+			case GameModes.SINGLERACE:
+			case GameModes.SURVIVAL:
 			case GameModes.GRAND_PRIX:
 				this.mUiGameInstance.SetLap(this.mLapsCompleted + "/" + LevelManager.pNumLaps);
 				break;
@@ -1003,7 +1003,7 @@ public class Vehicle : MonoBehaviour
 		}
 		if (ParticleManager.pInstance != null && this.pType == Vehicle.Type.USER)
 		{
-			ParticleManager.pInstance.PlayParticle(ParticleManager.ParticleFor.CONFETTI, Vector3.up * 5000f, (int)this.mPlayerId, 0f);
+			ParticleManager.pInstance.PlayParticle(ParticleManager.ParticleFor.CONFETTI, Vector3.up * 5000f, (int)this.mPlayerId, 0f, null);
 		}
 	}
 
@@ -1050,10 +1050,10 @@ public class Vehicle : MonoBehaviour
 			{
 				this.mNextExpectedCheckPoint -= numCheckPoints;
 			}
-			if (GameManager.pGameMode == GameModes.CHECK_POST_CHALLENGE && this.mUiGameInstance != null)
+			if (GameManager.pGameMode == GameModes.TIMEATTACK && this.mUiGameInstance != null)
 			{
 				Medal medal = UiScores.GetMedal(this);
-				if (medal == Medal.NO_MEDEL)
+				if (medal == Medal.NONE)
 				{
 					medal = Medal.BRONZE;
 				}
@@ -1263,7 +1263,7 @@ public class Vehicle : MonoBehaviour
 			Debug.LogError("OnWin");
 			if (ParticleManager.pInstance != null)
 			{
-				ParticleManager.pInstance.PlayParticle(ParticleManager.ParticleFor.CONFETTI, base.transform.position + Vector3.up * 5f, (int)this.mPlayerId, 60f);
+				ParticleManager.pInstance.PlayParticle(ParticleManager.ParticleFor.CONFETTI, base.transform.position + Vector3.up * 5f, (int)this.mPlayerId, 60f, null);
 			}
 			this.mCamera.pState = CarCamera.State.ORBIT;
 			// The int overload of Random.Range excludes the upper bound, so this picks 1..9, one
@@ -1602,7 +1602,7 @@ public class Vehicle : MonoBehaviour
 
 	public int GetGrandPrixPoints()
 	{
-		return (int)Vehicle.mGrandPrixAccumPoint[(int)this.pPlayerId];
+		return Vehicle.mGrandPrixAccumPoint[(int)this.pPlayerId].pValue;
 	}
 
 	public void SetGrandPrixPoints(int inPoints)
@@ -1680,9 +1680,9 @@ public class Vehicle : MonoBehaviour
 		}
 		// In the challenge modes, the result is win if any medal is earned, regardless of
 		// position.
-		if (GameManager.pGameMode == GameModes.CHECK_POST_CHALLENGE)
+		if (GameManager.pGameMode == GameModes.TIMEATTACK)
 		{
-			if (UiScores.GetMedal(this) != Medal.NO_MEDEL)
+			if (UiScores.GetMedal(this) != Medal.NONE)
 			{
 				this.OnWin();
 			}
@@ -1696,9 +1696,9 @@ public class Vehicle : MonoBehaviour
 				}
 			}
 		}
-		else if (GameManager.pGameMode == GameModes.COIN_CHALLENGE)
+		else if (GameManager.pGameMode == GameModes.COLLECTION_RACE)
 		{
-			if (UiScores.GetMedal(this) != Medal.NO_MEDEL)
+			if (UiScores.GetMedal(this) != Medal.NONE)
 			{
 				this.OnWin();
 			}

@@ -94,8 +94,8 @@ public class WhirlWind : Powerup {
 		
 		base.Use(obj);
 		
-		if (SoundManager.pInstance != null && mPhysCar != null && mPhysCar.pType == PhysCar.CarType.LOCAL_HUMAN) {
-			SoundManager.pInstance.PlayPowerupSound(PowerupType.WHIRL_WIND, mPhysCar.pPlayerId, SoundManager.PowerupClip.POWERUP_USE, true);
+		if (SoundManager.pInstance != null && mPhysCar != null && mPhysCar.pType == Vehicle.Type.USER) {
+			SoundManager.pInstance.PlayPowerupSound(PowerupType.WHIRL_WIND, mPhysCar.pPlayerId, 0, true);
 			SoundManager.pInstance.PlayPowerupFeedback(true);
 		}
 	}
@@ -113,7 +113,7 @@ public class WhirlWind : Powerup {
 		// Makes sure the kart's child objects are enabled again when the effect ends.
 		GameUtilities.EnableChildrenRecursively(mPhysCar.gameObject, true);
 		
-		if (mPhysCar.pType == PhysCar.CarType.LOCAL_HUMAN) {
+		if (mPhysCar.pType == Vehicle.Type.USER) {
 			SnChannel.StopPool("PowerupPool" + (mPhysCar.pPlayerId + 1));
 		}
 		
@@ -168,7 +168,7 @@ public class WhirlWind : Powerup {
 	private void SetPowerupThemeBasedSettings () {
 		Color color;
 		switch(GameManager.pSelectedTheme) {
-			case Themes.SNOWY_PEAK:
+			case Themes.SNOWYPEAK:
 			// Track id 2 uses the night colour on themes that have one.
 			if (GameManager.pTrackId == 2) {
 				color = _SnowyPeakNightColor;

@@ -9,5 +9,11 @@ public enum GameModes
 	DASH_AND_SMASH,
 	TIMEATTACK,
 	GRAND_PRIX,
-	END
+	END,
+	// Named by callers only; no screen sets them. After END so END stays the count.
+	GAME_KONAMI,
+	FRIENDLY,
+	TIME_TRIALS_CHALLENGE,
+	RACE_PUC,
+	RACE_ARCADE
 }

@@ -8,5 +8,7 @@ public enum InputStyle
 	CLASSIC,
 	NUNCHUK_WITH_BALANCE_BOARD,
 	REMOTE_WITH_BALANCE_BOARD,
-	END
+	END,
+	// No device found yet; after END so END stays the count.
+	UNKNOWN
 }

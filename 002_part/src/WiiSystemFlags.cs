@@ -7,4 +7,5 @@ public enum WiiSystemFlags
 	POWER_BUTTON = 2,
 	HOME_BUTTON = 4,
 	PAUSED = 8,
+	NONE = 0,
 }

@@ -140,9 +140,7 @@ namespace UnityEngine
 		public static void EndScrollView() { }
 
 		public static void Label(string text) => GUI.Label(Next(new GUIContent(text), GUI.skin.label), text);
-		public static void Label(Texture image) => GUI.Label(Next(new GUIContent(image), GUI.skin.label), image);
 		public static void Box(string text) => GUI.Box(Next(new GUIContent(text), GUI.skin.box), text);
-		public static void Box(Texture image) => GUI.Box(Next(new GUIContent(image), GUI.skin.box), image);
 	}
 
 	public static class GUILayoutUtility

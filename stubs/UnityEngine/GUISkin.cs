@@ -6,13 +6,11 @@ namespace UnityEngine
 		public GUIStyle box = new GUIStyle { name = "box" };
 		public GUIStyle label = new GUIStyle { name = "label" };
 		public GUIStyle button = new GUIStyle { name = "button" };
-		public GUIStyle window = new GUIStyle { name = "window" };
-		public GUIStyle textField = new GUIStyle { name = "textfield" };
 		public GUIStyle[] customStyles = new GUIStyle[0];
 
 		public GUIStyle GetStyle(string styleName)
 		{
-			foreach (GUIStyle s in new[] { box, label, button, window, textField })
+			foreach (GUIStyle s in new[] { box, label, button })
 				if (string.Equals(s.name, styleName, System.StringComparison.OrdinalIgnoreCase))
 					return s;
 			foreach (GUIStyle s in customStyles)
@@ -32,7 +30,7 @@ namespace UnityEngine
 	public class GUIStyle
 	{
 		public string name = "";
-		public GUIStyleState normal = new GUIStyleState(), active = new GUIStyleState(), hover = new GUIStyleState(), focused = new GUIStyleState();
+		public GUIStyleState normal = new GUIStyleState(), active = new GUIStyleState(), hover = new GUIStyleState();
 		public TextAnchor alignment;
 		public float fixedWidth, fixedHeight;
 		public bool wordWrap;

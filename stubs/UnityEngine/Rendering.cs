@@ -27,13 +27,20 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Shader shader;
-		public Color color = Color.white;
 		public Texture mainTexture;
+		readonly Dictionary<string, Color> mColors = new Dictionary<string, Color>();
 
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-		public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; }
+		public Material(Material source) { shader = source.shader; mColors = new Dictionary<string, Color>(source.mColors); mainTexture = source.mainTexture; name = source.name; }
 
-		public bool HasProperty(string propertyName) => propertyName == "_Color" || propertyName == "_MainTex";
+		public Color color
+		{
+			get { Color c; return mColors.TryGetValue("_Color", out c) ? c : Color.white; }
+			set { SetColor("_Color", value); }
+		}
+
+		public void SetColor(string propertyName, Color value) { mColors[propertyName] = value; }
+		public bool HasProperty(string propertyName) => propertyName == "_Color" || propertyName == "_MainTex" || mColors.ContainsKey(propertyName);
 	}
 
 	public class Mesh : Object
