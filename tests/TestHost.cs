@@ -16,6 +16,7 @@ public static class TestHost
 	{
 		EngineHost.Reset();
 		EngineHost.LevelLoader = null;
+		UtPersistentTypes.ClearAll();
 		if (sStatics == null)
 		{
 			sStatics = new List<KeyValuePair<FieldInfo, object>>();
@@ -25,7 +26,7 @@ public static class TestHost
 					continue;
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!field.IsLiteral)
+					if (!field.IsLiteral && !field.IsInitOnly)
 						sStatics.Add(new KeyValuePair<FieldInfo, object>(field, Copy(field.GetValue(null))));
 			}
 		}

@@ -54,6 +54,8 @@ public class WiiCursorManager : MonoBehaviour
     private void Awake()
     {
         mInstance = this;
+        mCursorPos = new Vector2[_MultiplayerCursorTextures.Length];
+        mSensitivity = Vector2.one;
     }
 
     private void Update()

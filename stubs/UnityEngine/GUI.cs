@@ -33,9 +33,12 @@ namespace UnityEngine
 			GUILayout.ResetFrame();
 		}
 
+		// The rect is recorded on the screen: group offsets added, then GUI.matrix applied to its corners.
 		internal static void Draw(string kind, Rect r, string what)
 		{
-			EngineHost.AddDraw(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0.##}, {2:0.##}, {3:0.##}, {4:0.##}) {5}", kind, r.x + mOffset.x, r.y + mOffset.y, r.width, r.height, what));
+			Vector3 min = matrix.MultiplyPoint3x4(new Vector3(r.x + mOffset.x, r.y + mOffset.y, 0));
+			Vector3 max = matrix.MultiplyPoint3x4(new Vector3(r.x + mOffset.x + r.width, r.y + mOffset.y + r.height, 0));
+			EngineHost.AddDraw(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0.##}, {2:0.##}, {3:0.##}, {4:0.##}) {5}", kind, min.x, min.y, max.x - min.x, max.y - min.y, what));
 		}
 
 		internal static string Describe(GUIContent c) => !string.IsNullOrEmpty(c.text) ? "\"" + c.text.Replace("\n", "\\n") + "\"" : Describe(c.image);
