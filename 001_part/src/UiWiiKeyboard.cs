@@ -4,7 +4,7 @@ using UnityEngine;
 /// Name entry through the Wii on-screen keyboard; the last confirmed name is kept in pEnteredName
 /// and stays empty after a cancel.
 /// </summary>
-public class UIWiiKeyboard : MonoBehaviour
+public class UiWiiKeyboard : MonoBehaviour
 {
     string mEnteredName = "";
     public string pEnteredName
