@@ -242,6 +242,11 @@ public class ProfileData
 	#region Reset, Save, Load
 	public void ResetData ()
 	{
+		// A new profile's records replace these: no medals, races or secret codes.
+		ProfileData profile = new ProfileData();
+		mThemeData = profile.mThemeData;
+		mCharacterPlayCount = profile.mCharacterPlayCount;
+		mUnlockedSecretCodes = profile.mUnlockedSecretCodes;
 	}
 	
 	public void Save ()
