@@ -330,9 +330,8 @@ public class UiProfiles : UiScrollButtons
     IEnumerator WaitForLoad()
     {
         bool bFoundNull = false;
-        // Polls every 0.15 s until the load finishes or the Wii message clears; if it clears
-        // first, the screen becomes interactive again.
-        while (!bFoundNull && WiiManager.pWiiMessage != WiiMessageType.None)
+        // Polls every 0.15 s until the load finishes, while no Wii message (a bad file) is shown.
+        while (!bFoundNull && WiiManager.pWiiMessage == WiiMessageType.None)
         {
             yield return new WaitForSeconds(.15f);
             

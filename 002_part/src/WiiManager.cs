@@ -514,7 +514,7 @@ public sealed class WiiManager : MonoBehaviour
 
 	/// <summary>
 	/// Replaces PlayerData.pProfileData even when deserializing returns null. That case and any
-	/// exception raise CONT_27.
+	/// exception raise CONT_27; a good read sets pIsLoaded.
 	/// </summary>
 	private IEnumerator LoadWiiProfileData()
 	{
@@ -530,6 +530,7 @@ public sealed class WiiManager : MonoBehaviour
 				UnityEngine.Debug.Log("User profile data error! Prompt for reset user game data.");
 				SetSystemMessage(WiiState.NANDERROR, WiiMessageType.CONT_27);
 			}
+			mIsLoaded = PlayerData.pProfileData != null;
 		}
 		catch (Exception ex)
 		{
