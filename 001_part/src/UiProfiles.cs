@@ -384,7 +384,7 @@ public class UiProfiles : UiScrollButtons
         if (CheckValidProfile())
         {
             mScaledButtonIndex = slotIndex;
-            WiiManager.LoadUserDataBySlot(slotIndex);
+            WiiManager.LoadUserDataBySlot(slotIndex, true);
 
             SetInteractive(false);
             StartCoroutine(WaitForLoad());
