@@ -580,8 +580,8 @@ public sealed class WiiManager : MonoBehaviour
 
 	/// <summary>
 	/// Runs from the save data error prompt. Queues an immediate profile save and an icon file
-	/// save. The slot's display name is cleared only for CONT_27 with a slot chosen. Slots count
-	/// from 1, hence pSlotIndex - 1.
+	/// save. The slot's display name is cleared, and its profile replaced by a new one, only for
+	/// CONT_27 with a slot chosen. Slots count from 1, hence pSlotIndex - 1.
 	/// </summary>
 	public void ResetGameData()
 	{
@@ -589,6 +589,7 @@ public sealed class WiiManager : MonoBehaviour
 		if (pWiiMessage == WiiMessageType.CONT_27 && pSlotIndex != -1)
 		{
 			ProfileDisplayData.pInstance.pDisplayNames[pSlotIndex - 1] = null;
+			PlayerData.pProfileData = new ProfileData();
 		}
 		mIconToBeSaved = true;
 		if (!mIsLoaded)
