@@ -12,13 +12,25 @@ public static class TitleScene
 		wii._BufferSize = 64;
 		wii._Banner = new Texture2D(192, 64);
 		wii._Icons = new Texture2D[] { new Texture2D(48, 48) };
+		wii._ButtonImages = new ButtonImage[] { new ButtonImage(), new ButtonImage() };
+		wii._ButtonImages[0]._ButtonName = "A";
+		wii._ButtonImages[0]._ButtonTexture = new Texture2D(32, 32);
+		wii._ButtonImages[1]._ButtonName = "B";
+		wii._ButtonImages[1]._ButtonTexture = new Texture2D(32, 32);
 		WiiCursorManager cursors = managers.AddComponent<WiiCursorManager>();
 		cursors._MultiplayerCursorTextures = new Texture[] { new Texture2D(32, 32), new Texture2D(32, 32), new Texture2D(32, 32), new Texture2D(32, 32) };
 		cursors._MultiplayerCursorDisabledTextures = cursors._MultiplayerCursorTextures;
 		GameObject camera = new GameObject("Main Camera");
 		camera.AddComponent<Camera>();
 		camera.tag = "MainCamera";
-		TestHost.Screen<UiGenericDB>("PfUiGenericDB");
+		// The generic dialog's items in its tab order: the delete dialog starts on the ninth, Yes.
+		UiItemInfo[] dialog = { TestHost.Item("OKBtn", UiItemType.BUTTON, 360, 110, 80, 40), TestHost.Item("BkgDBGeneric", UiItemType.BITMAP, 200, 20, 400, 150),
+			TestHost.Item("TxtDialog", UiItemType.TEXT, 220, 30, 360, 60), TestHost.Item("TxtButtonMessage", UiItemType.TEXT, 220, 90, 360, 20),
+			TestHost.Item("BtnRemoteA", UiItemType.BITMAP, 380, 110, 40, 40), TestHost.Item("BtnClassicA", UiItemType.BITMAP, 380, 110, 40, 40),
+			TestHost.Item("CloseBtn", UiItemType.BUTTON, 560, 25, 30, 30), TestHost.Item("NoBtn", UiItemType.BUTTON, 470, 110, 80, 40), TestHost.Item("YesBtn", UiItemType.BUTTON, 250, 110, 80, 40) };
+		for (int i = 0; i < dialog.Length; i++)
+			dialog[i]._Tab = i;
+		TestHost.Screen<UiGenericDB>("PfUiGenericDB", dialog);
 		TestHost.Screen<UiPauseMenu>("PfUiPauseMenu");
 		UiStartup title = TestHost.Screen<UiStartup>("PfUiStartup",
 			TestHost.Item("ARemote", UiItemType.BITMAP, 600, 500, 64, 64),
