@@ -18,7 +18,7 @@ public static class TitleScene
 		GameObject camera = new GameObject("Main Camera");
 		camera.AddComponent<Camera>();
 		camera.tag = "MainCamera";
-		TestHost.Screen<UiGenericDB>("PfUiGenericDB");
+		TestHost.Screen<UiGenericDB>("PfUiGenericDB", ConsoleScene.DialogItems());
 		TestHost.Screen<UiPauseMenu>("PfUiPauseMenu");
 		UiStartup title = TestHost.Screen<UiStartup>("PfUiStartup",
 			TestHost.Item("ARemote", UiItemType.BITMAP, 600, 500, 64, 64),

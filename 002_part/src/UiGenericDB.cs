@@ -200,7 +200,7 @@ public class UiGenericDB : UiTabButton
 
 		// A B press from the noted controller dismisses the notice. The index is reset to -1
 		// before anything else, so pIsClickOk and pDisableCursor see the notice as gone.
-		if ((mControllerNum > -1) && (WiiInputControl.WiiCheckForButtonDown(mControllerNum, WiiButton.Button_B, WiiButton.Classic_B, KeyCode.A)) && !WiiManager.pIsError)
+		if ((mControllerNum > -1) && (WiiInputControl.WiiCheckForButtonDown(mControllerNum, WiiButton.Classic_B, WiiButton.Button_B, KeyCode.A)) && !WiiManager.pIsError)
 		{
 			UiInterface.MarkInputProcessed();
 			DelayInput.RecordClickTime();

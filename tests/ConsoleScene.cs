@@ -1,0 +1,49 @@
+using System;
+using UnityEngine;
+
+// What the console events and the debug overlays need beside the title scene: the generic dialog's items, the console
+// message window as the inspector places it, a race under way, and the debug overlay objects.
+public static class ConsoleScene
+{
+	// The generic dialog's items: its buttons, text and A prompts, and the control-scheme notice with its children.
+	public static UiItemInfo[] DialogItems()
+	{
+		return new UiItemInfo[] {
+			TestHost.Item("BkgDBGeneric", UiItemType.BITMAP, 150, 150, 500, 300), Text("TxtDialog", 200, 200),
+			TestHost.Item("YesBtn", UiItemType.BUTTON, 250, 380, 100, 40), TestHost.Item("NoBtn", UiItemType.BUTTON, 450, 380, 100, 40),
+			TestHost.Item("OKBtn", UiItemType.BUTTON, 350, 380, 100, 40), TestHost.Item("CloseBtn", UiItemType.BUTTON, 600, 150, 40, 40),
+			TestHost.Item("BtnRemoteA", UiItemType.BITMAP, 350, 380, 40, 40), TestHost.Item("BtnClassicA", UiItemType.BITMAP, 350, 380, 40, 40),
+			TestHost.Item("ControlSchemeUpdate", UiItemType.BITMAP, 150, 100, 500, 400,
+				TestHost.Item("BkgRemoteController", UiItemType.BITMAP, 0, 0, 500, 400), TestHost.Item("BkgNunchukController", UiItemType.BITMAP, 0, 0, 500, 400),
+				TestHost.Item("BkgClassicController", UiItemType.BITMAP, 0, 0, 500, 400), Text("TxtMessage", 50, 300), Text("TxtPlayerNum", 50, 20),
+				TestHost.Item("ARemoteButton", UiItemType.BITMAP, 230, 340, 40, 40), TestHost.Item("AClassicButton", UiItemType.BITMAP, 230, 340, 40, 40)) };
+	}
+
+	static UiItemInfo Text(string name, float x, float y)
+	{
+		UiItemInfo info = TestHost.Item(name, UiItemType.TEXT, x, y, 0, 0);
+		info._Bitmap = null;
+		info._TextRect = new Rect(0, 0, 400, 30);
+		return info;
+	}
+
+	// The title scene, with the console message window and its button images as the inspector sets them.
+	public static WiiManager Load()
+	{
+		TitleScene.Load();
+		WiiManager wii = WiiManager.pInstance;
+		wii._WindowRect = new Rect(120, 140, 400, 200);
+		wii._ContinueBtn = wii._ContinueBtnClassic = wii._BackBtn = wii._BackBtnClassic = new Texture2D(64, 64);
+		wii._ContinueBtn.name = "ContinueBtn";
+		return wii;
+	}
+
+	// The race scene, loaded from the title as the menus load it: its game manager; then the countdown's end.
+	public static void Race()
+	{
+		EngineHost.LevelLoader = delegate(string name) { if (name == "Racing") new GameObject("PfGameManager").AddComponent<GameManager>(); };
+		Application.LoadLevel("Racing");
+		EngineHost.Frame();
+		WiiManager.pIsRacing = true;
+	}
+}

@@ -1,0 +1,97 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class ConsoleTests
+{
+	static void Boot()
+	{
+		TestHost.Reset();
+		ConsoleScene.Load();
+		EngineHost.Run(120);
+	}
+
+	[Fact]
+	public void ARemoteLostInARaceShowsItsMessageAndPausesTheRaceUntilItIsBack()
+	{
+		Boot();
+		ConsoleScene.Race();
+		WiiInput.SetError(0, WiiErrorStatus.NOT_READY);
+		EngineHost.Run(15);
+		Assert.Contains("\"Player 1\\nCONT_19\\n\"", TestHost.Draws());
+		Assert.Equal(0f, Time.timeScale);
+		WiiInput.SetError(0, WiiErrorStatus.OK);
+		EngineHost.Run(15);
+		Assert.DoesNotContain("CONT_19", TestHost.Draws());
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// The balance board's battery warns only once it has stayed low for more than 4 seconds.
+	[Fact]
+	public void ABalanceBoardLowOnBatteryForMoreThanFourSecondsWarnsAndPausesTheRace()
+	{
+		Boot();
+		ConsoleScene.Race();
+		WiiInputControl.AddInputStyle(0, InputStyle.REMOTE_WITH_BALANCE_BOARD);
+		WiiInput.SetDeviceType(3, WiiDevType.BalanceBoard);
+		WiiInput.SetError(3, WiiErrorStatus.OK);
+		WiiInput.SetPadInfo(3, new WiiPadInfo { batteryLevel = 1 });
+		EngineHost.Run(240);
+		Assert.Equal(WiiMessageType.NONE, WiiManager.pWiiMessage);
+		EngineHost.Run(60);
+		Assert.Contains("\"Player 1\\nCONT_35\\n\"", TestHost.Draws());
+		Assert.Contains("[ContinueBtn]", TestHost.Draws());
+		Assert.Equal(0f, Time.timeScale);
+		WiiInput.SetPadInfo(3, new WiiPadInfo { batteryLevel = 4 });
+		EngineHost.Run(30);
+		Assert.Equal(WiiMessageType.NONE, WiiManager.pWiiMessage);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void PluggingInAClassicControllerShowsTheControlSchemeNoticeUntilBIsPressed()
+	{
+		Boot();
+		WiiInput.SetDeviceType(0, WiiDevType.CLASSIC);
+		EngineHost.Run(2);
+		string draws = TestHost.Draws();
+		Assert.Contains("[BkgClassicController]", draws);
+		Assert.Contains("\"Your control scheme has changed.\"", draws);
+		Assert.Contains("\"Player 1\"", draws);
+		Assert.Equal(0f, Time.timeScale);
+		WiiInput.SetClassicButtons(0, (uint)WiiButton.ClassicB);
+		EngineHost.Frame();
+		WiiInput.SetClassicButtons(0, 0);
+		EngineHost.Frame();
+		Assert.DoesNotContain("[ControlSchemeUpdate]", TestHost.Draws());
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// Pressed while the profile is being written, each waits for the save to end.
+	[Theory]
+	[InlineData("Home", "Home Menu")]
+	[InlineData("Reset", "Restart 0")]
+	[InlineData("Power", "ShutdownSystem")]
+	public void HomeResetAndPowerWaitForTheRunningSave(string button, string result)
+	{
+		Boot();
+		PlayerData.pSlotIndex = 1;
+		PlayerData.pProfileData.Save();
+		WiiInput.SetButtons(0, button == "Home" ? (uint)WiiButton.Home : 0);
+		WiiOS.resetButtonState = button == "Reset";
+		WiiOS.powerButtonState = button == "Power";
+		EngineHost.Frame();
+		Assert.False(WiiManager.pLastSaveComplete);
+		Assert.Equal("", Done());
+		EngineHost.Run(10);
+		Assert.True(WiiManager.pLastSaveComplete);
+		Assert.Equal(result, Done());
+	}
+
+	static string Done()
+	{
+		return (WiiHomeMenu.shownCount > 0 ? "Home Menu" : "") + string.Join(",", WiiOS.Calls);
+	}
+}
