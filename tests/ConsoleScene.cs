@@ -46,4 +46,19 @@ public static class ConsoleScene
 		EngineHost.Frame();
 		WiiManager.pIsRacing = true;
 	}
+
+	// The debug overlay object, with its log, and the frame-rate counter.
+	public static WiiDebugStats DebugOverlays()
+	{
+		EngineHost.BeginLayout();
+		GameObject go = new GameObject("PfWiiDebugStats");
+		WiiDebugStats stats = go.AddComponent<WiiDebugStats>();
+		stats._Position = new Vector2(20, 20);
+		stats._BuildVer = 7;
+		UiDebugLog log = go.AddComponent<UiDebugLog>();
+		log._Rect = new Rect(300, 20, 320, 200);
+		new GameObject("PfFPS").AddComponent<FPS>()._bkgnd = new Texture2D(75, 20);
+		EngineHost.EndLayout();
+		return stats;
+	}
 }

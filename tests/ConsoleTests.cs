@@ -94,4 +94,26 @@ public class ConsoleTests
 	{
 		return (WiiHomeMenu.shownCount > 0 ? "Home Menu" : "") + string.Join(",", WiiOS.Calls);
 	}
+
+	[Fact]
+	public void OnePlusHomePagesTheDebugStatsAndTheLogPageShowsWhatUtDebugLogs()
+	{
+		TestHost.Reset();
+		ConsoleScene.DebugOverlays();
+		EngineHost.Run(130);
+		Assert.Contains("\"FPS : 60\"", TestHost.Draws());
+		UtDebug.LogWarning("Track loaded");
+		TestHost.Press(0, WiiButton.One | WiiButton.Home);
+		TestHost.Press(0, WiiButton.One | WiiButton.Home);
+		Assert.Contains("Box (20, 20, 640, 48) \"MEM1 USED: 0\\nMEM1 FREE: 24576", TestHost.Draws());
+		Assert.Contains("Lowest FPS = 60.50", TestHost.Draws());
+		TestHost.Press(0, WiiButton.One | WiiButton.Home);
+		TestHost.Press(0, WiiButton.One | WiiButton.Home);
+		Assert.Contains("Window (300, 20, 320, 200) \"Log\"", TestHost.Draws());
+		Assert.Contains("\"Track loaded\\n\"", TestHost.Draws());
+		TestHost.Press(0, WiiButton.One | WiiButton.Home);
+		Assert.Contains("\"Build Version = 7\\n FPS = 60.50", TestHost.Draws());
+		Assert.DoesNotContain("Track loaded", TestHost.Draws());
+		Assert.Empty(EngineHost.Exceptions);
+	}
 }

@@ -59,7 +59,7 @@ public class WiiDebugStats : MonoBehaviour
 	Rect mLayoutArea;
 	static bool mEnabled = true;
 	TypeInfo[] mTypeInfo;
-	StringBuilder mStringBuilder;
+	StringBuilder mStringBuilder = new StringBuilder();
 	public static bool pEnabled
 	{
 		set { mEnabled = value; }
@@ -89,7 +89,7 @@ public class WiiDebugStats : MonoBehaviour
 	float mLastInterval;
 	int mFrames = 0;
 	float mFps;
-	float mLowestFps = 0.0f;
+	float mLowestFps = 1000.0f;
 	float mAverageFps = 0.0f;
 	float mLastTransLowestFps = 0.0f;
 	/// <summary>
@@ -101,6 +101,7 @@ public class WiiDebugStats : MonoBehaviour
 	{
 		mLastInterval = Time.realtimeSinceStartup;
 		mFrames = 0;
+		mLayoutArea = new Rect(_Position.x, _Position.y, Screen.width, Screen.height);
 	}
 	
 	public static int ObjectComparison(UnityEngine.Object inObj1, UnityEngine.Object inObj2)

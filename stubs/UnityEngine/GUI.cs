@@ -28,6 +28,7 @@ namespace UnityEngine
 
 		internal static void ResetFrame()
 		{
+			matrix = Matrix4x4.identity;
 			mGroups.Clear();
 			mOffset = Vector2.zero;
 			GUILayout.ResetFrame();
