@@ -2,6 +2,16 @@ using System;
 using UnityEngine;
 using Xunit;
 
+// A screen of the game asking for a store's catalogue, as a shop would when it opens.
+public class StoreCaller : MonoBehaviour
+{
+	public StoreData mStore;
+
+	void Start() { ItemsInStoreData.Load(1, gameObject); }
+
+	void OnStoreLoaded(StoreData inStore) { mStore = inStore; }
+}
+
 public class ConsoleTests
 {
 	static void Boot()
@@ -114,6 +124,19 @@ public class ConsoleTests
 		TestHost.Press(0, WiiButton.One | WiiButton.Home);
 		Assert.Contains("\"Build Version = 7\\n FPS = 60.50", TestHost.Draws());
 		Assert.DoesNotContain("Track loaded", TestHost.Draws());
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void AShopGetsItsStoreItemsFromTheStoresXml()
+	{
+		TestHost.Reset();
+		EngineHost.BeginLayout();
+		StoreCaller shop = new GameObject("Shop").AddComponent<StoreCaller>();
+		EngineHost.EndLayout();
+		EngineHost.Frame();
+		Assert.Equal(new[] { "Wood Cutter", "Thumper" }, Array.ConvertAll(shop.mStore.mItems, i => i.ItemName));
+		Assert.Same(shop.mStore, ItemsInStoreData.FindStore(1));
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }

@@ -95,6 +95,10 @@ public class ItemsInStoreData
         ed.mMsgObject = msgobj;
 
         mStores.Add( s );
+        TextAsset xml = Resources.Load( "Store" + storeID ) as TextAsset;
+        ed.mStore.SetStoreData( ( xml != null ) ? ( ItemsInStoreData )new XmlSerializer( typeof( ItemsInStoreData ) ).Deserialize( new System.IO.StringReader( xml.text ) ) : null );
+        Debug.Log( "Store data" + storeID + " loaded from XML" );
+        ItemsInStoreData.OnStoreLoaded( ed.mMsgObject, ed.mStore );
     }
 	
 		public static void Load( int storeID, byte[] inBytes, GameObject msgobj )
