@@ -27,7 +27,8 @@ public static class TitleScene
 		UiItemInfo[] dialog = { TestHost.Item("OKBtn", UiItemType.BUTTON, 360, 110, 80, 40), TestHost.Item("BkgDBGeneric", UiItemType.BITMAP, 200, 20, 400, 150),
 			TestHost.Item("TxtDialog", UiItemType.TEXT, 220, 30, 360, 60), TestHost.Item("TxtButtonMessage", UiItemType.TEXT, 220, 90, 360, 20),
 			TestHost.Item("BtnRemoteA", UiItemType.BITMAP, 380, 110, 40, 40), TestHost.Item("BtnClassicA", UiItemType.BITMAP, 380, 110, 40, 40),
-			TestHost.Item("CloseBtn", UiItemType.BUTTON, 560, 25, 30, 30), TestHost.Item("NoBtn", UiItemType.BUTTON, 470, 110, 80, 40), TestHost.Item("YesBtn", UiItemType.BUTTON, 250, 110, 80, 40) };
+			TestHost.Item("CloseBtn", UiItemType.BUTTON, 560, 25, 30, 30), TestHost.Item("NoBtn", UiItemType.BUTTON, 470, 110, 80, 40), TestHost.Item("YesBtn", UiItemType.BUTTON, 250, 110, 80, 40),
+			ConsoleScene.ControlSchemeItem() };
 		for (int i = 0; i < dialog.Length; i++)
 			dialog[i]._Tab = i;
 		TestHost.Screen<UiGenericDB>("PfUiGenericDB", dialog);
