@@ -28,12 +28,17 @@ namespace UnityEngine
 			Time.Advance();
 			Input.Latch();
 			ClearDraws();
-			foreach (Component c in sComponents.ToArray())
+			// A level loaded by a Start (LoadLevelAdditive) is started too before any Update, as Unity starts a loaded scene's scripts.
+			for (bool started = true; started; )
 			{
-				if (c is MonoBehaviour && !c.mStarted && c.mAwoken && Running(c))
+				started = false;
+				foreach (Component c in sComponents.ToArray())
 				{
-					c.mStarted = true;
-					Call(c, "Start", null, true);
+					if (c is MonoBehaviour && !c.mStarted && c.mAwoken && Running(c))
+					{
+						c.mStarted = started = true;
+						Call(c, "Start", null, true);
+					}
 				}
 			}
 			sFixedTime += Time.deltaTime;
