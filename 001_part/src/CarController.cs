@@ -352,7 +352,7 @@ public class CarController : MonoBehaviour
             }
         }
 
-        if (!mPhysCar.enabled || mPhysCar.pCurrentPowerUpOnMe == PowerupType.NONE)   
+        if (!mPhysCar.enabled || mPhysCar.pCurrentPowerUpOnMe != PowerupType.NONE)   
         {
 			mPhysCar.LookBack( false );
             return;
