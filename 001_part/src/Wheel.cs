@@ -28,6 +28,12 @@ public class Wheel : MonoBehaviour
     private const float STEER_ROT_FACTOR = 2.5f;
     private const float ROT_FACTOR = 6.0f;
 
+    void Awake()
+    {
+        mTransform = transform;
+        mColliderTransform = _CorrespondingCollider.transform;
+    }
+
     public void Update()
     {
         // Rotation is rebuilt from the collider each frame, so roll and steer never accumulate
