@@ -381,8 +381,8 @@ public class AiPhysCar : AiBehaviour
         {
             mCoroutineRunning = true;
             // Moved less than about 1.14 units in MOVE_BACK_TIME seconds means stuck, so the kart
-            // is reset onto the path; this only happens in spline mode.
-            if ((mLastPos - mKartTransform.position).sqrMagnitude < 1.3f && AiManager.mInstance._AiType == AiManager.AIType.SPLINE) {
+            // is reset onto the path; this only happens in spline mode, before the kart finishes.
+            if ((mLastPos - mKartTransform.position).sqrMagnitude < 1.3f && AiManager.mInstance._AiType == AiManager.AIType.SPLINE && !_GameCompleted) {
                 Reset(false);
                 enabled = true;
 				mNodeOffset = 0;

@@ -983,6 +983,7 @@ public class LevelManager : MonoBehaviour
 		{
 			mGameCompletedCars = new List<Vehicle>(6);
 		}
+		mGameCompletedCars.Add(vhcl);
 		
 		if(_StopPositions != null)
 		{

@@ -290,7 +290,8 @@ public class PhysCar : Vehicle
 
 	/// <summary>
 	/// Drives the rigidbody on the ground: forward speed goes toward throttle times the effective
-	/// top speed, sideways slip is damped, steering turns with speed. Stunned karts only slide.
+	/// top speed, sideways slip is damped, steering turns with speed. Stunned karts only slide, karts
+	/// that finished roll to a stop.
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
@@ -341,7 +342,7 @@ public class PhysCar : Vehicle
 			target = GetEffectiveSpeed(_TopSpeed);
 			accel += mBoostForce / mKartRigidbody.mass;
 		}
-		else if (!mBrake)
+		else if (!mBrake && !_GameCompleted)
 		{
 			target = mCurrentEnginePower * GetEffectiveSpeed(_TopSpeed) * (mCurrentEnginePower < 0.0f ? 0.5f : 1.0f);
 		}
