@@ -440,7 +440,7 @@ public class LevelManager : MonoBehaviour
 			break;
 			
 		case GameModes.GRAND_PRIX:
-			mPhysCarComparer.pComparisonMethod = PhysCarComparer.ComparisonMethod.POINTS;
+			mPhysCarComparer.pComparisonMethod = PhysCarComparer.ComparisonMethod.DISTANCE_COVERED;
 			break;
 		}
 		
