@@ -486,7 +486,7 @@ public class LevelManager : MonoBehaviour
 				mTimeRemaining = 0;
 				ResetSplineJump();
 				
-				foreach(PhysCar phys in mPhysCars)
+				foreach(PhysCar phys in mPhysCars.ToArray())
 				{
 					OnGameComplete(phys);
 				}
