@@ -440,7 +440,7 @@ public class LevelManager : MonoBehaviour
 			break;
 			
 		case GameModes.GRAND_PRIX:
-			mPhysCarComparer.pComparisonMethod = PhysCarComparer.ComparisonMethod.POINTS;
+			mPhysCarComparer.pComparisonMethod = PhysCarComparer.ComparisonMethod.DISTANCE_COVERED;
 			break;
 		}
 		
@@ -486,7 +486,7 @@ public class LevelManager : MonoBehaviour
 				mTimeRemaining = 0;
 				ResetSplineJump();
 				
-				foreach(PhysCar phys in mPhysCars)
+				foreach(PhysCar phys in mPhysCars.ToArray())
 				{
 					OnGameComplete(phys);
 				}
@@ -983,6 +983,7 @@ public class LevelManager : MonoBehaviour
 		{
 			mGameCompletedCars = new List<Vehicle>(6);
 		}
+		mGameCompletedCars.Add(vhcl);
 		
 		if(_StopPositions != null)
 		{
