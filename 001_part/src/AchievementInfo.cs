@@ -62,7 +62,7 @@ public class AchievementInfo : MonoBehaviour
 		if (PlayerData.pProfileData == null)
 			return false;
 		
-		int num = -1;
+		int num = int.MaxValue;
 		// The first non-null entry for the character wins, and later duplicates are ignored.
 		foreach (StatuetteInfo stats in _StatuetteInfo)
 		{
