@@ -53,7 +53,7 @@ public class UiCreditsScroll : UiInterface
         {
             // Text items are created only on the first run; a later enable repositions the
             // existing items, which assumes mItems holds them in record order.
-            if (mScroll == false)
+            if (i >= mItems.Count)
             {
                 string tmpString = mCreditsTable.GetValue<string>(mCreditsTable.GetFieldIndex("tfString"), i);
 
