@@ -32,18 +32,21 @@ public static class MenuScene
 		Hidden(TestHost.Screen<UiMainMenu>("PfUiMainMenu", Buttons("BtnSinglePlayer", "BtnMultiPlayer", "BtnAchievements", "BtnBonusCodes", "BtnCredits", "BtnHelp", "BtnBack")));
 		Hidden(TestHost.Screen<UiGameMode>("PfUiGameMode", Buttons("BtnSingleRace", "BtnSurvival", "BtnTimeAttack", "BtnCollection", "BtnGrandPrix", "BtnBack")));
 		Hidden(TestHost.Screen<UiGameMode>("PfUiGameModeMP", Buttons("BtnSingleRace", "BtnSurvival", "BtnCollection", "BtnGrandPrix", "BtnBack")));
-		new GameObject("AchievementInfo").AddComponent<AchievementInfo>();
+		AchievementInfo achievements = new GameObject("AchievementInfo").AddComponent<AchievementInfo>();
+		Characters[] statuettes = { Characters.FRANKIE, Characters.KISHA, Characters.CJ, Characters.HOPS, Characters.ELEANOR, Characters.PIERRE };
+		achievements._StatuetteInfo = System.Array.ConvertAll(statuettes, c => new AchievementInfo.StatuetteInfo { _Character = c, _MaxRaceCount = 5 });
 		List<UiItemInfo> trophies = new List<UiItemInfo>();
 		foreach (string name in new string[] { "BkgBronzeStar", "BkgSilverStar", "BkgGoldStar", "BkgFrankieStatuette", "BkgKishaStatuette", "BkgCJStatuette", "BkgHopsStatuette", "BkgEleanorStatuette", "BkgPierreStatuette" })
 			trophies.Add(TestHost.Item(name, UiItemType.BITMAP, 0, 0, 128, 128, TestHost.Item("Locked", UiItemType.BITMAP, 0, 0, 128, 128), TestHost.Item("Unlocked", UiItemType.BITMAP, 0, 0, 128, 128)));
 		trophies.Add(TestHost.Item("BtnBack", UiItemType.BUTTON, 20, 520, 100, 60));
 		Hidden(TestHost.Screen<UiCareerAchievements>("PfUiCareerAchievements", trophies.ToArray()));
-		new GameObject("UnlockCodes").AddComponent<UnlockCodes>()._PlayerUnlockData = new PlayerUnlockData[0];
+		new GameObject("UnlockCodes").AddComponent<UnlockCodes>()._PlayerUnlockData = new PlayerUnlockData[] { new PlayerUnlockData { _Driver = Characters.FRANKIE, _Code = "CODE-ONE", _NumRacesToFinish = 5 }, new PlayerUnlockData { _Driver = Characters.KISHA, _Code = "CODE-TWO", _NumRacesToFinish = 5 } };
 		Hidden(TestHost.Screen<UiUnlockCodes>("PfUiUnlockCodes", TestHost.Item("TxtCodes", UiItemType.TEXT, 200, 150, 400, 300), TestHost.Item("BtnBack", UiItemType.BUTTON, 20, 520, 100, 60)));
-		Hidden(TestHost.Screen<UiCredits>("PfUiCredits", TestHost.Item("CloseBtn", UiItemType.BUTTON, 20, 520, 100, 60)));
-		Hidden(TestHost.Screen<UiHelp>("PfUiHelp", TestHost.Item("BkgHelp0", UiItemType.BITMAP, 0, 0, 800, 600), TestHost.Item("BkgHelp1", UiItemType.BITMAP, 0, 0, 800, 600),
-			TestHost.Item("BkgHelp2", UiItemType.BITMAP, 0, 0, 800, 600), TestHost.Item("BtnBack", UiItemType.BUTTON, 20, 520, 100, 60),
-			TestHost.Item("AniMenuNoteRemote", UiItemType.BITMAP, 650, 520, 120, 60), TestHost.Item("AniMenuNoteClassic", UiItemType.BITMAP, 650, 520, 120, 60)));
+		UiCredits credits = Hidden(TestHost.Screen<UiCrazyKartsCredits>("PfUiCredits", TestHost.Item("CloseBtn", UiItemType.BUTTON, 20, 520, 100, 60)));
+		UiCreditsScroll scroll = new GameObject("PfUiCreditsScroll").AddComponent<UiCreditsScroll>();
+		scroll.transform.parent = credits.transform;
+		scroll._CreditsDataTextAsset = new TextAsset(File.ReadAllBytes(Shipped("001_part/data/Credits.bytes")));
+		scroll.enabled = false;
 	}
 
 	// Powers the console on at the title scene, presses A when the prompt shows and waits for the profile screen.
@@ -76,7 +79,16 @@ public static class MenuScene
 		File.WriteAllBytes(Path.Combine(NVDirectory.home, file), bytes);
 	}
 
-	static T Hidden<T>(T screen) where T : UiInterface
+	// A file that ships with the game, from the folder of Game.csproj.
+	public static string Shipped(string path)
+	{
+		string folder = System.AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(folder, "Game.csproj")))
+			folder = Path.GetDirectoryName(folder);
+		return Path.Combine(folder, path);
+	}
+
+	public static T Hidden<T>(T screen) where T : UiInterface
 	{
 		screen._Visible = false;
 		screen.enabled = false;

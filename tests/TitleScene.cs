@@ -31,7 +31,11 @@ public static class TitleScene
 		for (int i = 0; i < dialog.Length; i++)
 			dialog[i]._Tab = i;
 		TestHost.Screen<UiGenericDB>("PfUiGenericDB", dialog);
-		TestHost.Screen<UiPauseMenu>("PfUiPauseMenu");
+		// The pause menu and the help it opens stay through every level, the help hidden until a menu turns it on.
+		TestHost.Screen<UiPauseMenu>("PfUiPauseMenu", TestHost.Item("BtnHelp", UiItemType.BUTTON, 300, 310, 200, 60));
+		MenuScene.Hidden(TestHost.Screen<UiHelp>("PfUiHelp", TestHost.Item("BkgHelp0", UiItemType.BITMAP, 0, 0, 800, 600), TestHost.Item("BkgHelp1", UiItemType.BITMAP, 0, 0, 800, 600),
+			TestHost.Item("BkgHelp2", UiItemType.BITMAP, 0, 0, 800, 600), TestHost.Item("BtnBack", UiItemType.BUTTON, 20, 520, 100, 60),
+			TestHost.Item("AniMenuNoteRemote", UiItemType.BITMAP, 650, 520, 120, 60), TestHost.Item("AniMenuNoteClassic", UiItemType.BITMAP, 650, 520, 120, 60)));
 		UiStartup title = TestHost.Screen<UiStartup>("PfUiStartup",
 			TestHost.Item("ARemote", UiItemType.BITMAP, 600, 500, 64, 64),
 			TestHost.Item("AClassic", UiItemType.BITMAP, 600, 500, 64, 64),
