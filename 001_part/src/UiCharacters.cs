@@ -360,8 +360,9 @@ public class UiCharacters : UiTabButton
         UiItem      inItem = null;
         int         inIndex= -1;
 
-        // inItem and inIndex carry over between passes, and any character not in the switch takes
-        // the default branch with index 5.
+        // All five start locked, then each unlocked one gets its own art; a character not in the
+        // switch changes nothing.
+        UnLockCharacters(inItem, 5);
         foreach (Characters allCharacters in tempCharacters)
         {
             switch (allCharacters)
@@ -389,11 +390,9 @@ public class UiCharacters : UiTabButton
                     break;
 
                 default:
-                    inIndex = 5;
+                    inItem = null;
                     break;
             }
-            // A found item with index 5 makes UnLockCharacters set all five buttons back to the
-            // locked skin.
             if (inItem != null && inIndex != -1)
             {
                 UnLockCharacters(inItem, inIndex);

@@ -871,6 +871,8 @@ public class UiCharactersMPWithTab : UiInterface
         UiItem lItem = null;
         int lIndex = -1;
         UiCharacters lUiCharacter = UiMainMenu.pInstance.pUiCharacters;
+        // All five start locked, then each unlocked one gets its own art.
+        UnLockCharacters(lItem, 5);
         foreach (Characters lCharacter in lUnlocked)
         {
             switch (lCharacter)
@@ -901,7 +903,7 @@ public class UiCharactersMPWithTab : UiInterface
                     break;
 
                 default:
-                    lIndex = 5;
+                    lItem = null;
                     break;
             }
 

@@ -637,9 +637,9 @@ public class UiKarts : UiTabButton
         UiItem kartItem = null;
         int kartIndex = -1;
 
-        // kartItem carries over between passes. An unlocked kart type that is not one of the five
-        // listed reaches index 5 with the previous item and is skipped by the check below; if it
-        // comes first, the item is still null.
+        // All five start locked, then each unlocked one gets its own art; a kart type not in the
+        // switch changes nothing.
+        UnLockKarts(kartItem, 5);
         foreach (KartType kCycle in kartCycle)
         {
             switch (kCycle)
@@ -649,7 +649,7 @@ public class UiKarts : UiTabButton
                 case KartType.DT500:      kartItem = FindItem(mLockedKartNames[2]); kartIndex = 2; break;
                 case KartType.TOMAHAWK:   kartItem = FindItem(mLockedKartNames[3]); kartIndex = 3; break;
                 case KartType.TM1000:     kartItem = FindItem(mLockedKartNames[4]); kartIndex = 4; break;
-                default:                 kartIndex = 5; break;
+                default:                 kartItem = null; break;
             }
 
             if (kartItem != null && kartIndex != -1)

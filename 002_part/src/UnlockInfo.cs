@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Which characters and karts the loaded profile has unlocked: each entry unlocks once the profile
-/// holds at least its number of medals (gold, silver and bronze together). Kept through level loads.
+/// Which of the locked characters and karts (the five of each that the selection screens lock) the
+/// loaded profile has unlocked: each entry unlocks once the profile has saved at least its number of
+/// races, the races won with a medal that UiScores saves. Kept through level loads.
 /// </summary>
 public class UnlockInfo : MonoBehaviour
 {
@@ -11,14 +12,14 @@ public class UnlockInfo : MonoBehaviour
 	public class CharacterUnlock
 	{
 		public Characters _Character;
-		public int _MedalCount;
+		public int _RaceCount;
 	}
 
 	[System.Serializable]
 	public class KartUnlock
 	{
 		public KartType _Kart;
-		public int _MedalCount;
+		public int _RaceCount;
 	}
 
 	private static UnlockInfo mInstance;
@@ -43,7 +44,7 @@ public class UnlockInfo : MonoBehaviour
 		List<Characters> unlocked = new List<Characters>();
 		foreach (CharacterUnlock unlock in _Characters)
 		{
-			if (MedalCount() >= unlock._MedalCount)
+			if (RaceCount() >= unlock._RaceCount)
 			{
 				unlocked.Add(unlock._Character);
 			}
@@ -56,7 +57,7 @@ public class UnlockInfo : MonoBehaviour
 		List<KartType> unlocked = new List<KartType>();
 		foreach (KartUnlock unlock in _Karts)
 		{
-			if (MedalCount() >= unlock._MedalCount)
+			if (RaceCount() >= unlock._RaceCount)
 			{
 				unlocked.Add(unlock._Kart);
 			}
@@ -72,13 +73,13 @@ public class UnlockInfo : MonoBehaviour
 		SoundManager.PlayVO(_UnlockVO, false);
 	}
 
-	private int MedalCount()
+	private int RaceCount()
 	{
 		ProfileData profile = PlayerData.pProfileData;
 		if (profile == null)
 		{
 			return -1;
 		}
-		return profile.TotalMedals(Medal.GOLD) + profile.TotalMedals(Medal.SILVER) + profile.TotalMedals(Medal.BRONZE);
+		return profile.TotalRaceCount();
 	}
 }
