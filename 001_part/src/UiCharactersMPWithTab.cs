@@ -957,5 +957,29 @@ public class UiCharactersMPWithTab : UiInterface
         SetCharactersInvisible();
     }
 
+    /// <summary>
+    /// Each visit makes the players' slots on first use, finds their name and ready items, takes
+    /// every player's pointer, shows the character plane, locks what the profile has not unlocked
+    /// and gives every player a character, nobody ready.
+    /// </summary>
+    private void OnEnable()
+    {
+        mMultiMouse = true;
+        WiiCursorManager.pShowCursor = true;
+        for (int i = 0; i < mPlayerTabInfo.Length; i++)
+        {
+            if (mPlayerTabInfo[i] == null)
+                mPlayerTabInfo[i] = new PlayerTabInfo();
+            mTxtPlayer[i] = FindItem("TxtPlayer" + (i + 1));
+            mShowCharacterReadyText[i] = FindItem("AniReady" + (i + 1));
+        }
+        mAllPlayersReady = false;
+        UiProfiles.mCharacterPlane.renderer.material = _MatCharacterSelectMP;
+        UiProfiles.mCharacterPlane.active = true;
+        CheckForUnlockedCharaceters();
+        DisplayInitialCharacter();
+        SetReadyVisible(false);
+    }
+
     #endregion
 }

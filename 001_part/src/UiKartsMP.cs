@@ -348,6 +348,10 @@ public class UiKartsMP : UiInterface
 		// advance automatically.
 		int lNumberOfPlayers = PlayerManager.pNumPlayers;
 		
+		// Once everyone is ready the move is under way and is not started again.
+		if(mAllPlayersReady)
+			return;
+		
 		if(lNumberOfPlayers == 2)
 		{
 			if(mUiKartsMP1.mKartReady && mUiKartsMP2.mKartReady)
@@ -355,8 +359,6 @@ public class UiKartsMP : UiInterface
 				// Setting the flag first stops CheckForBack and player 2's ButtonB from undoing
 				// readiness during the 0.4 second wait.
 				mAllPlayersReady = true;
-				// CheckForOK runs every frame, so while all stay ready a new coroutine is started
-				// each frame until Okay disables this component.
 				StartCoroutine(MoveToNextScreen(0.4f));
 			}
 		}
@@ -575,5 +577,39 @@ public class UiKartsMP : UiInterface
 		// Resets every kart's rotation, not only the chosen ones, so the next visit starts
 		// front-on.
 		ResetRotation();
+	}
+
+	/// <summary>
+	/// Each visit makes the players' state on first use, reads the unlocked karts, turns on one
+	/// panel per player and shows each player's kart, nobody ready.
+	/// </summary>
+	void OnEnable()
+	{
+		if(mSelectedKartIdx == null)
+		{
+			mSelectedKartIdx = new int[]{-1, -1, -1, -1};
+			mKartPosition = new Vector3[4];
+			mCharaterLocked = new bool[4];
+			mBkgLocked = new UiItem[4];
+			for(int i=0; i<4; i++)
+				mBkgLocked[i] = FindItem("BkgLocked" + (i + 1));
+			mKartName1 = FindItem("TxtKartName1");
+			mKartName2 = FindItem("TxtKartName2");
+			mKartName3 = FindItem("TxtKartName3");
+			mKartName4 = FindItem("TxtKartName4");
+			mOldPositon = _Karts[0].transform.localPosition;
+			mOldScale = _Karts[0].transform.localScale;
+			mUiKartsMP1 = (UiKartsMP1)FindObjectOfType(typeof(UiKartsMP1));
+			mUiKartsMP2 = (UiKartsMP2)FindObjectOfType(typeof(UiKartsMP2));
+			mUiKartsMP3 = (UiKartsMP3)FindObjectOfType(typeof(UiKartsMP3));
+			mUiKartsMP4 = (UiKartsMP4)FindObjectOfType(typeof(UiKartsMP4));
+		}
+		mUnlockedkarts = UnlockInfo.pInstance.UnlockedKarts();
+		mAllPlayersReady = false;
+		mUiKartsMP1.enabled = true;
+		mUiKartsMP2.enabled = true;
+		mUiKartsMP3.enabled = PlayerManager.pNumPlayers > 2;
+		mUiKartsMP4.enabled = PlayerManager.pNumPlayers > 3;
+		DisplayInitialKart();
 	}
 }

@@ -336,8 +336,8 @@ public class UiKartsMP1 : UiInterface
 			kartIndex = count-1;
 		}
 		
-		// dont want to go into an infinate loop
-		if (kartIndex >= lKartInfo._KartData.Length) {
+		// No kart (-1 once Back has cleared the choices) leaves the bars as they are.
+		if (kartIndex < 0 || kartIndex >= lKartInfo._KartData.Length) {
 			return;
 		}
 		
