@@ -138,7 +138,7 @@ public class UiTrackSelection : UiScrollButtons
         if (mIsError == true && name != "BtnBack")
             return;
         if (name == "BtnOkay")
-			MoveToNextScreen();
+			ProcessClicked(mButtons[mItemIndex]);
         else if (name == "BtnBack")
         {
             this.enabled = false;
