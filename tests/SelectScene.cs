@@ -37,6 +37,7 @@ public static class SelectScene
 			TestHost.Item("ControlSchemeUpdate", UiItemType.BITMAP, 200, 150, 400, 300, Item("BkgRemoteController", UiItemType.BITMAP, 0, 0, 100, 100),
 				Item("BkgNunchukController", UiItemType.BITMAP, 0, 0, 100, 100), Item("BkgClassicController", UiItemType.BITMAP, 0, 0, 100, 100)));
 		EngineHost.EndLayout();
+		// The managers boot as on the title screen; the profile and main menu screens take their time.
 		for (int i = 0; i < 600 && !WiiManager.pStartComplete; i++)
 			EngineHost.Frame();
 		EngineHost.Run(30);
@@ -63,6 +64,7 @@ public static class SelectScene
 		mode.enabled = true;
 		mode._Visible = true;
 		EngineHost.EndLayout();
+		// What the main menu's Start did before its button was pressed.
 		menu.GetReferences();
 	}
 
