@@ -871,6 +871,8 @@ public class UiCharactersMPWithTab : UiInterface
         UiItem lItem = null;
         int lIndex = -1;
         UiCharacters lUiCharacter = UiMainMenu.pInstance.pUiCharacters;
+        // All five start locked, then each unlocked one gets its own art.
+        UnLockCharacters(lItem, 5);
         foreach (Characters lCharacter in lUnlocked)
         {
             switch (lCharacter)
@@ -901,7 +903,7 @@ public class UiCharactersMPWithTab : UiInterface
                     break;
 
                 default:
-                    lIndex = 5;
+                    lItem = null;
                     break;
             }
 
@@ -953,6 +955,30 @@ public class UiCharactersMPWithTab : UiInterface
     private void OnDisable()
     {
         SetCharactersInvisible();
+    }
+
+    /// <summary>
+    /// Each visit makes the players' slots on first use, finds their name and ready items, takes
+    /// every player's pointer, shows the character plane, locks what the profile has not unlocked
+    /// and gives every player a character, nobody ready.
+    /// </summary>
+    private void OnEnable()
+    {
+        mMultiMouse = true;
+        WiiCursorManager.pShowCursor = true;
+        for (int i = 0; i < mPlayerTabInfo.Length; i++)
+        {
+            if (mPlayerTabInfo[i] == null)
+                mPlayerTabInfo[i] = new PlayerTabInfo();
+            mTxtPlayer[i] = FindItem("TxtPlayer" + (i + 1));
+            mShowCharacterReadyText[i] = FindItem("AniReady" + (i + 1));
+        }
+        mAllPlayersReady = false;
+        UiProfiles.mCharacterPlane.renderer.material = _MatCharacterSelectMP;
+        UiProfiles.mCharacterPlane.active = true;
+        CheckForUnlockedCharaceters();
+        DisplayInitialCharacter();
+        SetReadyVisible(false);
     }
 
     #endregion
