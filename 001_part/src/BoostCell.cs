@@ -51,9 +51,8 @@ public class BoostCell : MonoBehaviour
 			
 			if(phyCar != null)
 			{
-				// A car with no powerup currently on it collects nothing and the cell stays in
-				// place.
-				if(phyCar.pCurrentPowerUpOnMe == PowerupType.NONE)
+				// A car with a powerup acting on it collects nothing and the cell stays in place.
+				if(phyCar.pCurrentPowerUpOnMe != PowerupType.NONE)
 				{
 					return;
 				}

@@ -84,7 +84,7 @@ public class Collectibles : MonoBehaviour
 		// Moves the collider far away so it cannot trigger again while hidden.
 		this.transform.position = Vector3.up * 10000;
 		// SendMessage logs an error if no receiver handles OnCollectiblePickup.
-		inColl.gameObject.SendMessage("OnCollectiblePickup", this	.gameObject);
+		inColl.gameObject.SendMessage("OnCollectiblePickup", ObPickups.Type.JSCOIN);
 		
 		//Make this object an inactive
 		this.gameObject.renderer.enabled = false;

@@ -66,9 +66,9 @@ public class SplineJump : MonoBehaviour {
 				return;
 			}
 			
-			// A kart with no powerup is not taken onto the spline. Only karts carrying some other
-			// powerup ride it.
-			if( mCarInfo[idx].mPhysCar.pCurrentPowerUpOnMe == PowerupType.NONE ) {
+			// A kart with some other powerup acting on it is not taken onto the spline. Karts with
+			// none ride it.
+			if( mCarInfo[idx].mPhysCar.pCurrentPowerUpOnMe != PowerupType.NONE ) {
 				mCarInfo[idx].mPhysCar = null;
 				return;
 			}
