@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// One shortcut's nodes (children of _Path, or of this object) for PathManager, under _PathID; the
-/// NavigationPath triggers with the same id route the karts onto it.
+/// NavigationPath triggers with the same id route the human karts onto it, this object's trigger at
+/// its mouth the AI karts.
 /// </summary>
 public class ShortcutPath : MonoBehaviour
 {
@@ -20,6 +21,33 @@ public class ShortcutPath : MonoBehaviour
 	void OnDestroy()
 	{
 		mShortcuts.Remove(this);
+	}
+
+	/// <summary>
+	/// An AI kart on the race path takes the shortcut from the path 0 node nearest its mouth and
+	/// comes back at the one nearest its last node.
+	/// </summary>
+	void OnTriggerEnter(Collider inColl)
+	{
+		PhysCar car = inColl.transform.root.GetComponent(typeof(PhysCar)) as PhysCar;
+		int last = PathManager.GetNodeCount(_PathID) - 1;
+		if (inColl.gameObject.layer == GameUtilities.mChassisMask && car != null && car.pType == Vehicle.Type.AI && car.pCurrentPathID == 0 && last >= 0)
+		{
+			car.OnEnterShortcutPath(_PathID, NearestNode(transform.position), NearestNode(PathManager.GetNodePosition(_PathID, last)));
+		}
+	}
+
+	private static int NearestNode(Vector3 inPos)
+	{
+		int nearest = 0;
+		for (int i = 1; i < PathManager.GetNodeCount(0); i++)
+		{
+			if ((PathManager.GetNodePosition(0, i) - inPos).sqrMagnitude < (PathManager.GetNodePosition(0, nearest) - inPos).sqrMagnitude)
+			{
+				nearest = i;
+			}
+		}
+		return nearest;
 	}
 
 	public static void GenerateShortCutNodeData()
