@@ -164,8 +164,9 @@ public static class RaceScene
 			eye.AddComponent<CarCamera>();
 		}
 		GameObject colliders = Child(kart, "Colliders", Vector3.zero);
-		colliders.layer = GameUtilities.mChassisMask;
-		CapsuleCollider chassis = colliders.AddComponent<CapsuleCollider>();
+		GameObject body = Child(colliders, "Chassis", Vector3.zero);
+		body.layer = GameUtilities.mChassisMask;
+		CapsuleCollider chassis = body.AddComponent<CapsuleCollider>();
 		chassis.center = new Vector3(0, 1, 0);
 		chassis.radius = 1f;
 		Child(colliders, "DriverNode", new Vector3(0, 0.5f, 0));
