@@ -353,6 +353,22 @@ public class PhysCar : Vehicle
 		}
 		side *= Mathf.Max(0.0f, 1.0f - Mathf.Lerp(_MaxSlipDrag, _MinSlipDrag, Mathf.Abs(forward) / _TopSpeed) * dt);
 		mKartRigidbody.velocity = forwardDir * forward + rightDir * side + Vector3.up * velocity.y;
+		if (mType == Vehicle.Type.USER && SoundManager.pInstance != null)
+		{
+			SoundManager.pInstance.PlayEngine(Mathf.Abs(forward), mCurrentEnginePower < 0.0f, mCurrentEnginePower != 0.0f);
+		}
+	}
+
+	/// <summary>
+	/// A human kart that runs into a wall or another kart plays a crash (by the speed of the hit, in km/h).
+	/// </summary>
+	void OnCollisionEnter(Collision inCollision)
+	{
+		int layer = (inCollision.transform.root.GetComponent(typeof(Vehicle)) != null) ? GameUtilities.mVehicleMask : inCollision.gameObject.layer;
+		if (mType == Vehicle.Type.USER && layer != GameUtilities.mGroundMask && SoundManager.pInstance != null)
+		{
+			SoundManager.pInstance.PlayCrashSound(inCollision.relativeVelocity.magnitude * 3.6f, layer, PlayerManager.pIsSinglePlayer, (int)mPlayerId);
+		}
 	}
 
 	/// <summary>
@@ -443,6 +459,15 @@ public class PhysCar : Vehicle
 		if (inBoost)
 		{
 			PlayAnimation(Vehicle.ANIM_START_SPEEDING, WrapMode.Once);
+			if (mType == Vehicle.Type.USER && SoundManager.pInstance != null)
+			{
+				SoundManager.pInstance.StopSoundTemporarily();
+				if (mUsingBoost)
+				{
+					SoundManager.pInstance.PlayGameplaySound(SoundType.KART_BOOST, mPlayerId);
+				}
+				SoundManager.pInstance.PlayBoostBoostBoost();
+			}
 		}
 		else
 		{
