@@ -56,6 +56,7 @@ public class SoundTests
 	[Theory]
 	[InlineData("wall", "Pool1: CrashHigh")]
 	[InlineData("box", "Pool1: POWERUP_COLLECT")]
+	[InlineData("booster", "Pool1: TRACK_BOOST")]
 	public void WhatTheKartHitsPlaysOnThePlayersPool(string thing, string sound)
 	{
 		TestHost.Reset();
