@@ -32,6 +32,18 @@ public class UiMiniMap : UiInterface
 	#region Methods (8)
 
 	/// <summary>
+	/// Keeps the map's full width for Init, and sizes the blips from the inspector.
+	/// </summary>
+	public override void Awake()
+	{
+		base.Awake();
+		mMapWidth = _MapPosition.width;
+		mHalfWidthAndHeight = _BlipWidth / 2;
+		mBlipDrawPos.width = _BlipWidth;
+		mBlipDrawPos.height = _BlipHeight;
+	}
+
+	/// <summary>
 	/// Called when entering racing screen to set reference values for the map
 	/// so we don't have to calculate them again every frame.
 	/// </summary>

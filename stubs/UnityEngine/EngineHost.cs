@@ -187,7 +187,12 @@ namespace UnityEngine
 		{
 			foreach (Component c in sComponents.ToArray())
 				if (c.mStarted && Running(c) && FindMethod(c.GetType(), message) != null)
+				{
+					// As in Unity, each behaviour's OnGUI starts with the GUI matrix at identity.
+					if (message == "OnGUI")
+						GUI.ResetFrame();
 					Call(c, message, null, true);
+				}
 		}
 
 		// Brings a component's messages in line with its state: Awake once its object is active, then OnEnable or OnDisable.
