@@ -389,7 +389,7 @@ public class UiAchievements : UiInterface
         // presses are filtered out.
         if (enabled && UiGenericDB.pIsClickOk)
         {
-            if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.WiiButtonA, WiiButton.ClassicButtonA, KeyCode.A))
+            if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicButtonA, WiiButton.WiiButtonA, KeyCode.A))
             {
                 int val = (int)mState;
                 val++;
