@@ -171,7 +171,7 @@ public class AiPhysCar : AiBehaviour
 		if (!mCoroutineRunning) {
 			if (_LogTrace)
 				UtDebug.Log(" Running CheckLastPost " +name + " dist: " + (mLastPos - mKartTransform.position).sqrMagnitude );
-			StartCoroutine( CheckLastPos() );
+			StartCoroutine("CheckLastPos");
 		}
 
 		accelerate = MySkills();
@@ -398,7 +398,7 @@ public class AiPhysCar : AiBehaviour
     private void NodeMovement()
     {
         if (!mCoroutineRunning)
-            StartCoroutine(CheckLastPos());
+            StartCoroutine("CheckLastPos");
         // In arena mode a flipped kart is reset every 50 frames until it is upright again.
         if (Vector3.Dot(Vector3.up, transform.up) < -0.8f)
         {

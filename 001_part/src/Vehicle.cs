@@ -949,6 +949,7 @@ public class Vehicle : MonoBehaviour
 		this.mRaceTime = 0f;
 		this.mLapTime = 0f;
 		this.mIsEliminated = false;
+		this._GameCompleted = false;
 		this.mCurrentPowerUpOnMe = PowerupType.NONE;
 		// Velocity is cleared only while the body is non-kinematic, before it is made kinematic.
 		if (!base.rigidbody.isKinematic)
