@@ -67,8 +67,8 @@ public static class RaceScene
 		managers.AddComponent<PlayerManager>();
 		managers.AddComponent<UnlockInfo>();
 		managers.AddComponent<UnlockCodes>()._PlayerUnlockData = new PlayerUnlockData[0];
-		TestHost.Screen<UiGenericDB>("PfUiGenericDB");
-		TestHost.Screen<UiPauseMenu>("PfUiPauseMenu");
+		TestHost.Screen<UiGenericDB>("PfUiGenericDB", TitleScene.Dialog());
+		HudScene.PauseMenu();
 		DriverPrefab = new GameObject("PfDriver");
 		DriverPrefab.AddComponent<Animation>();
 		EngineHost.MakePrefab(DriverPrefab);

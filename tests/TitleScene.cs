@@ -23,15 +23,7 @@ public static class TitleScene
 		GameObject camera = new GameObject("Main Camera");
 		camera.AddComponent<Camera>();
 		camera.tag = "MainCamera";
-		// The generic dialog's items in its tab order: the delete dialog starts on the ninth, Yes.
-		UiItemInfo[] dialog = { TestHost.Item("OKBtn", UiItemType.BUTTON, 360, 110, 80, 40), TestHost.Item("BkgDBGeneric", UiItemType.BITMAP, 200, 20, 400, 150),
-			TestHost.Item("TxtDialog", UiItemType.TEXT, 220, 30, 360, 60), TestHost.Item("TxtButtonMessage", UiItemType.TEXT, 220, 90, 360, 20),
-			TestHost.Item("BtnRemoteA", UiItemType.BITMAP, 380, 110, 40, 40), TestHost.Item("BtnClassicA", UiItemType.BITMAP, 380, 110, 40, 40),
-			TestHost.Item("CloseBtn", UiItemType.BUTTON, 560, 25, 30, 30), TestHost.Item("NoBtn", UiItemType.BUTTON, 470, 110, 80, 40), TestHost.Item("YesBtn", UiItemType.BUTTON, 250, 110, 80, 40),
-			ConsoleScene.ControlSchemeItem() };
-		for (int i = 0; i < dialog.Length; i++)
-			dialog[i]._Tab = i;
-		TestHost.Screen<UiGenericDB>("PfUiGenericDB", dialog);
+		TestHost.Screen<UiGenericDB>("PfUiGenericDB", Dialog());
 		// The pause menu and the help it opens stay through every level, the help hidden until a menu turns it on.
 		TestHost.Screen<UiPauseMenu>("PfUiPauseMenu", TestHost.Item("BtnHelp", UiItemType.BUTTON, 300, 310, 200, 60));
 		MenuScene.Hidden(TestHost.Screen<UiHelp>("PfUiHelp", TestHost.Item("BkgHelp0", UiItemType.BITMAP, 0, 0, 800, 600), TestHost.Item("BkgHelp1", UiItemType.BITMAP, 0, 0, 800, 600),
@@ -43,5 +35,18 @@ public static class TitleScene
 			TestHost.Item("Splash", UiItemType.BITMAP, 0, 0, 800, 600, TestHost.Item("AniPressA", UiItemType.BITMAP, 300, 450, 200, 64)));
 		EngineHost.EndLayout();
 		return title;
+	}
+
+	// The generic dialog's items in its tab order: the delete dialog starts on the ninth, Yes.
+	public static UiItemInfo[] Dialog()
+	{
+		UiItemInfo[] dialog = { TestHost.Item("OKBtn", UiItemType.BUTTON, 360, 110, 80, 40), TestHost.Item("BkgDBGeneric", UiItemType.BITMAP, 200, 20, 400, 150),
+			TestHost.Item("TxtDialog", UiItemType.TEXT, 220, 30, 360, 60), TestHost.Item("TxtButtonMessage", UiItemType.TEXT, 220, 90, 360, 20),
+			TestHost.Item("BtnRemoteA", UiItemType.BITMAP, 380, 110, 40, 40), TestHost.Item("BtnClassicA", UiItemType.BITMAP, 380, 110, 40, 40),
+			TestHost.Item("CloseBtn", UiItemType.BUTTON, 560, 25, 30, 30), TestHost.Item("NoBtn", UiItemType.BUTTON, 470, 110, 80, 40), TestHost.Item("YesBtn", UiItemType.BUTTON, 250, 110, 80, 40),
+			ConsoleScene.ControlSchemeItem() };
+		for (int i = 0; i < dialog.Length; i++)
+			dialog[i]._Tab = i;
+		return dialog;
 	}
 }

@@ -1,0 +1,170 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 22-24: the race HUD, the pause menu and the screens after the race, each run in a race on the tests' track; then
+// the scoring rules.
+public class HudTests
+{
+	// Where the mini map draws a kart's blip (8 pixels square, centred on it): the map is 100 pixels for 100 metres,
+	// centred on the track's centre (30, 30), north up; on the right of the screen, at mid height for two players.
+	static string Blip(PhysCar kart, string texture)
+	{
+		Vector3 at = kart.pKartTransform.position;
+		return string.Format(System.Globalization.CultureInfo.InvariantCulture, "DrawTexture ({0:0.##}, {1:0.##}, 8, 8) [{2}]", 560 + at.x - 30 - 4, 240 + 30 - at.z - 4, texture);
+	}
+
+	// Job 22: two players on a split screen, each with their lap, time and place on their half, the mini map with every
+	// kart's blip; the powerup box's roulette then the powerup's icon; the finished message on the first player's half
+	// while the second still races.
+	[Fact]
+	public void EachPlayerSeesTheirRaceOnTheirHalfAndTheMiniMapShowsEveryKart()
+	{
+		TestHost.Reset();
+		PhysCar[] karts = HudScene.Load(GameModes.SINGLERACE, Difficulty.EASY, Characters.CJ, Characters.NINJA);
+		RaceScene.StartRace();
+		GameObject box = GameObject.Find("PowerupBox");
+		RaceScene.Drive(karts[0], 300, () => !box.renderer.enabled);
+		EngineHost.Frame();
+		string draws = TestHost.Draws();
+		Assert.Contains("Box (0, 0, 6.4, 6.4) [Powerup1]", draws);
+		for (int i = 0; i < 2; i++)
+		{
+			Assert.Contains("Label (0, " + 240 * i + ", 160, 16) \"LAP 1/1\"", draws);
+			Assert.Contains("Label (0, " + 240 * i + ", 160, 16) \"" + GameUtilities.TimeFormat(karts[i].pRaceTime) + "\"", draws);
+			Assert.Contains("Box (0, " + 240 * i + ", 6.4, 6.4) [Position" + karts[i].pPosition + "]", draws);
+			Assert.Contains(Blip(karts[i], "Player" + (i + 1)), draws);
+		}
+		foreach (PhysCar ai in karts.Skip(2))
+			Assert.Contains(Blip(ai, ai.pCharacter.ToString()), draws);
+		RaceScene.Drive(karts[0], 150);
+		Assert.Equal(PowerupType.SHIELD, karts[0].pPowerupManager.pCurrentPowerupType);
+		Assert.Contains("Box (0, 0, 6.4, 6.4) [Powerup" + ((int)PowerupType.SHIELD + 2) + "]", TestHost.Draws());
+		Assert.DoesNotContain("Box (0, 0, 6.4, 6.4) [Powerup1]", TestHost.Draws());
+		RaceScene.Drive(karts[0], 1500, () => karts[0].pGameCompleted);
+		EngineHost.Frame();
+		draws = TestHost.Draws();
+		Assert.Contains("Box (0, 0, 6.4, 6.4) [BkgFinished]", draws);
+		Assert.DoesNotContain("Label (0, 0, 160, 16) \"LAP 1/1\"", draws);
+		Assert.Contains("Label (0, 240, 160, 16) \"LAP 1/1\"", draws);
+		Assert.DoesNotContain("[Player1]", draws);
+		Assert.True(WiiManager.pIsRacing);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	static bool Shown(UiInterface screen)
+	{
+		return screen.enabled && screen._Visible;
+	}
+
+	// Job 23: Plus pauses the race and shows the pause menu; Resume goes on; Retry puts the karts back on the grid and
+	// counts down again; Help shows the help over the pause menu and Back returns to it; Quit leaves for the menus.
+	[Fact]
+	public void PlusPausesTheRaceAndThePauseMenuResumesRetriesHelpsAndQuits()
+	{
+		TestHost.Reset();
+		PhysCar kart = HudScene.Load(GameModes.SINGLERACE, Difficulty.EASY, Characters.CJ)[0];
+		RaceScene.StartRace();
+		Vector3 grid = kart.transform.position;
+		RaceScene.Drive(kart, 120);
+		UiPauseMenu pause = UiPauseMenu.pInstance;
+		TestHost.Press(0, WiiButton.Plus);
+		Assert.True(UiPauseMenu.pIsGamePausedByPlayer);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Contains("[BtnResume]", TestHost.Draws());
+		Vector3 at = kart.transform.position;
+		EngineHost.Run(30);
+		Assert.Equal(at, kart.transform.position);
+		HudScene.Click(pause, "BtnResume");
+		Assert.False(UiPauseMenu.pIsGamePaused);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.DoesNotContain("[BtnResume]", TestHost.Draws());
+		RaceScene.Drive(kart, 30);
+		Assert.NotEqual(at, kart.transform.position);
+
+		TestHost.Press(0, WiiButton.Plus);
+		EngineHost.Run(15);
+		HudScene.Click(pause, "BtnRetry");
+		Assert.Equal(grid, kart.transform.position);
+		Assert.False(WiiManager.pIsRacing);
+		for (int i = 0; i < 600 && !WiiManager.pIsRacing; i++)
+			EngineHost.Frame();
+		RaceScene.Drive(kart, 60);
+		Assert.True(kart.transform.position.z > grid.z + 2f);
+
+		TestHost.Press(0, WiiButton.Plus);
+		EngineHost.Run(15);
+		HudScene.Click(pause, "BtnHelp");
+		UiInterface help = (UiInterface)GameObject.Find("PfUiHelp").GetComponent(typeof(UiInterface));
+		Assert.True(Shown(help));
+		Assert.Contains("[BkgHelp0]", TestHost.Draws());
+		TestHost.Press(0, WiiButton.B);
+		Assert.False(help.enabled);
+		Assert.True(pause._Visible);
+		EngineHost.Run(30);
+		HudScene.Click(pause, "BtnQuit");
+		Assert.Equal("GameMenu", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(WiiManager.pIsInGame);
+		Assert.False(pause._Visible);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// A press of the remote's button, then half a second for the next screen.
+	static string Next(WiiButton button)
+	{
+		TestHost.Press(0, button);
+		EngineHost.Run(30);
+		return TestHost.Draws();
+	}
+
+	// Job 24: the player wins a single race: the scores show the gold medal and save it to the profile's file; the news
+	// of the gold star and of the kart it unlocked; the results table by race time; then the end-game menu's Retry puts
+	// every kart back on the grid and the race runs again.
+	[Fact]
+	public void AWinShowsAndSavesTheMedalTheNewsAndTheTableAndRetryRacesAgain()
+	{
+		TestHost.Reset();
+		PhysCar[] karts = HudScene.Load(GameModes.SINGLERACE, Difficulty.EASY, Characters.CJ);
+		RaceScene.StartRace();
+		RaceScene.Drive(karts[0], 1500, () => karts[0].pGameCompleted);
+		EngineHost.Run(60);
+		Assert.Contains("[Gold]", TestHost.Draws());
+		Assert.Contains("\"You won a Gold medal.\"", TestHost.Draws());
+		ProfileData saved = UtSerialization.DeserializeBinary<ProfileData>(File.ReadAllBytes(Path.Combine(NVDirectory.home, "S1data.bin")));
+		Assert.Equal(1, saved.TotalMedals(Medal.GOLD));
+		Assert.Equal(Medal.GOLD, saved.GetMedalOnBestPosition(RaceScene.Theme, GameModes.SINGLERACE, RaceScene.TrackId - 1));
+		Assert.Equal(1, saved.PlayerRaceCount(Characters.CJ));
+
+		string draws = Next(WiiButton.One);
+		Assert.Contains("\"You have won the Gold star for winning 1 Gold medals.\"", draws);
+		Assert.Contains("[Trophy" + (int)UiCareerAchievements.Achievements.GOLD_STAR + "]", draws);
+		draws = Next(WiiButton.A);
+		Assert.Contains("\"You have unlocked P9000\"", draws);
+		Assert.Contains("[Kart0]", draws);
+		draws = Next(WiiButton.A);
+		Assert.Contains("\"Single Race Results :\"", draws);
+		PhysCar[] byTime = karts.OrderBy(k => k.pRaceTime).ToArray();
+		Assert.Equal(karts[0], byTime[0]);
+		// The rows lie 54 apart below the header, drawn at the screen's scale of 0.8.
+		for (int i = 0; i < 6; i++)
+			Assert.Contains(string.Format(System.Globalization.CultureInfo.InvariantCulture, "Label (0, {0:0.##}, 160, 16) \"{1}\"", 0.8f * (54 * i + 44), byTime[i].name), draws);
+		draws = Next(WiiButton.One);
+		Assert.Contains("[BtnRetry]", draws);
+		Assert.Contains("[BtnQuit]", draws);
+		Assert.DoesNotContain("[BtnNext]", draws);
+
+		HudScene.Click(GameManager.pUiGameInstanceObject.GetComponent<UiEndGame>(), "BtnRetry");
+		Assert.Equal(LevelManager.pInstance._SpawnPointsTransform.FindChild("1").position, karts[0].transform.position);
+		for (int i = 0; i < 600 && !WiiManager.pIsRacing; i++)
+			EngineHost.Frame();
+		Assert.True(karts.All(k => !k.pGameCompleted && k.transform.position.z <= 14f));
+		float[] grid = karts.Select(k => k.transform.position.z).ToArray();
+		RaceScene.Drive(karts[0], 60);
+		for (int i = 0; i < karts.Length; i++)
+			Assert.True(karts[i].transform.position.z > grid[i] + 1f);
+		Assert.Contains("Label (0, 0, 160, 16) \"LAP 1/1\"", TestHost.Draws());
+		Assert.Empty(EngineHost.Exceptions);
+	}
+}
