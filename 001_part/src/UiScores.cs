@@ -370,7 +370,7 @@ public partial class UiScores : UiInterface
 
             if (GameManager.pGameMode == GameModes.GRAND_PRIX)
             {
-                PlayerData.pProfileData.UpdateBestPosition(GameManager.pSelectedTheme, GameManager.pGameMode, UiGrandPrix.mSelectedCupTypeIdx.pValue, GetMedal(mPhysCars[index]));
+                PlayerData.pProfileData.UpdateBestPosition(GameManager.pSelectedTheme, GameManager.pGameMode, UiGrandPrix.mSelectedCupTypeIdx.pValue, mMedalAwarded);
             }
             else
             {
