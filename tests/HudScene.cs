@@ -26,6 +26,7 @@ public static class HudScene
 		kart._MedalCount = 1;
 		UnlockInfo.pInstance._Karts = new UnlockInfo.KartUnlock[] { kart };
 		RaceScene.KartPrefab.transform.FindChild("Powerups").gameObject.AddComponent<Shield>();
+		UiGrandPrix.mSelectedCupTypeIdx.pValue = (int)GrandPrixCup.Bronze;
 		EngineHost.EndLayout();
 		Action<string> race = EngineHost.LevelLoader;
 		EngineHost.LevelLoader = delegate(string level)
@@ -36,6 +37,23 @@ public static class HudScene
 			else if (level == RaceScene.Theme + "Track" + RaceScene.TrackId)
 				Track();
 		};
+	}
+
+	// The cup's standings as its first courses left them, in the slots the karts keep them in through the level loads:
+	// the player's kart and driver in slot 0, AI karts and drivers in the others, and each slot's points.
+	public class Cup : Vehicle
+	{
+		public static void After(int courses, params int[] points)
+		{
+			UiGrandPrix.pGrandPrixIdx = courses;
+			for (int i = 0; i < points.Length; i++)
+			{
+				mGrandPrixVehicleType[i].pValue = (int)(i == 0 ? Vehicle.Type.USER : Vehicle.Type.AI);
+				mGrandPrixCharacter[i].pValue = i;
+				mGrandPrixKarts[i].pValue = i;
+				mGrandPrixAccumPoint[i].pValue = points[i];
+			}
+		}
 	}
 
 	// Called by RaceScene.Setup in its layout: the pause menu with its four buttons, and the help hidden.

@@ -38,6 +38,8 @@ public class HudTests
 		}
 		foreach (PhysCar ai in karts.Skip(2))
 			Assert.Contains(Blip(ai, ai.pCharacter.ToString()), draws);
+		// Two seconds on, the roulette (the first child of Powerups) gives way to the shield's icon (the icons follow in
+		// the powerups' order).
 		RaceScene.Drive(karts[0], 150);
 		Assert.Equal(PowerupType.SHIELD, karts[0].pPowerupManager.pCurrentPowerupType);
 		Assert.Contains("Box (0, 0, 6.4, 6.4) [Powerup" + ((int)PowerupType.SHIELD + 2) + "]", TestHost.Draws());
@@ -51,11 +53,6 @@ public class HudTests
 		Assert.DoesNotContain("[Player1]", draws);
 		Assert.True(WiiManager.pIsRacing);
 		Assert.Empty(EngineHost.Exceptions);
-	}
-
-	static bool Shown(UiInterface screen)
-	{
-		return screen.enabled && screen._Visible;
 	}
 
 	// Job 23: Plus pauses the race and shows the pause menu; Resume goes on; Retry puts the karts back on the grid and
@@ -97,7 +94,7 @@ public class HudTests
 		EngineHost.Run(15);
 		HudScene.Click(pause, "BtnHelp");
 		UiInterface help = (UiInterface)GameObject.Find("PfUiHelp").GetComponent(typeof(UiInterface));
-		Assert.True(Shown(help));
+		Assert.True(help.enabled && help._Visible);
 		Assert.Contains("[BkgHelp0]", TestHost.Draws());
 		TestHost.Press(0, WiiButton.B);
 		Assert.False(help.enabled);
@@ -165,6 +162,64 @@ public class HudTests
 		for (int i = 0; i < karts.Length; i++)
 			Assert.True(karts[i].transform.position.z > grid[i] + 1f);
 		Assert.Contains("Label (0, 0, 160, 16) \"LAP 1/1\"", TestHost.Draws());
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// Grand Prix: after the third course's results and standings, the end-game menu's Next starts the last course; the
+	// player wins it but stays second on points, and the medal shown and saved is the place in the cup's standings.
+	[Fact]
+	public void TheGrandPrixMedalIsThePlaceOnPointsShownAndSavedAlike()
+	{
+		TestHost.Reset();
+		HudScene.Setup(GameModes.GRAND_PRIX, Difficulty.EASY, Characters.CJ);
+		HudScene.Cup.After(2, 14, 30, 5, 5, 5, 5);
+		Application.LoadLevel("Racing");
+		EngineHost.Frame();
+		for (int course = 3; course <= 4; course++)
+		{
+			PhysCar[] karts = LevelManager.pAllPhysCars.ToArray();
+			RaceScene.StartRace();
+			RaceScene.Drive(karts[0], 1500, () => karts[0].pGameCompleted);
+			EngineHost.Run(60);
+			Assert.Equal(1, karts[0].pPosition);
+			Assert.Contains(course == 3 ? "\"Grand Prix Results - 3 of 4\"" : "\"Grand Prix Final Results :\"", TestHost.Draws());
+			Assert.Contains("Label (0, 78.4, 160, 16) \"" + (10 * course - 6) + "\"", Next(WiiButton.One));
+			if (course == 3)
+			{
+				Assert.Contains("[BtnNext]", Next(WiiButton.One));
+				HudScene.Click(GameManager.pUiGameInstanceObject.GetComponent<UiEndGame>(), "BtnNext");
+				EngineHost.Frame();
+			}
+		}
+		Assert.Contains("\"You won a Silver medal.\"", Next(WiiButton.One));
+		ProfileData saved = UtSerialization.DeserializeBinary<ProfileData>(File.ReadAllBytes(Path.Combine(NVDirectory.home, "S1data.bin")));
+		Assert.Equal(1, saved.TotalMedals(Medal.SILVER));
+		Assert.Equal(Medal.SILVER, saved.GetMedalOnBestPosition(RaceScene.Theme, GameModes.GRAND_PRIX, (int)GrandPrixCup.Bronze));
+		Assert.Contains("\"You have unlocked P9000\"", Next(WiiButton.One));
+		string draws = Next(WiiButton.A);
+		Assert.Contains("[BtnRetryGP]", draws);
+		Assert.DoesNotContain("[BtnNext]", draws);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// On a classic controller, letting go of A (the accelerator) goes on racing; Plus pauses.
+	[Fact]
+	public void OnAClassicControllerPlusPausesAndLettingGoOfTheAcceleratorDoesNot()
+	{
+		TestHost.Reset();
+		WiiInput.SetDeviceType(0, WiiDevType.CLASSIC);
+		HudScene.Load(GameModes.SINGLERACE, Difficulty.EASY, Characters.CJ);
+		RaceScene.StartRace();
+		foreach (WiiButton button in new WiiButton[] { WiiButton.ClassicA, WiiButton.PlusClassic })
+		{
+			Assert.False(UiPauseMenu.pIsGamePaused);
+			WiiInput.SetClassicButtons(0, (uint)button);
+			EngineHost.Run(30);
+			WiiInput.SetClassicButtons(0, 0);
+			EngineHost.Frame();
+		}
+		Assert.True(UiPauseMenu.pIsGamePausedByPlayer);
+		Assert.Contains("[BtnResume]", TestHost.Draws());
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }
