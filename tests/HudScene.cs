@@ -23,7 +23,7 @@ public static class HudScene
 		achievements._MinMedalsForGoldStar = 1;
 		UnlockInfo.KartUnlock kart = new UnlockInfo.KartUnlock();
 		kart._Kart = KartType.P9000;
-		kart._MedalCount = 1;
+		kart._RaceCount = 1;
 		UnlockInfo.pInstance._Karts = new UnlockInfo.KartUnlock[] { kart };
 		RaceScene.KartPrefab.transform.FindChild("Powerups").gameObject.AddComponent<Shield>();
 		UiGrandPrix.mSelectedCupTypeIdx.pValue = (int)GrandPrixCup.Bronze;
