@@ -227,7 +227,7 @@ public class UiPauseMenu : UiTabButton
 		// toggle per frame.
 		for (int i = 0; i < playerNum; i++)
 		{
-			if (WiiInputControl.WiiCheckForButtonUp(i, WiiButton.PLUS, WiiButton.A, KeyCode.P)) // the toggle button
+			if (WiiInputControl.WiiCheckForButtonUp(i, WiiButton.PlusClassic, WiiButton.PLUS, KeyCode.P)) // the toggle button
 			{
 				mSkipFrames = Time.frameCount + 10; // make sure no annoying button presses, or last minute button pressings
 				pauseGame = true;
