@@ -45,9 +45,8 @@ public class Emp : Powerup
 			StartCoroutine(PlayBlastEffect(blastEffect.gameObject, 0.8f));
 		}
 		
-		// mChassisMask is passed as the layer mask argument here without a shift.
 		Collider[] colliders = Physics.OverlapSphere(mPhysCar.transform.position, _RadiusDamageRange,
-		                                             GameUtilities.mChassisMask);
+		                                             1 << GameUtilities.mChassisMask);
 			
 		foreach (Collider hit in colliders)
 		{ 
