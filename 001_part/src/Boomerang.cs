@@ -202,8 +202,8 @@ public class Boomerang : Powerup
 	{
 		PhysCar target = null; 
 		// Backward steps go to larger position numbers and forward steps to smaller ones; the walk
-		// stops at 0 or at the kart count.
-		while (target == null && inPos > 0 && inPos < LevelManager.pAllPhysCars.Count)
+		// stops at 0 or past the last place.
+		while (target == null && inPos > 0 && inPos <= LevelManager.pAllPhysCars.Count)
 		{
 			target		= GetPlayerAtPosition(inPos);
 			if(inBackWard == true)

@@ -36,8 +36,8 @@ public class BoxingGlove : Powerup
 		int i = 1;
 		
 		// Positions are scanned from 1 upward, skipping the user's own position, and the loop
-		// stops at the first car found; the position equal to pAllPhysCars.Count is never checked.
-		while(targetPhysCar == null && (i > 0 && i < LevelManager.pAllPhysCars.Count))
+		// stops at the first car found or past the last place.
+		while(targetPhysCar == null && (i > 0 && i <= LevelManager.pAllPhysCars.Count))
 		{
 			if(i == mPhysCar.pPosition)
 			{
