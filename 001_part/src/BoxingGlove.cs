@@ -58,6 +58,7 @@ public class BoxingGlove : Powerup
 				mPrefab._Transform.gameObject.SetActiveRecursively(false);
 				mPrefab._Transform.parent = PrefabManager.pInstance.pPowerupsInGame;
 			}
+			PrefabManager.pInstance.Done(mType, mPrefab);
 			
 			Done();
 			return;

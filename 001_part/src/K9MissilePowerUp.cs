@@ -35,6 +35,7 @@ public class K9MissilePowerUp : Powerup
 
         // With no valid target the power-up is still finished, so it is consumed without firing.
         if(targetKart == null) {
+            PrefabManager.pInstance.Done(mType, mPrefab);
             Done();
             return;
         }

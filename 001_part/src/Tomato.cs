@@ -26,6 +26,7 @@ public class Tomato : Powerup {
 		List<PhysCar> karts = GetKarts();
 		
 		if (karts == null || karts.Count == 0) {
+			PrefabManager.pInstance.Done(mType, mPrefab);
 			Done ();
 			return;
 		}
