@@ -217,7 +217,7 @@ public class K9Missile : MonoBehaviour
                 }
             }
             // A shield absorbs the hit; otherwise a reset happens only when the target has no
-            // other powerup on it and has not finished.
+            // other powerup on it and has not finished, and a glove steals the target's powerup.
             if (mTargetPhysCar.pCurrentPowerUpOnMe == PowerupType.SHIELD)
             {
                 mTargetPhysCar.pPowerupManager.Remove();
@@ -228,6 +228,10 @@ public class K9Missile : MonoBehaviour
                 if (mOwner != null)
                 {
                     mOwner.pPhysCar.PlayJoyAnim();
+                    if (mOwner.pType == PowerupType.BOXING_GLOVE)
+                    {
+                        mOwner.pPhysCar.StealPowerupFrom(mTargetPhysCar);
+                    }
                 }
             }
 

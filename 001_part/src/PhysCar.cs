@@ -501,6 +501,22 @@ public class PhysCar : Vehicle
 	}
 
 	/// <summary>
+	/// Takes inFrom's next powerup: this kart's steal display carries it over, and it is this kart's at the end.
+	/// </summary>
+	public void StealPowerupFrom(PhysCar inFrom)
+	{
+		PowerupType type = inFrom.pPowerupManager.pCurrentPowerupType;
+		if (mStealPowerup == null || mPowerupBeingStolen || type == PowerupType.NONE)
+		{
+			return;
+		}
+		inFrom.pPowerupManager.RemoveFromList();
+		inFrom.OnPowerupUsed();
+		mPowerupBeingStolen = true;
+		mStealPowerup.Activate(inFrom, this, type);
+	}
+
+	/// <summary>
 	/// Stops the kart and flickers it (ObResetEffect) with control off: somersaulting where it is
 	/// when inFlip, otherwise put back on the path at the last waypoint passed.
 	/// </summary>

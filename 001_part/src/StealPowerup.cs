@@ -85,6 +85,7 @@ public class StealPowerup : MonoBehaviour
                 {
                     mTo.pUiGameInstance.PlayPowerup(mTo.pPowerupManager.pCurrentPowerupType);
                 }
+                mTo.pPowerupBeingStolen = false;
                 DeActivate();
             }
             else
