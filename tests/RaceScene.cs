@@ -56,14 +56,7 @@ public static class RaceScene
 		ProfileDisplayData.pInstance.pDisplayNames[0] = "Ann";
 
 		EngineHost.BeginLayout();
-		GameObject managers = new GameObject("WiiManager");
-		WiiManager wii = managers.AddComponent<WiiManager>();
-		wii._BufferSize = 64;
-		wii._Banner = new Texture2D(192, 64);
-		wii._Icons = new Texture2D[] { new Texture2D(48, 48) };
-		WiiCursorManager cursors = managers.AddComponent<WiiCursorManager>();
-		cursors._MultiplayerCursorTextures = new Texture[] { new Texture2D(32, 32), new Texture2D(32, 32), new Texture2D(32, 32), new Texture2D(32, 32) };
-		cursors._MultiplayerCursorDisabledTextures = cursors._MultiplayerCursorTextures;
+		GameObject managers = TitleScene.Managers();
 		managers.AddComponent<PlayerManager>();
 		managers.AddComponent<UnlockInfo>();
 		managers.AddComponent<UnlockCodes>()._PlayerUnlockData = new PlayerUnlockData[0];

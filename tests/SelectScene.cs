@@ -13,14 +13,7 @@ public static class SelectScene
 	public static void Load(int players, ProfileData profile)
 	{
 		EngineHost.BeginLayout();
-		GameObject managers = new GameObject("WiiManager");
-		WiiManager wii = managers.AddComponent<WiiManager>();
-		wii._BufferSize = 64;
-		wii._Banner = new Texture2D(192, 64);
-		wii._Icons = new Texture2D[] { new Texture2D(48, 48) };
-		WiiCursorManager cursors = managers.AddComponent<WiiCursorManager>();
-		cursors._MultiplayerCursorTextures = new Texture[] { new Texture2D(32, 32), new Texture2D(32, 32), new Texture2D(32, 32), new Texture2D(32, 32) };
-		cursors._MultiplayerCursorDisabledTextures = cursors._MultiplayerCursorTextures;
+		GameObject managers = TitleScene.Managers();
 		managers.AddComponent<PlayerManager>();
 		UnlockInfo unlocks = managers.AddComponent<UnlockInfo>();
 		unlocks._Characters = new UnlockInfo.CharacterUnlock[5];

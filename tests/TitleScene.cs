@@ -7,19 +7,7 @@ public static class TitleScene
 	public static UiStartup Load()
 	{
 		EngineHost.BeginLayout();
-		GameObject managers = new GameObject("WiiManager");
-		WiiManager wii = managers.AddComponent<WiiManager>();
-		wii._BufferSize = 64;
-		wii._Banner = new Texture2D(192, 64);
-		wii._Icons = new Texture2D[] { new Texture2D(48, 48) };
-		wii._ButtonImages = new ButtonImage[] { new ButtonImage(), new ButtonImage() };
-		wii._ButtonImages[0]._ButtonName = "A";
-		wii._ButtonImages[0]._ButtonTexture = new Texture2D(32, 32);
-		wii._ButtonImages[1]._ButtonName = "B";
-		wii._ButtonImages[1]._ButtonTexture = new Texture2D(32, 32);
-		WiiCursorManager cursors = managers.AddComponent<WiiCursorManager>();
-		cursors._MultiplayerCursorTextures = new Texture[] { new Texture2D(32, 32), new Texture2D(32, 32), new Texture2D(32, 32), new Texture2D(32, 32) };
-		cursors._MultiplayerCursorDisabledTextures = cursors._MultiplayerCursorTextures;
+		Managers();
 		GameObject camera = new GameObject("Main Camera");
 		camera.AddComponent<Camera>();
 		camera.tag = "MainCamera";
@@ -35,6 +23,26 @@ public static class TitleScene
 			TestHost.Item("Splash", UiItemType.BITMAP, 0, 0, 800, 600, TestHost.Item("AniPressA", UiItemType.BITMAP, 300, 450, 200, 64)));
 		EngineHost.EndLayout();
 		return title;
+	}
+
+	// The console managers that stay through every level: WiiManager with its save files' banner, icon and buttons, and
+	// the pointers.
+	public static GameObject Managers()
+	{
+		GameObject managers = new GameObject("WiiManager");
+		WiiManager wii = managers.AddComponent<WiiManager>();
+		wii._BufferSize = 64;
+		wii._Banner = new Texture2D(192, 64);
+		wii._Icons = new Texture2D[] { new Texture2D(48, 48) };
+		wii._ButtonImages = new ButtonImage[] { new ButtonImage(), new ButtonImage() };
+		wii._ButtonImages[0]._ButtonName = "A";
+		wii._ButtonImages[0]._ButtonTexture = new Texture2D(32, 32);
+		wii._ButtonImages[1]._ButtonName = "B";
+		wii._ButtonImages[1]._ButtonTexture = new Texture2D(32, 32);
+		WiiCursorManager cursors = managers.AddComponent<WiiCursorManager>();
+		cursors._MultiplayerCursorTextures = new Texture[] { new Texture2D(32, 32), new Texture2D(32, 32), new Texture2D(32, 32), new Texture2D(32, 32) };
+		cursors._MultiplayerCursorDisabledTextures = cursors._MultiplayerCursorTextures;
+		return managers;
 	}
 
 	// The generic dialog's items in its tab order: the delete dialog starts on the ninth, Yes.
