@@ -75,7 +75,7 @@ public class PowerupManager : MonoBehaviour
         mPowerups       = new List<Powerup>(_NumberOfPowerups);
         mActivePowerups = new List<Powerup>(1);
             
-        // The array length is the END value, so that type and any after it have no
+        // The array length is the END value, so every type has a
         // slot.
         mAllPowerups    = new Powerup[(int)PowerupType.END];
 

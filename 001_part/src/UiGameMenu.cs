@@ -68,7 +68,7 @@ public class UiGameMenu : UiInterface
 		base.Update();
 
         // Disables itself only once the Wii manager has loaded and its state is no longer
-        // AvailableController.
+        // READY.
         if (mWaitingState && WiiManager.pIsLoaded && WiiManager.pWiiState != WiiState.READY)
         {
             enabled = false;

@@ -1603,7 +1603,7 @@ public class Vehicle : MonoBehaviour
 
 	public int GetGrandPrixPoints()
 	{
-		return Vehicle.mGrandPrixAccumPoint[(int)this.pPlayerId].pValue;
+		return (int)Vehicle.mGrandPrixAccumPoint[(int)this.pPlayerId];
 	}
 
 	public void SetGrandPrixPoints(int inPoints)

@@ -156,7 +156,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void CrossFade(string name) => Play(name);
 		public void CrossFade(string name, float fadeLength) => Play(name);
 
 		public void PlayQueued(string name)

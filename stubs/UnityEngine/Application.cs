@@ -6,11 +6,9 @@ namespace UnityEngine
 	public static class Application
 	{
 		internal static string sLevelName = "";
-		internal static int sLevel;
 
 		public static bool isEditor { get { return false; } }
 		public static string loadedLevelName { get { return sLevelName; } }
-		public static int loadedLevel { get { return sLevel; } }
 
 		public static void LoadLevel(string name)
 		{

@@ -28,8 +28,7 @@ namespace UnityEngine
 		public byte[] bytes { get; private set; }
 		public string text => Encoding.UTF8.GetString(bytes);
 
-		// Stand-in only: the host makes the asset from its text or its raw bytes.
-		public TextAsset(string text) { bytes = Encoding.UTF8.GetBytes(text); }
+		// Stand-in only: Resources.Load makes the asset from the file's raw bytes.
 		public TextAsset(byte[] bytes) { this.bytes = bytes; }
 	}
 }

@@ -19,9 +19,9 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f, maxVolume = 1f;
-		public bool loop, mute;
+		public bool loop;
 		bool mPlaying, mPaused;
-		float mBase, mStamp, mOneShotEnd;
+		float mBase, mStamp;
 
 		float Raw => mPlaying ? mBase + (Time.time - mStamp) * Mathf.Abs(pitch) : mBase;
 
@@ -31,7 +31,7 @@ namespace UnityEngine
 			{
 				if (mPlaying && !loop && (clip == null || Raw >= clip.length))
 					Stop();
-				return mPlaying || Time.time < mOneShotEnd;
+				return mPlaying;
 			}
 		}
 
@@ -54,7 +54,6 @@ namespace UnityEngine
 		{
 			mPlaying = mPaused = false;
 			mBase = 0f;
-			mOneShotEnd = 0f;
 		}
 
 		public void Pause()
@@ -65,8 +64,5 @@ namespace UnityEngine
 			mPlaying = false;
 			mPaused = true;
 		}
-
-		public void PlayOneShot(AudioClip oneShot) => PlayOneShot(oneShot, 1f);
-		public void PlayOneShot(AudioClip oneShot, float volumeScale) => mOneShotEnd = Mathf.Max(mOneShotEnd, Time.time + oneShot.length);
 	}
 }

@@ -99,7 +99,6 @@ namespace UnityEngine
 			Screen.width = 640;
 			Screen.height = 480;
 			Application.sLevelName = "";
-			Application.sLevel = 0;
 		}
 
 		// Between BeginLayout and EndLayout, added components do not wake; at EndLayout each one in an active object gets
@@ -159,7 +158,6 @@ namespace UnityEngine
 					if (!go.mDestroyed && go.transform.mParent == null && !go.mKeep && !go.mAsset)
 						DestroyNow(go);
 				Application.sLevelName = name;
-				Application.sLevel = sLevels.IndexOf(name);
 				Time.LevelLoaded();
 			}
 			BeginLayout();

@@ -42,42 +42,24 @@ namespace UnityEngine
 			EngineHost.AddDraw(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0.##}, {2:0.##}, {3:0.##}, {4:0.##}) {5}", kind, min.x, min.y, max.x - min.x, max.y - min.y, what));
 		}
 
-		internal static string Describe(GUIContent c) => !string.IsNullOrEmpty(c.text) ? "\"" + c.text.Replace("\n", "\\n") + "\"" : Describe(c.image);
+		internal static string Describe(GUIContent c) => !string.IsNullOrEmpty(c.text) ? "\"" + c.text.Replace("\n", "\\n") + "\"" : "[none]";
 		internal static string Describe(Texture t) => t != null ? "[" + t.name + "]" : "[none]";
 
 		public static void Label(Rect r, string text) => Draw("Label", r, Describe(new GUIContent(text)));
 		public static void Label(Rect r, Texture image) => Draw("Label", r, Describe(image));
-		public static void Label(Rect r, GUIContent content) => Draw("Label", r, Describe(content));
 		public static void Label(Rect r, string text, GUIStyle style) => Label(r, text);
-		public static void Label(Rect r, Texture image, GUIStyle style) => Label(r, image);
-		public static void Label(Rect r, GUIContent content, GUIStyle style) => Label(r, content);
 
 		public static void Box(Rect r, string text) => Draw("Box", r, Describe(new GUIContent(text)));
-		public static void Box(Rect r, Texture image) => Draw("Box", r, Describe(image));
-		public static void Box(Rect r, GUIContent content) => Draw("Box", r, Describe(content));
 		public static void Box(Rect r, string text, GUIStyle style) => Draw("Box", r, string.IsNullOrEmpty(text) && style != null && style.normal.background != null ? Describe(style.normal.background) : Describe(new GUIContent(text)));
-		public static void Box(Rect r, Texture image, GUIStyle style) => Box(r, image);
-		public static void Box(Rect r, GUIContent content, GUIStyle style) => Box(r, content);
 
 		public static bool Button(Rect r, string text) { Draw("Button", r, Describe(new GUIContent(text))); return false; }
-		public static bool Button(Rect r, Texture image) { Draw("Button", r, Describe(image)); return false; }
-		public static bool Button(Rect r, GUIContent content) { Draw("Button", r, Describe(content)); return false; }
-		public static bool Button(Rect r, string text, GUIStyle style) => Button(r, text);
-		public static bool Button(Rect r, Texture image, GUIStyle style) => Button(r, image);
-		public static bool Button(Rect r, GUIContent content, GUIStyle style) => Button(r, content);
 
 		public static bool RepeatButton(Rect r, string text) { Draw("RepeatButton", r, Describe(new GUIContent(text))); return false; }
-		public static bool RepeatButton(Rect r, Texture image) { Draw("RepeatButton", r, Describe(image)); return false; }
-		public static bool RepeatButton(Rect r, string text, GUIStyle style) => RepeatButton(r, text);
 
 		public static string TextField(Rect r, string text) { Draw("TextField", r, Describe(new GUIContent(text))); return text; }
-		public static string TextField(Rect r, string text, int maxLength) => TextField(r, text);
-		public static string TextField(Rect r, string text, GUIStyle style) => TextField(r, text);
 
 		public static void DrawTexture(Rect r, Texture image) => Draw("DrawTexture", r, Describe(image));
-		public static void DrawTexture(Rect r, Texture image, ScaleMode scaleMode) => DrawTexture(r, image);
 		public static void DrawTexture(Rect r, Texture image, ScaleMode scaleMode, bool alphaBlend) => DrawTexture(r, image);
-		public static void DrawTexture(Rect r, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) => DrawTexture(r, image);
 
 		public static void BeginGroup(Rect r)
 		{
@@ -92,7 +74,6 @@ namespace UnityEngine
 		}
 
 		public static Rect Window(int id, Rect r, WindowFunction func, string text) => Window(id, r, func, new GUIContent(text));
-		public static Rect Window(int id, Rect r, WindowFunction func, string text, GUIStyle style) => Window(id, r, func, new GUIContent(text));
 		public static Rect Window(int id, Rect r, WindowFunction func, GUIContent content)
 		{
 			Draw("Window", r, Describe(content));
@@ -105,7 +86,6 @@ namespace UnityEngine
 		}
 
 		public static void DragWindow() { }
-		public static void DragWindow(Rect r) { }
 	}
 
 	public static class GUILayout

@@ -6,15 +6,11 @@ namespace UnityEngine
 		public GUIStyle box = new GUIStyle { name = "box" };
 		public GUIStyle label = new GUIStyle { name = "label" };
 		public GUIStyle button = new GUIStyle { name = "button" };
-		public GUIStyle[] customStyles = new GUIStyle[0];
 
 		public GUIStyle GetStyle(string styleName)
 		{
 			foreach (GUIStyle s in new[] { box, label, button })
 				if (string.Equals(s.name, styleName, System.StringComparison.OrdinalIgnoreCase))
-					return s;
-			foreach (GUIStyle s in customStyles)
-				if (s != null && string.Equals(s.name, styleName, System.StringComparison.OrdinalIgnoreCase))
 					return s;
 			Debug.LogWarning("Unable to find style '" + styleName + "' in skin '" + name + "'");
 			return new GUIStyle { name = styleName };
@@ -47,11 +43,6 @@ namespace UnityEngine
 					w = Mathf.Max(w, l.Length * 8f);
 				h = lines.Length * lineHeight;
 			}
-			else if (content.image != null)
-			{
-				w = content.image.width;
-				h = content.image.height;
-			}
 			return new Vector2(fixedWidth > 0 ? fixedWidth : w, fixedHeight > 0 ? fixedHeight : h);
 		}
 
@@ -61,12 +52,7 @@ namespace UnityEngine
 	public class GUIContent
 	{
 		public string text = "";
-		public Texture image;
-		public string tooltip = "";
 
-		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
-		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
 	}
 }

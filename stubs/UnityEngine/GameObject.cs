@@ -24,12 +24,6 @@ namespace UnityEngine
 			transform = (Transform)AddComponent(typeof(Transform));
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
-		}
-
 		internal bool IsLive
 		{
 			get { return !mDestroyed && mActive && !mAsset; }
@@ -177,11 +171,6 @@ namespace UnityEngine
 			return ToArray(found, type);
 		}
 
-		public T[] GetComponentsInChildren<T>() where T : Component
-		{
-			return (T[])GetComponentsInChildren(typeof(T), false);
-		}
-
 		void Collect(Type type, bool includeInactive, bool firstOnly, List<Component> found)
 		{
 			if (mActive || includeInactive)
@@ -236,16 +225,6 @@ namespace UnityEngine
 		public void BroadcastMessage(string methodName)
 		{
 			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
 		}
 
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)

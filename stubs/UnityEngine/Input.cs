@@ -28,10 +28,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return sDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return sUp.Contains(key); }
 		public static bool GetMouseButton(int button) { return sNow.Contains(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonDown(int button) { return sDown.Contains(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return sUp.Contains(KeyCode.Mouse0 + button); }
-		public static bool GetButton(string buttonName) { return sNow.Contains(buttonName); }
-		public static bool GetButtonDown(string buttonName) { return sDown.Contains(buttonName); }
 		public static bool GetButtonUp(string buttonName) { return sUp.Contains(buttonName); }
 
 		public static float GetAxis(string axisName)

@@ -18,11 +18,6 @@ namespace UnityEngine
 			set { Component c = this as Component; if (c != null && c.mGameObject != null) c.mGameObject.mName = value; else mName = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return RuntimeHelpers.GetHashCode(this);
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().FullName + ")";
@@ -60,11 +55,6 @@ namespace UnityEngine
 		public static void DestroyObject(Object obj)
 		{
 			Destroy(obj, 0f);
-		}
-
-		public static void DestroyObject(Object obj, float t)
-		{
-			Destroy(obj, t);
 		}
 
 		public static void DestroyImmediate(Object obj)

@@ -55,10 +55,6 @@ namespace UnityEngine
 			RaycastHit hit;
 			return Raycast(origin, direction, out hit, distance, layerMask);
 		}
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(ray.origin, ray.direction, out hit, distance, layerMask);
-		}
 		public static bool Raycast(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			RaycastHit hit;
@@ -66,11 +62,6 @@ namespace UnityEngine
 		}
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = DefaultRaycastLayers)
 		{
-			return Raycast(start, end - start, out hit, (end - start).magnitude, layerMask);
-		}
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
 			return Raycast(start, end - start, out hit, (end - start).magnitude, layerMask);
 		}
 
@@ -168,7 +159,7 @@ namespace UnityEngine
 					bool trigger = a.isTrigger || b.isTrigger;
 					Pair p = new Pair(a, b);
 					// As in Unity, a contact needs a rigidbody, and a collision a non-kinematic one.
-					if (ra == rb || a.gameObject == b.gameObject || !Overlap(boxes[i], boxes[j]) || sIgnored.Contains(p)
+					if (ra == rb || a.gameObject == b.gameObject || !boxes[i].Intersects(boxes[j]) || sIgnored.Contains(p)
 						|| (trigger ? ra == null && rb == null : (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)))
 						continue;
 					now[p] = trigger;
@@ -201,12 +192,6 @@ namespace UnityEngine
 					Send(b, messages[i], a);
 				}
 			}
-		}
-
-		static bool Overlap(Bounds a, Bounds b)
-		{
-			Vector3 a0 = a.min, a1 = a.max, b0 = b.min, b1 = b.max;
-			return a0.x <= b1.x && b0.x <= a1.x && a0.y <= b1.y && b0.y <= a1.y && a0.z <= b1.z && b0.z <= a1.z;
 		}
 
 		// The collision as `self` sees it: the normal points from the other collider toward self, along the axis of least overlap.

@@ -9,7 +9,5 @@ namespace UnityEngine
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; mDirection = direction.normalized; }
 
 		public Vector3 direction { get { return mDirection; } set { mDirection = value.normalized; } }
-
-		public Vector3 GetPoint(float distance) => origin + mDirection * distance;
 	}
 }

@@ -31,7 +31,6 @@ namespace UnityEngine
 		readonly Dictionary<string, Color> mColors = new Dictionary<string, Color>();
 
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-		public Material(Material source) { shader = source.shader; mColors = new Dictionary<string, Color>(source.mColors); mainTexture = source.mainTexture; name = source.name; }
 
 		public Color color
 		{
@@ -77,7 +76,6 @@ namespace UnityEngine
 			set { materials = new[] { value }; }
 		}
 		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 	}
 

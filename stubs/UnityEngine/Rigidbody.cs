@@ -18,20 +18,13 @@ namespace UnityEngine
 		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
 
 		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion q) { transform.rotation = q; }
 		public void Sleep() { mSleeping = true; mVelocity = mAngularVelocity = Vector3.zero; Clear(); }
 		public void WakeUp() { mSleeping = false; }
 		public bool IsSleeping() { return mSleeping; }
 
 		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) { Add(ref mAcc, ref mDv, f, mode); }
-		public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(f), mode); }
 		// The inertia is taken as the mass about every axis.
 		public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { Add(ref mAngAcc, ref mAngDv, t, mode); }
-		public void AddForceAtPosition(Vector3 f, Vector3 p, ForceMode mode = ForceMode.Force)
-		{
-			AddForce(f, mode);
-			AddTorque(Vector3.Cross(p - worldCenterOfMass, f), mode);
-		}
 		public void AddExplosionForce(float force, Vector3 at, float radius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
 		{
 			Vector3 d = worldCenterOfMass - (at - Vector3.up * upwardsModifier);

@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space
-	{
-		World,
-		Self
-	}
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Vector3 mLocalPosition = Vector3.zero, mLocalScale = Vector3.one;
@@ -100,17 +94,6 @@ namespace UnityEngine
 			return mChildren.Count;
 		}
 
-		public Transform GetChild(int index)
-		{
-			return mChildren[index];
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in mChildren.ToArray())
-				child.parent = null;
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return mChildren.ToArray().GetEnumerator();
@@ -162,33 +145,21 @@ namespace UnityEngine
 			return rotation * d;
 		}
 
-		public Vector3 InverseTransformDirection(Vector3 d)
+		// About the local axes, as Unity's default Space.Self.
+		public void Rotate(Vector3 eulerAngles)
 		{
-			return Quaternion.Inverse(rotation) * d;
+			mLocalRotation = mLocalRotation * Quaternion.Euler(eulerAngles);
 		}
 
-		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
+		public void Rotate(float xAngle, float yAngle, float zAngle)
 		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self)
-				mLocalRotation = mLocalRotation * q;
-			else
-				rotation = q * rotation;
+			Rotate(new Vector3(xAngle, yAngle, zAngle));
 		}
 
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
+		// Along the local axes, as Unity's default Space.Self.
+		public void Translate(Vector3 translation)
 		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
-
-		public void Translate(float x, float y, float z, Space relativeTo = Space.Self)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
+			position += TransformDirection(translation);
 		}
 
 		public void LookAt(Transform target)
