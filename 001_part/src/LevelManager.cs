@@ -1520,7 +1520,7 @@ public class LevelManager : MonoBehaviour
 		return -1;
 	}
 	
-	private int GetNearestNodeFor(Vector3 position, int pathID)
+	public int GetNearestNodeFor(Vector3 position, int pathID)
 	{
 		int nodeCount = PathManager.GetNodeCount(pathID);
 		

@@ -54,29 +54,33 @@ public class PathManager
 				root = shortcut._Path;
 			}
 		}
-		List<Transform> nodes = new List<Transform>();
-		foreach (Transform child in root)
-		{
-			nodes.Add(child);
-		}
-		nodes.Sort(delegate(Transform a, Transform b) { return string.CompareOrdinal(a.name, b.name); });
-		NodeInfo[] infos = new NodeInfo[nodes.Count];
-		float distance = 0.0f;
+		SplineNode[] nodes = new Spline(GetSortedChildren(root), false).mNodes;
+		NodeInfo[] infos = new NodeInfo[nodes.Length];
 		for (int i = 0; i < infos.Length; i++)
 		{
-			if (i > 0)
-			{
-				distance += Vector3.Distance(nodes[i - 1].position, nodes[i].position);
-			}
-			infos[i].mPosition = nodes[i].position;
-			infos[i].mRotation = nodes[i].rotation;
-			infos[i].mDistance = distance;
+			infos[i].mPosition = nodes[i].mPoint;
+			infos[i].mRotation = nodes[i].mQuat;
+			infos[i].mDistance = nodes[i].mDistance;
 		}
 		mPaths[pathID] = infos;
 		if (_Log)
 		{
 			Debug.Log("PathManager: path " + pathID + " from " + inPath.name + " has " + infos.Length + " nodes");
 		}
+	}
+
+	/// <summary>
+	/// The children of inParent in name order.
+	/// </summary>
+	public static Transform[] GetSortedChildren(Transform inParent)
+	{
+		List<Transform> children = new List<Transform>();
+		foreach (Transform child in inParent)
+		{
+			children.Add(child);
+		}
+		children.Sort(delegate(Transform a, Transform b) { return string.CompareOrdinal(a.name, b.name); });
+		return children.ToArray();
 	}
 
 	public static int GetNodeCount(int inPathID)

@@ -215,7 +215,7 @@ public class PhysCar : Vehicle
 	{
 		base.Restart();
 		mCurrentPathID = 0;
-		mCurrentWaypointIdx = GetNearestNode();
+		mCurrentWaypointIdx = Mathf.Max(0, LevelManager.pInstance.GetNearestNodeFor(mKartTransform.position, 0));
 		mForwardDistance = 0.0f;
 		mLastPosition = mKartTransform.position;
 		mCurrentEnginePower = 0.0f;
@@ -301,8 +301,8 @@ public class PhysCar : Vehicle
 		}
 		float dt = Time.fixedDeltaTime;
 		Vector3 velocity = mKartRigidbody.velocity;
-		RaycastHit hit;
-		if (!GroundHit(out hit))
+		float groundHeight;
+		if (!GroundHit(out groundHeight))
 		{
 			if (mRampJump)
 			{
@@ -320,7 +320,7 @@ public class PhysCar : Vehicle
 				PlayAnimation(Vehicle.ANIM_LAND, WrapMode.Once);
 			}
 			Vector3 pos = mKartTransform.position;
-			pos.y = hit.point.y;
+			pos.y = groundHeight;
 			mKartTransform.position = pos;
 			velocity.y = 0.0f;
 		}
@@ -618,13 +618,13 @@ public class PhysCar : Vehicle
 
 	public bool IsOnGround()
 	{
-		RaycastHit hit;
-		return GroundHit(out hit);
+		float groundHeight;
+		return GroundHit(out groundHeight);
 	}
 
-	private bool GroundHit(out RaycastHit outHit)
+	private bool GroundHit(out float outHeight)
 	{
-		return Physics.Raycast(mKartTransform.position + Vector3.up * _GroundCheckHeight, -Vector3.up, out outHit, _GroundCheckHeight * 2.0f, 1 << GameUtilities.mGroundMask);
+		return UtUtilities.GetGroundHeight(mKartTransform.position + Vector3.up * _GroundCheckHeight, _GroundCheckHeight * 2.0f, out outHeight);
 	}
 
 	public int GetNodeCount()
@@ -640,22 +640,6 @@ public class PhysCar : Vehicle
 	public Quaternion GetWayPointRotation(int inIndex)
 	{
 		return PathManager.GetNodeRot(mCurrentPathID, inIndex);
-	}
-
-	private int GetNearestNode()
-	{
-		int nearest = 0;
-		float best = float.MaxValue;
-		for (int i = 0; i < GetNodeCount(); i++)
-		{
-			float dist = (GetWayPointAt(i) - mKartTransform.position).sqrMagnitude;
-			if (dist < best)
-			{
-				best = dist;
-				nearest = i;
-			}
-		}
-		return nearest;
 	}
 
 	/// <summary>

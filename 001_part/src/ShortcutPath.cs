@@ -33,21 +33,10 @@ public class ShortcutPath : MonoBehaviour
 		int last = PathManager.GetNodeCount(_PathID) - 1;
 		if (inColl.gameObject.layer == GameUtilities.mChassisMask && car != null && car.pType == Vehicle.Type.AI && car.pCurrentPathID == 0 && last >= 0)
 		{
-			car.OnEnterShortcutPath(_PathID, NearestNode(transform.position), NearestNode(PathManager.GetNodePosition(_PathID, last)));
+			int start = Mathf.Max(0, LevelManager.pInstance.GetNearestNodeFor(transform.position, 0));
+			int resume = Mathf.Max(0, LevelManager.pInstance.GetNearestNodeFor(PathManager.GetNodePosition(_PathID, last), 0));
+			car.OnEnterShortcutPath(_PathID, start, resume);
 		}
-	}
-
-	private static int NearestNode(Vector3 inPos)
-	{
-		int nearest = 0;
-		for (int i = 1; i < PathManager.GetNodeCount(0); i++)
-		{
-			if ((PathManager.GetNodePosition(0, i) - inPos).sqrMagnitude < (PathManager.GetNodePosition(0, nearest) - inPos).sqrMagnitude)
-			{
-				nearest = i;
-			}
-		}
-		return nearest;
 	}
 
 	public static void GenerateShortCutNodeData()

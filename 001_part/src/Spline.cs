@@ -11,7 +11,8 @@ public class Spline
 	public bool mAlignTangent;
 
 	/// <summary>
-	/// Takes the world pose of each transform; needs at least two.
+	/// Takes the world pose of each transform, with the distance to it along the segments; walking
+	/// the spline needs at least two.
 	/// </summary>
 	public Spline(Transform[] inPoints, bool inAlignTangent)
 	{

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -22,15 +21,10 @@ public class SplineControl : MonoBehaviour
 
 	void Awake()
 	{
-		List<Transform> points = new List<Transform>();
-		foreach (Transform child in transform)
+		Transform[] points = PathManager.GetSortedChildren(transform);
+		if (points.Length >= 2)
 		{
-			points.Add(child);
-		}
-		points.Sort(delegate(Transform a, Transform b) { return string.CompareOrdinal(a.name, b.name); });
-		if (points.Count >= 2)
-		{
-			mSpline = new Spline(points.ToArray(), _AlignTangent);
+			mSpline = new Spline(points, _AlignTangent);
 		}
 	}
 

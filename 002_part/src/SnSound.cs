@@ -25,15 +25,12 @@ public class SnSound : SnISound
 	/// </summary>
 	public SnIChannel Play(bool inForce)
 	{
-		SnIChannel channel = SnChannel.AcquireChannel(_Settings._Pool, inForce);
+		SnIChannel channel = SnChannel.Play(_AudioClip, _Settings._Pool, inForce);
 		if (channel != null)
 		{
-			channel.pLoop = false;
-			channel.pClip = _AudioClip;
 			channel.pAudioSource.volume = _Settings._Volume;
 			channel.pAudioSource.maxVolume = _Settings._MaxVolume;
 			channel.pAudioSource.pitch = _Settings._Pitch;
-			channel.Play();
 		}
 		return channel;
 	}

@@ -19,8 +19,7 @@ public class UiItem3D : UiItem
 	public override void SetVisibility(bool t)
 	{
 		base.SetVisibility(t);
-		foreach (Renderer r in mObject.GetComponentsInChildren(typeof(Renderer)))
-			r.enabled = t;
+		GameUtilities.EnableChildrenRecursively(mObject.gameObject, t);
 	}
 
 	public void SaveAndSetVisibility(bool t)

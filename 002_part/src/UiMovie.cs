@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class UiMovie : UiItem
 {
-	protected string mMovieName = "";
-
 	public UiMovie(UiItemInfoC uidata) : base(uidata)
 	{
 		mItemInfo._Type = UiItemType.MOVIE;
@@ -11,7 +9,6 @@ public class UiMovie : UiItem
 
 	public UiMovie(string movieName, Texture bitmap, float px, float py, int priority) : base(bitmap, px, py, priority)
 	{
-		mMovieName = movieName;
 		mItemInfo._Type = UiItemType.MOVIE;
 	}
 }

@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class UiToggleButton : UiButton
 {
-	protected bool mChecked = false;
-
 	public UiToggleButton(UiItemInfoC uidata) : base(uidata)
 	{
 		mItemInfo._Type = UiItemType.TOGGLE;
@@ -16,7 +14,6 @@ public class UiToggleButton : UiButton
 
 	public override void ProcessClicked()
 	{
-		mChecked = !mChecked;
 		mInterface.ProcessChanged(this);
 	}
 }

@@ -42,9 +42,10 @@ public class UnlockInfo : MonoBehaviour
 	public Characters[] UnlockedCharacters()
 	{
 		List<Characters> unlocked = new List<Characters>();
+		int raceCount = RaceCount();
 		foreach (CharacterUnlock unlock in _Characters)
 		{
-			if (RaceCount() >= unlock._RaceCount)
+			if (raceCount >= unlock._RaceCount)
 			{
 				unlocked.Add(unlock._Character);
 			}
@@ -55,9 +56,10 @@ public class UnlockInfo : MonoBehaviour
 	public KartType[] UnlockedKarts()
 	{
 		List<KartType> unlocked = new List<KartType>();
+		int raceCount = RaceCount();
 		foreach (KartUnlock unlock in _Karts)
 		{
-			if (RaceCount() >= unlock._RaceCount)
+			if (raceCount >= unlock._RaceCount)
 			{
 				unlocked.Add(unlock._Kart);
 			}
