@@ -95,9 +95,16 @@ public static class RaceScene
 	{
 		PressA();
 		UiMessages messages = GameManager.pUiGameInstanceObject.GetComponent<UiMessages>();
+		IntroDraws = "";
 		for (int i = 0; i < 600 && (!messages.enabled || LevelManager.pInstance.pPanCamera.pTransitionScreen.enabled); i++)
+		{
 			EngineHost.Frame();
+			IntroDraws += TestHost.Draws();
+		}
 	}
+
+	// What the frames of the intro drew, from the skip to the objectives.
+	public static string IntroDraws;
 
 	// A on the objectives starts the countdown; the race is on after its four steps.
 	public static void RunCountdown()

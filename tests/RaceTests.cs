@@ -30,6 +30,7 @@ public class RaceTests
 		EngineHost.Run(30);
 		Assert.Contains("[PressAToSkip]", TestHost.Draws());
 		RaceScene.ShowObjectives();
+		Assert.Contains(", 480) [Blind]", RaceScene.IntroDraws);
 		Assert.Contains("\"Finish in 1st, 2nd or 3rd place!\"", TestHost.Draws());
 		RaceScene.RunCountdown();
 		Assert.True(karts.All(k => k.enabled && !k.rigidbody.isKinematic));

@@ -43,6 +43,7 @@ public class UiTransition : MonoBehaviour
 	{
 		//Calculate full width
 		mFinalWidth = Screen.width / _NumBlinds + _Offset;
+		mPosition.height = Screen.height;
 
         if (SoundManager.pInstance != null)
         {
