@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 25-28: career achievements, bonus codes, credits and help, each run from its main menu button (help also from the
+// Career achievements, bonus codes, credits and help, each run from its main menu button (help also from the
 // pause menu); then the rules they rest on.
 public class ExtrasTests
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 22-24: the race HUD, the pause menu and the screens after the race, each run in a race on the tests' track; then
+// The race HUD, the pause menu and the screens after the race, each run in a race on the tests' track; then
 // the scoring rules.
 public class HudTests
 {
@@ -15,7 +15,7 @@ public class HudTests
 		return string.Format(System.Globalization.CultureInfo.InvariantCulture, "DrawTexture ({0:0.##}, {1:0.##}, 8, 8) [{2}]", 560 + at.x - 30 - 4, 240 + 30 - at.z - 4, texture);
 	}
 
-	// Job 22: two players on a split screen, each with their lap, time and place on their half, the mini map with every
+	// The race HUD: two players on a split screen, each with their lap, time and place on their half, the mini map with every
 	// kart's blip; the powerup box's roulette then the powerup's icon; the finished message on the first player's half
 	// while the second still races.
 	[Fact]
@@ -55,7 +55,7 @@ public class HudTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// Job 23: Plus pauses the race and shows the pause menu; Resume goes on; Retry puts the karts back on the grid and
+	// The pause menu: Plus pauses the race and shows the pause menu; Resume goes on; Retry puts the karts back on the grid and
 	// counts down again; Help shows the help over the pause menu and Back returns to it; Quit leaves for the menus.
 	[Fact]
 	public void PlusPausesTheRaceAndThePauseMenuResumesRetriesHelpsAndQuits()
@@ -116,7 +116,7 @@ public class HudTests
 		return TestHost.Draws();
 	}
 
-	// Job 24: the player wins a single race: the scores show the gold medal and save it to the profile's file; the news
+	// After the race: the player wins a single race: the scores show the gold medal and save it to the profile's file; the news
 	// of the gold star and of the kart it unlocked; the results table by race time; then the end-game menu's Retry puts
 	// every kart back on the grid and the race runs again.
 	[Fact]

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2-6: boot and save data, loading, creating and deleting a profile, the main menu; then the rules and error paths
+// Boot and save data, loading, creating and deleting a profile, the main menu; then the rules and error paths
 // they rest on.
 public class MenuTests
 {
@@ -222,7 +222,7 @@ public class MenuTests
 	public void WithTheMemoryFullNoFileIsMadeAndAGoesToDataManagement()
 	{
 		TestHost.Reset();
-		NVSystem.freeBlocks = 17;
+		NVSystem.freeBlocks = 5;
 		MenuScene.Boot();
 		Assert.Empty(Directory.GetFiles(NVDirectory.home));
 		Assert.Equal(WiiMessageType.CONT_22, WiiManager.pWiiMessage);

@@ -33,7 +33,7 @@ public class PowerupTests
 		return !kart.enabled || kart.pCurrentPowerUpOnMe == type;
 	}
 
-	// Job 20: the leader drives through a powerup box: the HUD runs the draw, and two seconds later the kart holds a
+	// Powerups: the leader drives through a powerup box: the HUD runs the draw, and two seconds later the kart holds a
 	// powerup of the first places' band, taken from its pool; the box is gone until it comes back.
 	[Fact]
 	public void TheBoxGivesTheLeaderAPowerupOfItsBand()
@@ -52,7 +52,7 @@ public class PowerupTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// Job 20: the leader's powerup, used with A, reaches the karts its rule picks: the next place (a tomato the next
+	// Powerups: the leader's powerup, used with A, reaches the karts its rule picks: the next place (a tomato the next
 	// two); a lightning cloud and a frost pixie first hover over it, the missiles fly to it. No other kart is touched.
 	[Theory]
 	[InlineData(PowerupType.K9MISSILE, 40, 2, 0)]
@@ -71,7 +71,7 @@ public class PowerupTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// Job 20: on the grid, a whirlwind throws the karts it touches and an EMP stops those around the user (found by
+	// Powerups: on the grid, a whirlwind throws the karts it touches and an EMP stops those around the user (found by
 	// their chassis): the three grid neighbours, no kart further back.
 	[Theory]
 	[InlineData(PowerupType.WHIRL_WIND)]
@@ -87,7 +87,7 @@ public class PowerupTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// Job 20: a fake box dropped at the leader's last waypoint throws the karts that drive into it, and goes back to its
+	// Powerups: a fake box dropped at the leader's last waypoint throws the karts that drive into it, and goes back to its
 	// pool.
 	[Fact]
 	public void AFakeBoxThrowsTheKartsThatDriveIntoIt()
@@ -102,7 +102,7 @@ public class PowerupTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// Job 20: oil rides behind the kart that holds it; used, it lies two waypoints back, and the player who drives into
+	// Powerups: oil rides behind the kart that holds it; used, it lies two waypoints back, and the player who drives into
 	// it spins.
 	[Fact]
 	public void OilLeftBehindSpinsTheKartThatDrivesIntoIt()
@@ -122,7 +122,7 @@ public class PowerupTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// Job 20: the dragon carries the player's kart above the track along the waypoints, then lets it down to drive on.
+	// Powerups: the dragon carries the player's kart above the track along the waypoints, then lets it down to drive on.
 	[Fact]
 	public void TheDragonCarriesTheKartAlongTheTrack()
 	{

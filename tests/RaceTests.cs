@@ -10,7 +10,7 @@ public class RaceTests
 		return group.FindChild((i + 1).ToString()).position;
 	}
 
-	// Job 16: two players' karts and drivers, the AI karts on the grid behind them, split-screen cameras; the pan, the
+	// Race set-up: two players' karts and drivers, the AI karts on the grid behind them, split-screen cameras; the pan, the
 	// objectives and the countdown before the karts are let go.
 	[Fact]
 	public void TheGameManagerSetsTheRaceUpAndTheIntroStartsIt()
@@ -37,7 +37,7 @@ public class RaceTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// Job 17: each controller's brake (reverse), accelerate, steer and look-back controls, as CarController reads them.
+	// Driving: each controller's brake (reverse), accelerate, steer and look-back controls, as CarController reads them.
 	[Theory]
 	[InlineData(WiiDevType.REMOTE, WiiButton.Two, WiiButton.One, WiiButton.Left)]
 	[InlineData(WiiDevType.NUNCHUK, WiiButton.A, WiiButton.B, WiiButton.Down)]
@@ -72,7 +72,7 @@ public class RaceTests
 		EngineHost.Run(frames);
 	}
 
-	// Job 18: the AI karts' classes follow the difficulty (hard: three good, one bad, one ugly), they drive the race path
+	// The AI karts: the AI karts' classes follow the difficulty (hard: three good, one bad, one ugly), they drive the race path
 	// round, and the level ranks every kart by the way covered.
 	[Fact]
 	public void AiKartsOfTheDifficultysClassesDriveThePathAndAreRanked()
@@ -95,6 +95,40 @@ public class RaceTests
 		Assert.Equal(ranked, karts.OrderByDescending(k => k.pDistanceCovered));
 		Assert.Equal(karts[0], ranked[5]);
 		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// The live ranking measures each kart's way from the start line: while the karts have not yet left their rows, the
+	// places follow the grid (the idle player on the pole, the AI karts starting off).
+	[Fact]
+	public void BeforeAnyoneMovesThePlacesFollowTheGrid()
+	{
+		TestHost.Reset();
+		PhysCar[] karts = RaceScene.Load(GameModes.SINGLERACE, Difficulty.EASY, Characters.CJ);
+		RaceScene.StartRace();
+		for (int frame = 0; frame < 30; frame++)
+		{
+			EngineHost.Frame();
+			for (int i = 0; i < 6; i++)
+				Assert.Equal(i / 2, (karts[i].pPosition - 1) / 2);
+		}
+	}
+
+	// A kart from the back row that passes the idle player on the pole is behind the player until it passes, then ahead.
+	[Fact]
+	public void AKartThatPassesAnotherMovesAheadOfIt()
+	{
+		TestHost.Reset();
+		PhysCar[] karts = RaceScene.Load(GameModes.SINGLERACE, Difficulty.EASY, Characters.CJ);
+		RaceScene.StartRace();
+		Transform player = karts[0].transform, back = karts[5].transform;
+		for (int i = 0; i < 600 && back.position.z < player.position.z + 1f; i++)
+		{
+			EngineHost.Frame();
+			if (back.position.z < player.position.z - 1f)
+				Assert.True(karts[5].pPosition > karts[0].pPosition);
+		}
+		EngineHost.Frame();
+		Assert.True(karts[5].pPosition < karts[0].pPosition);
 	}
 
 	// Single race: karts that finish are ranked and parked at the stop positions in finishing order; the race ends when

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 29: what SoundManager and BackgroundAudio play through the Sn channels, from their callers in the menus and the
+// Sound: what SoundManager and BackgroundAudio play through the Sn channels, from their callers in the menus and the
 // race; then the channel rules they rest on (pools, queues, OnSnEnd).
 public class SoundTests
 {

@@ -5,10 +5,11 @@ using UnityEngine;
 // lie across that straight. The karts' roots are on the Vehicle layer with a body collider, as the objects expect.
 public static class TrackObjectScene
 {
-	// Sets the race up with the objects that lay() puts on the track, starts it and returns the player's kart.
-	public static PhysCar Race(GameModes mode, System.Action lay)
+	// Sets the race up (one player unless drivers are given) with the objects that lay() puts on the track, starts it and
+	// returns the first player's kart.
+	public static PhysCar Race(GameModes mode, System.Action lay, params Characters[] drivers)
 	{
-		RaceScene.Setup(mode, Difficulty.EASY, Characters.CJ);
+		RaceScene.Setup(mode, Difficulty.EASY, drivers.Length > 0 ? drivers : new Characters[] { Characters.CJ });
 		LayerMask.SetName(GameUtilities.mVehicleMask, "Vehicle");
 		foreach (GameObject kart in new GameObject[] { RaceScene.KartPrefab, RaceScene.AiKartPrefab })
 		{

@@ -5,7 +5,7 @@ using Xunit;
 
 public class TrackObjectTests
 {
-	// Job 21: each object laid across the first straight 35 m on, and the first sign of what it does to the time-attack
+	// Track objects: each object laid across the first straight 35 m on, and the first sign of what it does to the time-attack
 	// kart that reaches it, the player holding 2 and B (B spends the boost store when there is one).
 	[Theory]
 	[InlineData("ObSpeedBooster")]
@@ -80,6 +80,23 @@ public class TrackObjectTests
 		}
 		TrackObjectScene.Trigger(kind, z);
 		return k => k.rigidbody.velocity.z > 1.2f * k._TopSpeed;
+	}
+
+	// The bumpy road rumbles the remote of each player whose kart is on it, player 2's here, until the kart has left it.
+	[Fact]
+	public void TheBumpyRoadRumblesItsPlayersRemoteWhileOnIt()
+	{
+		TestHost.Reset();
+		TrackObjectScene.Race(GameModes.SINGLERACE, delegate { TrackObjectScene.Trigger("ObBumpyRoadTrigger", 40).GetComponent<BoxCollider>().size = new Vector3(8, 2, 20); }, Characters.CJ, Characters.NINJA);
+		PhysCar kart = LevelManager.pAllPhysCars[1];
+		RaceScene.Drive(kart, 300, () => WiiInput.IsRumbleMotorPlaybackPlaying(1));
+		Assert.True(WiiInput.IsRumbleMotorPlaybackPlaying(1));
+		Assert.DoesNotContain("PlayRumbleMotor 0", WiiInput.Calls);
+		RaceScene.Drive(kart, 300, () => kart.transform.position.z > 55f);
+		WiiInput.Calls.Clear();
+		EngineHost.Run(60);
+		Assert.DoesNotContain("PlayRumbleMotor 1", WiiInput.Calls);
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	// A kart breaks a destructible on the track: the whole mesh gives way to its pieces until the respawn time is up.

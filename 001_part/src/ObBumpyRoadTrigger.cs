@@ -41,15 +41,38 @@ class ObBumpyRoadTrigger : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
+        Vehicle kart = BumpedPlayerKart(col);
+        if (kart != null)
+        {
+            mKartsToBump.Add((int)kart.pPlayerId);
+            if (mKartsToBump.Count == 1)
+            {
+                StartCoroutine(Vibration());
+            }
+        }
     }
 
     void OnTriggerExit(Collider col)
     {
+        Vehicle kart = BumpedPlayerKart(col);
+        if (kart != null)
+        {
+            mKartsToBump.Remove((int)kart.pPlayerId);
+        }
     }
+
+    // A human player's kart whose root is on the vehicle layer, as OnTriggerStay tests it; its player id is its channel.
+    Vehicle BumpedPlayerKart(Collider col)
+    {
+        GameObject root = col.transform.root.gameObject;
+        Vehicle kart = root.GetComponent(typeof(Vehicle)) as Vehicle;
+        return (root.layer == GameUtilities.mVehicleMask && kart != null && kart.pType == Vehicle.Type.USER) ? kart : null;
+    }
+
     void Vibrate(int channel)
     {
         byte[] data = { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0 };
-        WiiInput.PlayRumbleMotor(0, data, 120);
+        WiiInput.PlayRumbleMotor(channel, data, 120);
     }
 
     IEnumerator Vibration()

@@ -216,7 +216,8 @@ public class PhysCar : Vehicle
 		base.Restart();
 		mCurrentPathID = 0;
 		mCurrentWaypointIdx = Mathf.Max(0, LevelManager.pInstance.GetNearestNodeFor(mKartTransform.position, 0));
-		mForwardDistance = 0.0f;
+		// Measured along the race from the start line (node 0 of path 0), negative behind it, the same for every kart.
+		mForwardDistance = (GetNodeCount() > 1) ? Vector3.Dot(mKartTransform.position - GetWayPointAt(0), (GetWayPointAt(1) - GetWayPointAt(0)).normalized) : 0.0f;
 		mLastPosition = mKartTransform.position;
 		mCurrentEnginePower = 0.0f;
 		mBoostAmount = 0.0f;

@@ -380,10 +380,9 @@ public sealed class WiiManager : MonoBehaviour
 		}
 		else
 		{
-			// Asks for the 16 KB blocks the five files take (Icondata and S1-S3 hold the whole
-			// 1024 * _BufferSize buffer, the banner its header, image and icons) and NUM_INODES entries.
+			// Asks for 6 file system blocks, the value of NUM_FSBLOCKS, and NUM_INODES entries.
 			// The outcome is read back through pWiiState; NANDERROR skips file creation.
-			yield return StartCoroutine(_NVAccess.NANDMemoryRequiredCheck(4 * ((1024 * _BufferSize + 16383) / 16384) + (0x60A0 + 0x1200 * _Icons.Length + 16383) / 16384, NUM_INODES));
+			yield return StartCoroutine(_NVAccess.NANDMemoryRequiredCheck(6, NUM_INODES));
 			if (pWiiState != WiiState.NANDERROR)
 			{
 				yield return StartCoroutine(CreateSaveDataFile());
