@@ -124,7 +124,7 @@ public static class RaceScene
 	{
 		if (WiiInput.GetControllerState(0).deviceType == WiiDevType.CLASSIC)
 		{
-			WiiInput.SetClassicButtons(0, (uint)WiiButton.A);
+			WiiInput.SetClassicButtons(0, (uint)WiiButton.ClassicA);
 			EngineHost.Frame();
 			WiiInput.SetClassicButtons(0, 0);
 			EngineHost.Frame();

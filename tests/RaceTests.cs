@@ -37,6 +37,20 @@ public class RaceTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
+	// A player on a classic controller dismisses the objectives with the classic A, and the countdown lets the karts go.
+	[Fact]
+	public void AClassicPlayerDismissesTheObjectivesAndTheCountdownStarts()
+	{
+		TestHost.Reset();
+		WiiInput.SetDeviceType(0, WiiDevType.CLASSIC);
+		PhysCar kart = RaceScene.Load(GameModes.SINGLERACE, Difficulty.EASY, Characters.CJ)[0];
+		RaceScene.ShowObjectives();
+		Assert.Contains("\"Finish in 1st, 2nd or 3rd place!\"", TestHost.Draws());
+		RaceScene.RunCountdown();
+		Assert.True(WiiManager.pIsRacing && kart.enabled);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
 	// Job 17: each controller's brake (reverse), accelerate, steer and look-back controls, as CarController reads them.
 	[Theory]
 	[InlineData(WiiDevType.REMOTE, WiiButton.Two, WiiButton.One, WiiButton.Left)]

@@ -210,7 +210,7 @@ public class PanCamera : MonoBehaviour
         transform.rotation = Quaternion.Slerp( mStartRotation, mEndRotation, mSpeedFactor );
 
         // check means screen transitions are over
-        if (DelayInput.HasTimeElapsed() && WiiInputControl.WiiCheckForButtonDown(0, WiiButton.A, WiiButton.Two, KeyCode.A))
+        if (DelayInput.HasTimeElapsed() && WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicA, WiiButton.Two, KeyCode.A))
         {
             StopPanning();
         }

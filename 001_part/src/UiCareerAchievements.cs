@@ -141,7 +141,7 @@ public class UiCareerAchievements : UiTabButton
 		// If there is any interactions, then you should deactivate the trophy room.
 		if (!UiGenericDB.pInstance.enabled)
 		{
-			if (WiiInputControl.WiiCheckForButtonDown (0, WiiButton.WiiButtonB, WiiButton.WiiButtonMinus, KeyCode.B))
+			if (WiiInputControl.WiiCheckForButtonDown (0, WiiButton.ClassicB, WiiButton.WiiButtonMinus, KeyCode.B))
 			{
 				DeActivate();
 			}

@@ -44,7 +44,7 @@ public class UiCrazyKartsCredits : UiCredits
 	    // Only allow a player to exit the screen once the movie has finished
         if (UiGenericDB.pInstance.enabled == false && 
             WiiInputControl.WiiCheckForButtonDown(
-            0, WiiButton.Minus | WiiButton.Plus | WiiButton.B | WiiButton.Up | WiiButton.Down | WiiButton.Left | WiiButton.Right,
+            0, WiiButton.ClassicMinus | WiiButton.PlusClassic | WiiButton.ClassicB | WiiButton.ClassicUp | WiiButton.ClassicDown | WiiButton.ClassicLeft | WiiButton.ClassicRight,
             WiiButton.Minus | WiiButton.Plus | WiiButton.One | WiiButton.Two | WiiButton.B | WiiButton.Up | WiiButton.Down | WiiButton.Left | WiiButton.Right,
             WiiButton.Minus | WiiButton.Left | WiiButton.Up,
                 KeyCode.B) && mCloseButton != null)

@@ -78,7 +78,7 @@ public class UiDifficulty : UiScrollButtons
 		if (mIsError)
 		{
             if (WiiInputControl.WiiCheckForButtonDown(
-			    0, WiiButton.B,
+			    0, WiiButton.ClassicB,
 			    WiiButton.B | WiiButton.Minus | WiiButton.Left | WiiButton.Up,
 			    KeyCode.B))
 			{

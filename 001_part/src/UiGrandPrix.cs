@@ -340,7 +340,7 @@ public class UiGrandPrix : UiScrollButtons
         CheckControllerType();
 
         if (mIsError && WiiInputControl.WiiCheckForButtonDown(
-            0, WiiButton.Minus | WiiButton.Plus | WiiButton.B | WiiButton.Up | WiiButton.Down | WiiButton.Left | WiiButton.Right,
+            0, WiiButton.ClassicMinus | WiiButton.PlusClassic | WiiButton.ClassicB | WiiButton.ClassicUp | WiiButton.ClassicDown | WiiButton.ClassicLeft | WiiButton.ClassicRight,
             WiiButton.Minus | WiiButton.Plus | WiiButton.One | WiiButton.Two | WiiButton.B | WiiButton.Up | WiiButton.Down | WiiButton.Left | WiiButton.Right,
             WiiButton.Minus | WiiButton.Up | WiiButton.Left,
             KeyCode.B))

@@ -196,7 +196,7 @@ public class UiKartsMP1 : UiInterface
 			{
 				WiiClassic lObj = WiiInputControl.pRemote[lWiiInput].classic;
 				//If Left Button is pressed : Process kart change
-				if(lObj.GetButtonDown(WiiButton.Left))
+				if(lObj.GetButtonDown(WiiButton.ClassicLeft))
 				{
 					if(!mKartReady)
 					{
@@ -205,7 +205,7 @@ public class UiKartsMP1 : UiInterface
 					}
 				}
 				//If Right Button is pressed : Process kart change
-				else if(lObj.GetButtonDown(WiiButton.Right))
+				else if(lObj.GetButtonDown(WiiButton.ClassicRight))
 				{
 					if(!mKartReady)
 					{
@@ -215,13 +215,13 @@ public class UiKartsMP1 : UiInterface
 					
 				}
 				//If A button is pressed : PlayerOne is Ready
-				else if(lObj.GetButtonDown(WiiButton.A))
+				else if(lObj.GetButtonDown(WiiButton.ClassicA))
 				{
 					lCallUpdate = false;
 					ButtonA();
 				}
 				//if (B) buttonb: goback;
-				else if(lObj.GetButtonDown(WiiButton.B))
+				else if(lObj.GetButtonDown(WiiButton.ClassicB))
 				{
 					//Player one has to take one step back
 					UiKartsMP.mInstance.CheckForBack();

@@ -177,7 +177,7 @@ public class UiKartsMP2 : UiInterface
 			{
 				WiiClassic lObj = WiiInputControl.pRemote[lWiiInput].classic;
 				//If Left Button is pressed : Process kart change
-				if(lObj.GetButtonDown(WiiButton.Left))
+				if(lObj.GetButtonDown(WiiButton.ClassicLeft))
 				{
 					if(!mKartReady)
 					{
@@ -186,7 +186,7 @@ public class UiKartsMP2 : UiInterface
 					}
 				}
 				//If Right Button is pressed : Process kart change
-				else if(lObj.GetButtonDown(WiiButton.Right))
+				else if(lObj.GetButtonDown(WiiButton.ClassicRight))
 				{
 					if(!mKartReady)
 					{
@@ -195,13 +195,13 @@ public class UiKartsMP2 : UiInterface
 					}
 				}
 				//If A button is pressed : PlayerOne is Ready
-				else if(lObj.GetButtonDown(WiiButton.A))
+				else if(lObj.GetButtonDown(WiiButton.ClassicA))
 				{
 					lCallUpdate = false;
 					ButtonA();
 				}
 				//if (B) buttonb: goback;
-				else if(lObj.GetButtonDown(WiiButton.B))
+				else if(lObj.GetButtonDown(WiiButton.ClassicB))
 				{
 					lCallUpdate = false;
 					// Player 2's B only cancels their own ready; it never leaves the screen.

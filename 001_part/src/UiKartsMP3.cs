@@ -179,7 +179,7 @@ public class UiKartsMP3 : UiInterface
 				
 				WiiClassic classic = WiiInputControl.pRemote[myPlayerIndex].classic;
 				
-				if(classic.GetButtonDown(WiiButton.Button_Left))
+				if(classic.GetButtonDown(WiiButton.ClassicLeft))
 				{
 					if(!mKartReady)
 					{
@@ -195,12 +195,12 @@ public class UiKartsMP3 : UiInterface
 						RightButton();
 					}
 				}
-				else if(classic.GetButtonDown(WiiButton.Button_A))
+				else if(classic.GetButtonDown(WiiButton.ClassicA))
 				{
 					 isUpdateInput = false;
 					ButtonA();
 				}
-				else if(classic.GetButtonDown(WiiButton.Button_B))
+				else if(classic.GetButtonDown(WiiButton.ClassicB))
 				{
 					isUpdateInput = false;
 					ButtonB();

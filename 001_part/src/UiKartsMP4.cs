@@ -168,7 +168,7 @@ public class UiKartsMP4 : UiInterface
 				
 				WiiClassic classic = WiiInputControl.pRemote[myPlayerIndex].classic;
 				
-				if(classic.GetButtonDown(WiiButton.Button_Left))
+				if(classic.GetButtonDown(WiiButton.ClassicLeft))
 				{
 					if(!mKartReady)
 					{
@@ -184,12 +184,12 @@ public class UiKartsMP4 : UiInterface
 						RightButton();
 					}
 				}
-				else if(classic.GetButtonDown(WiiButton.Button_A))
+				else if(classic.GetButtonDown(WiiButton.ClassicA))
 				{
 					 isUpdateInput = false;
 					ButtonA();
 				}
-				else if(classic.GetButtonDown(WiiButton.Button_B))
+				else if(classic.GetButtonDown(WiiButton.ClassicB))
 				{
 					isUpdateInput = false;
 					ButtonB();

@@ -549,24 +549,24 @@ public class UiKbKeyboard : UiInterface
 			{
 				return;
 			}
-			if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.Down, WiiButton.ClickII, KeyCode.RightArrow))
+			if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicRight, WiiButton.ClickII, KeyCode.RightArrow))
 			{
 				ButtonNext();
 			}//right movement for numbers and letters
-			else if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClickII, WiiButton.ClickI, KeyCode.LeftArrow))
+			else if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicLeft, WiiButton.ClickI, KeyCode.LeftArrow))
 			{
 				ButtonPrevious();
 			}//left movement for numbers and letters
 
-			else if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClickI, WiiButton.Up, KeyCode.UpArrow))
+			else if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicUp, WiiButton.Up, KeyCode.UpArrow))
 			{
 				PreviousRow();
 			}//upward movement for numbers, and fourth row letters
-			else if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.Left, WiiButton.Right, KeyCode.DownArrow))
+			else if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicDown, WiiButton.Right, KeyCode.DownArrow))
 			{
 				NextRow();
 			}//downawrd movement for numbers and letters
-			else if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.A, WiiButton.Button2, KeyCode.A))
+			else if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicA, WiiButton.Button2, KeyCode.A))
 			{ //keyboard select key, key can only be selected if the menu is on one of the keys
 
 				//fail safe for not calling a click twice in a frame or when
@@ -577,7 +577,7 @@ public class UiKbKeyboard : UiInterface
 					ProcessClicked(mKeyList[mCurrentTabIdx]);
 				}
 			}//when a is pressed, key selected
-			else if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.B, WiiButton.Button1, KeyCode.B))
+			else if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicB, WiiButton.Button1, KeyCode.B))
 			{
 			}//the back button does nothing on the keyboard
 		}

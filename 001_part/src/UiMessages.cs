@@ -92,7 +92,7 @@ public class UiMessages : UiInterface
 		{
 			//-------remote A button pressed
 			if (DelayInput.HasTimeElapsed()
-				&& WiiInputControl.WiiCheckForButtonDown(0, WiiButton.A, WiiButton.Button2, KeyCode.A))
+				&& WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicA, WiiButton.Button2, KeyCode.A))
 			{
 				// Stops the mode voice-over started in OnEnable before the countdown begins.
 				SoundManager.StopVO();

@@ -68,7 +68,7 @@ public class UiResultScreen : UiInterface
         if (UiGenericDB.pIsClickOk)
         {
             bool wiiButtonRelease = WiiInputControl.WiiCheckForButtonDown(
-                            0, WiiButton.A, WiiButton.One, KeyCode.A);
+                            0, WiiButton.ClassicA, WiiButton.One, KeyCode.A);
 
             if (enabled && DelayInput.HasTimeElapsed())
             {

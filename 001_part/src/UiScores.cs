@@ -328,7 +328,7 @@ public partial class UiScores : UiInterface
         if (WiiManager.pLastSaveComplete && UiGenericDB.pIsClickOk)
 		{
             bool wiiButtonRelease = WiiInputControl.WiiCheckForButtonDown(
-                            0, WiiButton.A, WiiButton.One, KeyCode.A);
+                            0, WiiButton.ClassicA, WiiButton.One, KeyCode.A);
 
 			//If wii button released or A key pressed
 			if (wiiButtonRelease)

@@ -107,7 +107,7 @@ public class UiTrackSelection : UiScrollButtons
         // button is ignored.
         if (mIsError == true)
         {
-            if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.RemoteButtonA, WiiButton.RemoteButtonMinus, KeyCode.B))
+            if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicA, WiiButton.RemoteButtonMinus, KeyCode.B))
                 ProcessClicked(FindItem("BtnBack"));
         }
     }

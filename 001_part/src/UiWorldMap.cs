@@ -44,7 +44,7 @@ public class UiWorldMap : UiScrollButtons
 
         if (mIsError == true)
         {
-            if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.RemoteButtonA, WiiButton.RemoteButtonMinus, KeyCode.B))
+            if (WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicA, WiiButton.RemoteButtonMinus, KeyCode.B))
                 ProcessClicked(FindItem("BtnBack"));
         }
     }

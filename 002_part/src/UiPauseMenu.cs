@@ -187,7 +187,7 @@ public class UiPauseMenu : UiTabButton
 			// Only controller 0 answers a button message raised by another controller, and only
 			// once the input delay has elapsed; recording the click time stops the same press from
 			// acting twice.
-			if ( WiiManager.pWiiMessage == WiiMessageType.WII_BUTTON_PRESSED && WiiManager.pControllerNum != 0 && WiiInputControl.WiiCheckForButtonDown(0, WiiButton.A, WiiButton.NONE, KeyCode.A) )
+			if ( WiiManager.pWiiMessage == WiiMessageType.WII_BUTTON_PRESSED && WiiManager.pControllerNum != 0 && WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicA, WiiButton.NONE, KeyCode.A) )
 			{
 				DelayInput.RecordClickTime();
 				

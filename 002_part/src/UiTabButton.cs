@@ -19,9 +19,9 @@ public class UiTabButton : UiInterface
 	protected KeyCode mKeyMinus             = KeyCode.Minus;
 	
 	protected WiiButton mWiiClassicNext      = WiiButton.ARight;
-	protected WiiButton mWiiClassicPrevious  = WiiButton.Left;
-	protected WiiButton mWiiClassicUp        = WiiButton.Up;
-	protected WiiButton mWiiClassicDown      = WiiButton.Down;
+	protected WiiButton mWiiClassicPrevious  = WiiButton.ClassicLeft;
+	protected WiiButton mWiiClassicUp        = WiiButton.ClassicUp;
+	protected WiiButton mWiiClassicDown      = WiiButton.ClassicDown;
 	protected WiiButton mWiiClassicPlus      = WiiButton.PlusClassic;
 	
 	protected WiiButton mWiiClassicMinus     = WiiButton.Minus;
@@ -597,9 +597,9 @@ public class UiTabButton : UiInterface
 			mKeyMinus               = KeyCode.K;
 
 			mWiiClassicNext         = WiiButton.ARight;
-			mWiiClassicPrevious     = WiiButton.Left;
-			mWiiClassicUp           = WiiButton.Up;
-			mWiiClassicDown         = WiiButton.Down;
+			mWiiClassicPrevious     = WiiButton.ClassicLeft;
+			mWiiClassicUp           = WiiButton.ClassicUp;
+			mWiiClassicDown         = WiiButton.ClassicDown;
 			mWiiClassicPlus         = WiiButton.PlusClassic;
 			mWiiClassicMinus        = WiiButton.Minus;
 		}
@@ -611,8 +611,8 @@ public class UiTabButton : UiInterface
 			mKeyNext                = KeyCode.DownArrow;
 			mKeyPrevious            = KeyCode.UpArrow;
 
-			mWiiClassicNext          = WiiButton.Down;
-			mWiiClassicPrevious      = WiiButton.Up;
+			mWiiClassicNext          = WiiButton.ClassicDown;
+			mWiiClassicPrevious      = WiiButton.ClassicUp;
 		}
 	}
 	    
