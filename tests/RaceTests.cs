@@ -37,7 +37,8 @@ public class RaceTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// Driving: each controller's brake (reverse), accelerate, steer and look-back controls, as CarController reads them.
+	// Driving: each controller's brake (reverse), accelerate, steer and look-back controls, as CarController reads them;
+	// a classic player skips the intro and dismisses the objectives with the classic A.
 	[Theory]
 	[InlineData(WiiDevType.REMOTE, WiiButton.Two, WiiButton.One, WiiButton.Left)]
 	[InlineData(WiiDevType.NUNCHUK, WiiButton.A, WiiButton.B, WiiButton.Down)]
