@@ -69,6 +69,11 @@ public static class RaceScene
 		AiKartPrefab = Kart("PfAiKart", true);
 		EngineHost.EndLayout();
 		EngineHost.LevelLoader = Serve;
+		// The layer names of the project's settings that the race's code asks for, beside GameUtilities' layers 8 to 14.
+		LayerMask.SetName(GameUtilities.mVehicleMask, "Vehicle");
+		LayerMask.SetName(15, "Ramp");
+		for (int i = 0; i < 4; i++)
+			LayerMask.SetName(16 + i, "Player" + i + "Only");
 	}
 
 	// Lays out "Racing", lets the GameManager load the track and set the race up, and returns the karts (the players'

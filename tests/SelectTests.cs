@@ -250,6 +250,19 @@ public class SelectTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
+	// Back on the mode screen: the characters' screen, started on the first visit, takes presses only from the frame
+	// after the mode's A turns it on again.
+	[Fact]
+	public void AModeChosenOnASecondVisitOpensTheCharactersWithNoneChosen()
+	{
+		TestHost.Reset();
+		SelectScene.Load(1, new ProfileData());
+		Path("A B Right A");
+		Assert.Equal(GameModes.SURVIVAL, GameManager.pGameMode);
+		Assert.Equal("PfUiCharacters", On());
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
 	// The five locked characters' and karts' buttons: their art, "!" when they take no click.
 	static string Locks(string screen, string[] names)
 	{

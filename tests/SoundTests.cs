@@ -15,7 +15,7 @@ public class SoundTests
 		SoundScene.Load(GameModes.SINGLERACE, Difficulty.EASY, Characters.CJ);
 		Assert.True(SoundScene.Channel("DEFAULT_POOL").pLoop);
 		RaceScene.StartRace();
-		EngineHost.Frame();
+		EngineHost.Run(2);
 		Assert.Equal(new[] { "DEFAULT_POOL: SNOWYPEAKAmbience", "Pool2: FLY_THROUGH", "Pool2: PRE_RACE_MULTIPLE", "VO_Pool: SINGLERACEVO", "Pool1: COUNTDOWN",
 			"Pool1: RACING_STARTS", "Music_Pool: SNOWYPEAKMusic1", "Ambient_Racing_Pool: RacingAmbience", "EngineIdle: EngineIdle" }, SoundScene.Heard);
 		Assert.False(SoundScene.Channel("Pool2").pAudioSource.isPlaying);

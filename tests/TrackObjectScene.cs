@@ -9,7 +9,6 @@ public static class TrackObjectScene
 	public static PhysCar Race(GameModes mode, System.Action lay)
 	{
 		RaceScene.Setup(mode, Difficulty.EASY, Characters.CJ);
-		LayerMask.SetName(GameUtilities.mVehicleMask, "Vehicle");
 		foreach (GameObject kart in new GameObject[] { RaceScene.KartPrefab, RaceScene.AiKartPrefab })
 		{
 			kart.layer = GameUtilities.mVehicleMask;

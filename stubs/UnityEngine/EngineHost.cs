@@ -75,10 +75,12 @@ namespace UnityEngine
 				Frame();
 		}
 
-		// Destroys every object at once (no messages) and clears time, input, the level, physics, the Wii state and the draws.
+		// Destroys every object at once (no messages) and clears time, input, the level, the layer names, physics, the Wii
+		// state and the draws.
 		public static void Reset()
 		{
 			Physics.ResetState();
+			LayerMask.Reset();
 			WiiHost.Reset();
 			ClearDraws();
 			foreach (GameObject go in sObjects)
@@ -181,10 +183,16 @@ namespace UnityEngine
 			return !c.mDestroyed && c.mGameObject.IsLive && sLayout == 0 && (!(c is Behaviour) || ((Behaviour)c).mEnabled);
 		}
 
+		// As in Unity, a pass calls the behaviours that were running when it began, each one only if it still runs at its
+		// turn: one enabled during the pass joins the passes at the next frame.
 		static void Send(string message)
 		{
-			foreach (Component c in sComponents.ToArray())
+			List<Component> pass = new List<Component>();
+			foreach (Component c in sComponents)
 				if (c.mStarted && Running(c) && FindMethod(c.GetType(), message) != null)
+					pass.Add(c);
+			foreach (Component c in pass)
+				if (Running(c))
 				{
 					// As in Unity, each behaviour's OnGUI starts with the GUI matrix at identity.
 					if (message == "OnGUI")

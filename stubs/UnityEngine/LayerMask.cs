@@ -1,11 +1,12 @@
-// Stand-in for the Unity engine: a layer mask; layer names beyond Unity's built-in ones get ids from 8 up, in the order they are first asked for, unless the host names a layer as the project's settings do (SetName).
+// Stand-in for the Unity engine: a layer mask; beyond Unity's built-in layer names, a layer has a name only if the host names it as the project's settings do (SetName).
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public struct LayerMask
 	{
-		static readonly List<string> sNames = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "", "", "" };
+		static readonly string[] sBuiltIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water" };
+		static readonly List<string> sNames = new List<string>(sBuiltIn);
 		int mValue;
 
 		public int value { get { return mValue; } set { mValue = value; } }
@@ -24,17 +25,19 @@ namespace UnityEngine
 			sNames[layer] = name;
 		}
 
+		// Stand-in only: EngineHost.Reset puts back the built-in names alone.
+		internal static void Reset()
+		{
+			sNames.Clear();
+			sNames.AddRange(sBuiltIn);
+		}
+
+		// As in Unity, -1 for a name that no layer has.
 		public static int NameToLayer(string name)
 		{
 			if (string.IsNullOrEmpty(name))
 				return -1;
-			int i = sNames.IndexOf(name);
-			if (i < 0 && sNames.Count < 32)
-			{
-				i = sNames.Count;
-				sNames.Add(name);
-			}
-			return i;
+			return sNames.IndexOf(name);
 		}
 	}
 }
