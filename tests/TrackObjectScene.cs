@@ -10,7 +10,6 @@ public static class TrackObjectScene
 	public static PhysCar Race(GameModes mode, System.Action lay, params Characters[] drivers)
 	{
 		RaceScene.Setup(mode, Difficulty.EASY, drivers.Length > 0 ? drivers : new Characters[] { Characters.CJ });
-		LayerMask.SetName(GameUtilities.mVehicleMask, "Vehicle");
 		foreach (GameObject kart in new GameObject[] { RaceScene.KartPrefab, RaceScene.AiKartPrefab })
 		{
 			kart.layer = GameUtilities.mVehicleMask;
