@@ -116,7 +116,7 @@ public class HudTests
 		return TestHost.Draws();
 	}
 
-	// After the race: the player wins a single race: the scores show the gold medal and save it to the profile's file; the news
+	// After the race: the player wins a single race; the scores show the gold medal and save it to the profile's file; the news
 	// of the gold star and of the kart it unlocked; the results table by race time; then the end-game menu's Retry puts
 	// every kart back on the grid and the race runs again.
 	[Fact]

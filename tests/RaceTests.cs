@@ -73,7 +73,7 @@ public class RaceTests
 		EngineHost.Run(frames);
 	}
 
-	// The AI karts: the AI karts' classes follow the difficulty (hard: three good, one bad, one ugly), they drive the race path
+	// The AI karts: their classes follow the difficulty (hard: three good, one bad, one ugly), they drive the race path
 	// round, and the level ranks every kart by the way covered.
 	[Fact]
 	public void AiKartsOfTheDifficultysClassesDriveThePathAndAreRanked()
