@@ -21,10 +21,15 @@ public class AiSplineControl : SplineControl
         Quaternion quat;
         float minDist = (kartPos - inDstnNode).sqrMagnitude;
         // Steps along the spline until within about 2.83 units of the node; if the node is never
-        // reached this loop does not end.
+        // reached the loop stops once the spline makes no headway.
+        float lastPos = float.NegativeInfinity;
         while (minDist > 8.0f)
         {
-			CurrentPos = mSpline.GetPosQuatByDist(CurrentPos, out nextKartPos, out quat);
+			float newPos = mSpline.GetPosQuatByDist(CurrentPos, out nextKartPos, out quat);
+			if (newPos == lastPos)
+				break;
+			lastPos = newPos;
+			CurrentPos = newPos;
 			// Adds the local offset on the kart's own axes, the same way the base control places
 			// the kart.
 			kartPos = nextKartPos + (transform.right * _Offset.x + transform.up * _Offset.y + transform.forward * _Offset.z);
