@@ -66,12 +66,18 @@ public class FakePowerup : Powerup
 				else
 				{
 					Debug.LogError("Could not find ObPickups script for FakePowerup.");
-					sc.DeActivate();
+					if(sc != null)
+					{
+						sc.DeActivate();
+					}
 				}
 			}
 			else
 			{
-				sc.DeActivate();	
+				if(sc != null)
+				{
+					sc.DeActivate();	
+				}
 			}
 		}
 		
