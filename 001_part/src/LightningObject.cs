@@ -40,6 +40,7 @@ public class LightningObject : MonoBehaviour
         gameObject.SetActiveRecursively(enabled);
 
         mCarComponent = pCar;
+        mPowerupTransform = pwrupTransform;
         if (mCarComponent == null)
         {
             DeActivate();
@@ -59,6 +60,7 @@ public class LightningObject : MonoBehaviour
         if (mCarComponent.pCurrentPowerUpOnMe != PowerupType.NONE || mCarComponent.pGameCompleted ||
             mCarComponent.pIsEliminated)
         {
+            mCarComponent = null;
             DeActivate();
             return;
         }
@@ -89,7 +91,7 @@ public class LightningObject : MonoBehaviour
     }
 
     /// <summary>
-    /// Always frees the kart and clears its powerup mark, even when activation was refused early.
+    /// Frees the kart held by this object and clears its powerup mark; a refused car is not held.
     /// </summary>
     public void DeActivate()
     {
