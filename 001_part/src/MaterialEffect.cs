@@ -80,7 +80,7 @@ public class MaterialEffect
                 
                 foreach(Material m in mats)
                 {
-                    if(m.HasProperty("_Color") && !r.name.Contains("Decal"))
+                    if(m.HasProperty("_Color"))
                     {
                         Color col = Color.Lerp(_MaterialColor, Color.white, elapsedTime / totalTime);
                         m.color  = col;
