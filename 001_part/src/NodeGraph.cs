@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public class NodeGraph : MonoBehaviour {
-	public class Waypoint : GameObject {
+	public class Waypoint : MonoBehaviour {
 		public float mAf;
 		public float mAg;
 		public float mAh;
@@ -34,7 +34,7 @@ public class NodeGraph : MonoBehaviour {
 
 		//Init WayPointList
 		foreach(Transform node in transform){
-			Waypoint newWayPoint = new Waypoint();
+			Waypoint newWayPoint = new GameObject().AddComponent<Waypoint>();
 			newWayPoint.mNodePos = node.transform.position;
 			newWayPoint.transform.position = node.transform.position;
 			newWayPoint.name = node.name;
@@ -147,7 +147,8 @@ public class NodeGraph : MonoBehaviour {
 			node.mCreator = null;
 		}
 		
-		Waypoint newWaypoint = new Waypoint();
+		Waypoint newWaypoint = new GameObject().AddComponent<Waypoint>();
+		newWaypoint.mID = -1;
 		newWaypoint.mAh = Vector3.Distance(inStart,inDest);
 		newWaypoint.mAf = newWaypoint.mAh;
 		newWaypoint.mNodePos = inStart;
@@ -278,7 +279,7 @@ public class NodeGraph : MonoBehaviour {
 		}                
 		
 		// The temporary start waypoint is removed so one isn't left behind per search.
-		Destroy(newWaypoint);
+		Destroy(newWaypoint.gameObject);
 		return Result;
 	}
 

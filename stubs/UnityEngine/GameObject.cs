@@ -5,7 +5,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class GameObject : Object
+	public sealed class GameObject : Object
 	{
 		internal bool mActive = true, mKeep, mAsset;
 		internal readonly List<Component> mComponents = new List<Component>();
