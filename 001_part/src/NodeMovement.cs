@@ -79,8 +79,8 @@ public class NodeMovement : MonoBehaviour
     public int PrevWaypointIdx()
     {
         int idx = mCurrentWaypointIdx - 1;
-        // Index 0 is treated as the wrap point, so node 0 itself is never returned here.
-        if (idx == 0)
+        // On a side path index 0 is treated as the wrap point, so node 0 itself is never returned there.
+        if ((idx == 0 && pCurrentPathID != 0) || idx < 0)
         {
             if (pCurrentPathID == 0)
             {
@@ -191,7 +191,7 @@ public class NodeMovement : MonoBehaviour
         {
             mCurrentWaypointIdx--;
 
-            if (pCurrentPathID == 0 && mCurrentWaypointIdx == 0)
+            if (pCurrentPathID == 0 && mCurrentWaypointIdx < 0)
             {
                 mCurrentWaypointIdx = PathManager.GetNodeCount(pCurrentPathID) - 1;
             }
