@@ -70,8 +70,9 @@ public class OilSpillObject : MonoBehaviour
     {
         if(mBalloon == null || mPlane == null)
         {
-            // Done does not return here, so the lines below still run on the missing child.
+            // Without both children the slick cannot be placed, so it is released at once.
             Done();
+            return;
         }
 
         mBalloon.gameObject.active = false;
