@@ -73,6 +73,7 @@ public class PixieObject : MonoBehaviour
         _CloudTransform.gameObject.SetActiveRecursively(true);
         enabled = true;
         mCarComponent = pCar;
+        mPowerupTransform = powerupTransform;
         if (mCarComponent == null)
         {
             DeActivate();
@@ -88,12 +89,11 @@ public class PixieObject : MonoBehaviour
 
         if (mCarComponent.pCurrentPowerUpOnMe != PowerupType.NONE || mCarComponent.pGameCompleted || mCarComponent.pIsEliminated)
         {
+            mCarComponent = null;
             DeActivate();
             return;
         }
         
-        mPowerupTransform = powerupTransform;
-
         mKart = mCarComponent.transform;
 
         UpdatePositionRelativeToKart();
