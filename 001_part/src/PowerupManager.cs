@@ -291,7 +291,13 @@ public class PowerupManager : MonoBehaviour
         {
             // Each type maps to one shared component, so picking the same type twice queues the
             // same instance twice.
-            mPowerups.Add(mAllPowerups[(int)inType]);
+            Powerup shared = mAllPowerups[(int)inType];
+            if(shared != null && mPowerups.Contains(shared) && !shared.pUsed && shared.pPrefab != null && PrefabManager.pInstance != null)
+            {
+                // Give back the prefab held by the earlier queued pick before it is replaced.
+                PrefabManager.pInstance.Done(shared.pType, shared.pPrefab);
+            }
+            mPowerups.Add(shared);
         
             int count = mPowerups.Count - 1;
 
