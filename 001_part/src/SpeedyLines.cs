@@ -54,6 +54,7 @@ public class SpeedyLines : MonoBehaviour
         if(mTarget.pSpeed >= mTarget.pMinVelocityForSpeedyLines + 10)
         {
             scale = _MaxScale;
+            _Scale.z = scale;
         }
         else
         {
