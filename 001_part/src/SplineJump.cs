@@ -52,6 +52,9 @@ public class SplineJump : MonoBehaviour {
 	void OnTriggerEnter(Collider inColl)	{
 		if( inColl.gameObject.layer == GameUtilities.mChassisMask) {
 			int idx = GetValidIdx();
+			if( idx >= mCarInfo.Length ) {
+				return;
+			}
 			// Get physcar script
 			mCarInfo[idx].mPhysCar = inColl.transform.root.GetComponent(typeof(PhysCar)) as PhysCar;
 			if( mCarInfo[idx].mPhysCar == null ) {
@@ -239,8 +242,7 @@ public class SplineJump : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Releases every kart without the launch. Unlike the normal end, this leaves isKinematic as it
-	/// is and sets pRampJump false.
+	/// Releases every kart without the launch. Unlike the normal end, this sets pRampJump false.
 	/// </summary>
 	public void ResetSplineJump() {
 		for(int i = 0; i < mCarInfo.Length; ++i ) {
@@ -251,6 +253,7 @@ public class SplineJump : MonoBehaviour {
 			SetAnimationSpeed(i, 1.0f);
 			//Player Activated
 			mCarInfo[i].mPhysCar.ActivateKart(true);
+			mCarInfo[i].mPhysCar.rigidbody.isKinematic = false;
 			mCarInfo[i].mPhysCar.rigidbody.WakeUp();
 			mCarInfo[i].mPhysCar.pRampJump = false;
 			mCarInfo[i].mPhysCar = null;
