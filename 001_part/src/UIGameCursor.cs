@@ -25,8 +25,10 @@ public class UIGameCursor : MonoBehaviour
 		
 		mMousePos.x = lMousePos.x;
 		// Mouse Y counts up from the bottom of the screen, while GUI Y counts down from the top,
-		// so the value is flipped. The width and height come from the rect field.
+		// so the value is flipped. The width and height come from the cursor texture.
 		mMousePos.y = Screen.height - lMousePos.y;
+		mMousePos.width = _cursor.width;
+		mMousePos.height = _cursor.height;
 		
 		GUI.DrawTexture(mMousePos,_cursor);
 	}
