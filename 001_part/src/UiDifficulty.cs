@@ -122,6 +122,7 @@ public class UiDifficulty : UiScrollButtons
             // Back goes to the single-player kart screen, to the player count screen on an error,
             // or otherwise to the multiplayer kart screen.
             enabled = false;
+            Show(false);
             if ((PlayerManager.pInstance != null) && PlayerManager.pIsSinglePlayer)
             {
                 UiProfiles.mCharacterPlane.active = true;
