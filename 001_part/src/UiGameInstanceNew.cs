@@ -24,8 +24,8 @@ public class UiGameInstanceNew : MonoBehaviour
 
     private bool mIsStandard = true;                // true for 4:3, false for 16:9
     private Matrix4x4 mMatrix;
-    private float mResolutionX;                     // X resolution
-    private float mResolutionY;                     // Y resolution
+    private float mResolutionX = 800f;              // X resolution
+    private float mResolutionY = 600f;              // Y resolution
 
     // These items are used as quick references
 
@@ -138,9 +138,10 @@ public class UiGameInstanceNew : MonoBehaviour
     /// </summary>
     public void Stop(int itemIndex)
     {
+        if (IsValidItem(itemIndex))
         {
-            mNextPowerupItem._IsVisible = false;
-            mNextPowerupItem._Anim2D.Stop();
+            _Items[itemIndex]._IsVisible = false;
+            _Items[itemIndex]._Anim2D.Stop();
         }
     }
 
@@ -241,8 +242,7 @@ public class UiGameInstanceNew : MonoBehaviour
         }
 
         // Scales virtual coordinates to the screen; with a virtual width of 800 on a 1600-wide
-        // screen, x scale is 2. mResolutionX/Y are never assigned in this class, so a zero value
-        // divides to infinity.
+        // screen, x scale is 2.
         mMatrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(Screen.width / mResolutionX, Screen.height / mResolutionY, 1.0f));
 
         GetReferences();
@@ -250,7 +250,7 @@ public class UiGameInstanceNew : MonoBehaviour
         mTomatoStartIndex = FindItemIndex(FindItem("SingleSplash1"));
         // The splash range is the start index plus eight, so nine consecutive items from
         // "SingleSplash1" on must be splash images in _Items order.
-        mTomatoStopIndex += 8;
+        mTomatoStopIndex = mTomatoStartIndex + 8;
         mK9MissileIconIndex = FindItemIndex(FindItem("K9MissileIcon"));
         mEliminiatedTextID = FindItemIndex(FindItem("BkgEliminated"));
         mChallengeFailedID = FindItemIndex(FindItem("BkgChallengeFailed"));
@@ -314,9 +314,9 @@ public class UiGameInstanceNew : MonoBehaviour
         int offsetY = 10;
         if (mIsStandard)
         {
-            // Uses Screen.width although drawing goes through the scaled matrix, so the centre is
-            // in screen units, not virtual units.
-            mBkgTime._StandardRect.x =  Screen.width * 0.5f - mBkgTime._StandardRect.width * 0.5f;
+            // Uses the virtual width because drawing goes through the scaled matrix, so the centre
+            // is in virtual units.
+            mBkgTime._StandardRect.x =  mResolutionX * 0.5f - mBkgTime._StandardRect.width * 0.5f;
             mBkgTime._StandardRect.y = offsetY;
 
             mTimer._TextRect.x = mBkgTime._StandardRect.x;
@@ -324,7 +324,7 @@ public class UiGameInstanceNew : MonoBehaviour
         }
         else
         {
-            mBkgTime._WideRect.x = Screen.width * 0.5f - mBkgTime._WideRect.width * 0.5f;
+            mBkgTime._WideRect.x = mResolutionX * 0.5f - mBkgTime._WideRect.width * 0.5f;
             mBkgTime._WideRect.y = offsetY;
 
             mTimer._TextRect.x = mBkgTime._WideRect.x;
@@ -412,8 +412,8 @@ public class UiGameInstanceNew : MonoBehaviour
                     mBoostHeight = mBoostFill._WideRect.height;
                     mBoostFillY = mBoostFill._WideRect.y;
                 }
-                // mBoostFillStyle is never created in this class, so a null style here stops the
-                // method before it returns.
+                // The fill style is created here from the fill item's texture.
+                mBoostFillStyle = new GUIStyle();
                 mBoostFillStyle.normal.background = (Texture2D)mBoostFill._Textures[0];
                 mBoostFillStyle.active.background = (Texture2D)mBoostFill._Textures[0];
             }
