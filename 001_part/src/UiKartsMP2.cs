@@ -314,7 +314,7 @@ public class UiKartsMP2 : UiInterface
 		}
 		
 		// dont want to go into an infinate loop
-		if (kartIndex >= lKartInfo._KartData.Length) {
+		if (kartIndex < 0 || kartIndex >= lKartInfo._KartData.Length) {
 			return;
 		}
 		
