@@ -187,7 +187,7 @@ public class UiKartsMP3 : UiInterface
 						isUpdateInput = false;
 					}
 				}
-				else if(classic.GetButtonDown(WiiButton.LeftAnalogRight))
+				else if(classic.GetButtonDown(WiiButton.ClassicRight))
 				{
 					if(!mKartReady)
 					{
