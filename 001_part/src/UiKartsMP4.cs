@@ -176,7 +176,7 @@ public class UiKartsMP4 : UiInterface
 						isUpdateInput = false;
 					}
 				}
-				else if(classic.GetButtonDown(WiiButton.LeftAnalogRight))
+				else if(classic.GetButtonDown(WiiButton.ClassicRight))
 				{
 					if(!mKartReady)
 					{

@@ -30,7 +30,7 @@ namespace UnityEngine
 		ClassicMinus = 0x1000,
 		ClassicL = 0x2000,
 		ClassicDown = 0x4000,
-		ClassicRight = 0x8000, ARight = ClassicRight, LeftAnalogRight = ClassicRight,
+		ClassicRight = 0x8000, ARight = ClassicRight,
 	}
 
 	public enum WiiDevType
