@@ -236,9 +236,10 @@ public class UiMainMenu : UiScrollButtons
                 Debug.Log("MultiPlayer");
                 UiGameMenu.pMenuScreen = MenuScreen.GAMEMODE_MP;
 
-                // Unlike other choices, this menu is not hidden before the multiplayer mode screen
+                // Like other choices, this menu is hidden before the multiplayer mode screen
                 // is shown.
                 enabled = false;
+                Show(false);
                 mUiGameModeMP.Show(true);
                 mUiGameModeMP.enabled = true;
 
