@@ -95,7 +95,8 @@ public class UiProfiles : UiScrollButtons
             };
             // Deletion needs a parsed slot name and a slot that holds a non-empty profile name.
             if (PlayerManager.pInstance != null && ProfileDisplayData.pInstance != null &&
-                GetSlotIndex() && CheckValidProfile())
+                GetSlotIndex() && CheckValidProfile() &&
+                UiInterface.mClickProcessedFrame != Time.frameCount && DelayInput.HasTimeElapsed())
             {
                 SetInteractive(false);
                 ShowDeleteProfileDialog(true);
