@@ -23,7 +23,7 @@ public class WayPointMarker : MonoBehaviour
 	void OnDrawGizmos()
 	{
 		Component[] children = gameObject.GetComponentsInChildren(typeof(Transform));
-		int count = 0;
+		int count = 1;
 		foreach(Transform child in children)
 		{
 			// GetComponentsInChildren includes this object, so it is skipped.
@@ -36,8 +36,8 @@ public class WayPointMarker : MonoBehaviour
 			if(_drawLine)
 			{
 				++count;
-				// Wrapping to 0 keeps the index inside children.
-				if(count >= children.Length) count = 0;
+				// Wrapping to 1 keeps the index inside children and skips this object.
+				if(count >= children.Length) count = 1;
 				Gizmos.color = _lineColor;
 				Gizmos.DrawLine(child.position, children[count].transform.position);
 			}
