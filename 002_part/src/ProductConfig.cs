@@ -20,7 +20,7 @@ public class ProductConfig
 	// Reset Module
 	private static int 			mResetFadeTime = 0;
 	private static Vector2 		mResetTextureSize = new Vector2();
-	private static string[] 	mTexturesUsed = null;
+	private static string[] 	mTexturesUsed = new string[2];
 	
 	public static int pResetFadeTime
 	{
