@@ -428,7 +428,7 @@ public class UiInterface : MonoBehaviour
 		{
 		// Items declared in _ItemInfo are copied from their original info first; only if no name
 		// matches is the live item list searched.
-		for (int i = 0; i<_ItemInfo.Length; i++)
+		for (int i = 0; _ItemInfo != null && i<_ItemInfo.Length; i++)
 			{
 			if (_ItemInfo[i]._Name == iname)
 				{
