@@ -624,7 +624,8 @@ public class UiItem
     {
         item.SetInterfaceRecursive(mInterface);
         // Appending takes a priority 10 below the current last child, keeping the list in
-        // descending priority without sorting. This path leaves mParentItem unset.
+        // descending priority without sorting. This path also sets mParentItem.
+        item.mParentItem = this;
         item.mItemInfo._Priority = FindNewPriority(mItems, mItems.Count);
         mItems.Add(item);
         return item;
@@ -646,7 +647,8 @@ public class UiItem
         // The priority is worked out before the insert so it is taken from the item's future
         // neighbours.
         mItems.Insert(idx, item);
-        return null;
+        item.mParentItem = this;
+        return item;
     }
     /// <summary>
     /// Finds the child item using a name, return null if not found
