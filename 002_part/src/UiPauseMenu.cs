@@ -167,6 +167,7 @@ public class UiPauseMenu : UiTabButton
 			else if ( mIsSoundPaused && !isWiiMessage )
 			{
 				mIsSoundPaused = false;
+				AudioListener.pause = false;
 				AudioListener.volume = 1;
 				
 				// Leave sound channels paused while a generic dialog still holds a controller
@@ -318,7 +319,10 @@ public class UiPauseMenu : UiTabButton
 	private void Quit()
 	{			
 		mGameManagerInstance.SendMessage("EndGame");
-		mHelpUi.enabled = false;
+		if (mHelpUi != null)
+		{
+			mHelpUi.enabled = false;
+		}
 		// The main menu is driven by one controller.
 		WiiInputControl.pNbControllers = 1;
 		RsResourceManager.LoadLevel("GameMenu");
