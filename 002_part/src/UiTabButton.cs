@@ -258,7 +258,7 @@ public class UiTabButton : UiInterface
 				}
 				else if (WiiInputControl.pRemote[lControllerIndex].GetButtonDown(mWiiUp))
 				{
-					if(mSkipItems >= 0 && mScrollAllFourDirections)
+					if(mSkipItems > 0 && mScrollAllFourDirections)
 					{
 						if (CheckForValidItems())
 							ButtonUp();
@@ -659,12 +659,12 @@ public class UiTabButton : UiInterface
 		
 		SetRow();
 		
-		if (mCurrentTabIndex >= mItems.Count)
-			mCurrentTabIndex = 0;
-
 		// The grid index is row * mSkipItems + column + mKartTabs. For example, with mSkipItems 6
 		// and mKartTabs 0, row 2 and column 3 give index 15.
 		mCurrentTabIndex = mCurrentRow*mSkipItems + mCurrentColumn + mKartTabs;
+
+		if (mCurrentTabIndex >= mItems.Count)
+			mCurrentTabIndex = 0;
 
 		UiItem lCurrTab = mItems[mCurrentTabIndex];
 
@@ -769,9 +769,9 @@ public class UiTabButton : UiInterface
 	void SetMouseHoverRowColumn()
 	{
 		int lCurrentTab = mCurrentTabIndex;
-		// The column comes from the raw index, before mKartTabs is removed. With mColumnSize 6,
+		// The column comes from the index after mKartTabs is removed. With mColumnSize 6,
 		// mSkipItems 6 and mKartTabs 0, index 15 gives column 3 and row 2.
-		mCurrentColumn = lCurrentTab%mColumnSize;
+		mCurrentColumn = (lCurrentTab - mKartTabs)%mColumnSize;
 		
 		if(lCurrentTab%mRowSize == 0)
 		{
