@@ -513,7 +513,7 @@ public class WiiInputControl
 		// remote drives all players.
 		if(IsExclusiveLevel())
 		{
-			return (mRemote[WiiInput.mouseController]);
+			return (mRemote[WiiInput.mouseController < 0 ? mMouseController : WiiInput.mouseController]);
 		}
 		else
 		{
@@ -552,13 +552,13 @@ public class WiiInputControl
      * name:		GetWiiContollersStatus
      * description: Used to get the status of the controllers battery, sound and connection
      * param:		None
-     * return:		combined status code, 0 if there is nothing to report
+     * return:		status code of the last finding, 0 if there is nothing to report
      ***********************************************************************************************/
    
     public static uint GetWiiContollersStatus()
     {
-        // This is 0 only when no controller in range has anything to report. Each finding is OR'ed
-        // into the same value, so several findings land in one number.
+        // This is 0 only when no controller in range has anything to report. Each finding replaces
+        // the previous one, so the last finding is the one reported.
         uint msg = 0;
         for (uint i = 0; i < mNbControllers; ++i)
         {
@@ -575,11 +575,11 @@ public class WiiInputControl
                        // byte. For example, a low battery on controller 2 gives 2 * 256 + 1 = 513.
                        // Codes are 1 low battery, 2 sound buffer near empty, 3 not ready, 4
                        // deleted and 5 unable to control.
-                       msg |= (i * 256) + 1;
+                       msg = (i * 256) + 1;
                    }
                    if (mPadInfo[i].soundBufferNearEmpty)
                    {
-                       msg |= (i * 256) + 2;
+                       msg = (i * 256) + 2;
                    }
                }
             }
@@ -587,15 +587,15 @@ public class WiiInputControl
             {
                 if (mRemote[i].error == WiiErrorStatus.WIIERR_NOT_READY)
                 {
-                    msg |= (i * 256) + 3;
+                    msg = (i * 256) + 3;
                 }
                 if (mRemote[i].error == WiiErrorStatus.WIIERR_OBJECT_DELETED)
                 {
-                    msg |= (i * 256) + 4;
+                    msg = (i * 256) + 4;
                 }
                 if (mRemote[i].error == WiiErrorStatus.WIIERR_OBJECT_UNABLE_TO_CONTROL)
                 {
-                    msg |= (i * 256) + 5;
+                    msg = (i * 256) + 5;
                 }
             }
         }
