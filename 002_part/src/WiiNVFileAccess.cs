@@ -278,6 +278,7 @@ public string _fileName;
 				{
 					// Any listed error shows its player message before the not-found case below is
 					// considered.
+					setStatus( WiiNVState.ERROR, "Failed to open the mFile", 0 );
 					CheckAsyncError( mFile.asyncResult );
 					// A missing file (-12 or -1) sets ERROR without a player message, because
 					// callers treat it as the normal reason to create the file.
@@ -293,6 +294,7 @@ public string _fileName;
 					yield return mFile.Close();
 					
 					Debug.Log(" mFile.Close() -- complete, mFileCheck = "+mFileCheck);
+					setStatus( WiiNVState.READY, "Checking the mFile completed successfully", 0 );
 				}				
 		}
 
