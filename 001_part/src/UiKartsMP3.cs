@@ -259,14 +259,14 @@ public class UiKartsMP3 : UiInterface
 		Vector3 tScale;
 		KartInfo mKartInfo = UiMainMenu.pInstance.pKartInfo;
 		
-		// An index past the end is clamped to the last kart; with an empty kart list it becomes
-		// -1, and an index below zero is not caught by the check that follows.
+		// An index past the end is clamped to the last kart. No kart yet (-1) leaves the bars as
+		// they are.
 		int tmp = mCurrentKart;
 		int max = mKartInfo._KartData.Length;
 		if(tmp >= max)
 			tmp = max - 1;
 		
-		if(tmp >= mKartInfo._KartData.Length)
+		if(tmp < 0 || tmp >= mKartInfo._KartData.Length)
 			return;
 		
 		//Accleration

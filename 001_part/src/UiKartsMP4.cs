@@ -245,14 +245,13 @@ public class UiKartsMP4 : UiInterface
 		Vector3 tScale;
 		KartInfo mKartInfo = UiMainMenu.pInstance.pKartInfo;
 		
-		// The index is clamped to the last kart; an empty kart list yields -1, which the following
-		// check does not stop.
+		// The index is clamped to the last kart. No kart yet (-1) leaves the bars as they are.
 		int tmp = mCurrentKart;
 		int max = mKartInfo._KartData.Length;
 		if(tmp >= max)
 			tmp = max - 1;
 		
-		if(tmp >= mKartInfo._KartData.Length)
+		if(tmp < 0 || tmp >= mKartInfo._KartData.Length)
 			return;
 		
 		//Accleration
