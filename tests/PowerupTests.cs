@@ -201,11 +201,13 @@ public class PowerupTests
 	}
 
 	// Pools: a powerup used with no kart to reach (an EMP has just stopped all the others) gives its object back, so the
-	// box can deal that type again.
+	// box can deal that type again; lightning and frost find no kart to strike.
 	[Theory]
 	[InlineData(PowerupType.K9MISSILE)]
 	[InlineData(PowerupType.BOXING_GLOVE)]
 	[InlineData(PowerupType.TOMATO)]
+	[InlineData(PowerupType.LIGHTNING)]
+	[InlineData(PowerupType.FROST_BLOCK)]
 	public void APowerupWithNoKartToReachGoesBackToItsPool(PowerupType type)
 	{
 		PhysCar[] karts = Lead();
@@ -215,6 +217,7 @@ public class PowerupTests
 		Assert.True(karts.Skip(1).All(k => k.pCurrentPowerUpOnMe == PowerupType.EMP));
 		Assert.Equal(PowerupType.NONE, karts[0].pPowerupManager.pCurrentPowerupType);
 		Assert.Equal(1, Available(type));
+		Assert.NotNull(PrefabManager.pInstance.GetInstance(type, 1));
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }
