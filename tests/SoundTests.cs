@@ -161,6 +161,22 @@ public class SoundTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
+	// In the menus, a remote lost for more than a second silences them; back, they are heard again.
+	[Fact]
+	public void AMessageOverTheMenusSilencesThemUntilItClears()
+	{
+		TestHost.Reset();
+		MenuScene.Boot();
+		WiiInput.SetError(0, WiiErrorStatus.NOT_READY);
+		EngineHost.Run(90);
+		Assert.True(AudioListener.pause);
+		WiiInput.SetError(0, WiiErrorStatus.OK);
+		EngineHost.Run(15);
+		Assert.False(AudioListener.pause);
+		Assert.Equal(1f, AudioListener.volume);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
 	// A scene's channels of one pool, each with an optional queue of clips.
 	static SnChannel[] Pool(string pool, int count, params string[] queue)
 	{
