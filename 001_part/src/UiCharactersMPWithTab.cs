@@ -26,24 +26,24 @@ public class UiCharactersMPWithTab : UiInterface
 	private const int NUM_ROW = 4;
 	private const int NUM_COL = 4;
 	
-	private const WiiButton CLASSIC_BACK		= (WiiButton)64;
-	private const WiiButton REMOTE_BACK			= (WiiButton)1536;
-	private const WiiButton REMOTE_ERROR_BACK	= (WiiButton)1024;
-	private const WiiButton CLASSIC_NEXT		= (WiiButton)32768;
-	private const WiiButton REMOTE_NEXT			= (WiiButton)2;
-	private const WiiButton CLASSIC_PREVIOUS	= (WiiButton)2;
-	private const WiiButton REMOTE_PREVIOUS		= (WiiButton)1;
-	private const WiiButton CLASSIC_UP			= (WiiButton)1;
-	private const WiiButton REMOTE_UP			= (WiiButton)8;
-	private const WiiButton CLASSIC_DOWN		= (WiiButton)16384;
-	private const WiiButton REMOTE_DOWN			= (WiiButton)4;
-	private const WiiButton CLASSIC_ACCEPT		= (WiiButton)16;
-	private const WiiButton REMOTE_ACCEPT		= (WiiButton)2304;
+	private const WiiButton CLASSIC_BACK		= WiiButton.ClassicB;
+	private const WiiButton REMOTE_BACK			= WiiButton.B | WiiButton.One;
+	private const WiiButton REMOTE_ERROR_BACK	= WiiButton.B;
+	private const WiiButton CLASSIC_NEXT		= WiiButton.ClassicRight;
+	private const WiiButton REMOTE_NEXT			= WiiButton.Right;
+	private const WiiButton CLASSIC_PREVIOUS	= WiiButton.ClassicLeft;
+	private const WiiButton REMOTE_PREVIOUS		= WiiButton.Left;
+	private const WiiButton CLASSIC_UP			= WiiButton.ClassicUp;
+	private const WiiButton REMOTE_UP			= WiiButton.Up;
+	private const WiiButton CLASSIC_DOWN		= WiiButton.ClassicDown;
+	private const WiiButton REMOTE_DOWN			= WiiButton.Down;
+	private const WiiButton CLASSIC_ACCEPT		= WiiButton.ClassicA;
+	private const WiiButton REMOTE_ACCEPT		= WiiButton.A | WiiButton.Two;
 	
-	private const WiiDevType DEV_CLASSIC		= (WiiDevType)2;
-	private const WiiDevType DEV_UNSUPPORTED	= (WiiDevType)252;
-	private const WiiDevType DEV_NOT_FOUND		= (WiiDevType)253;
-	private const WiiDevType DEV_UNKNOWN		= (WiiDevType)255;
+	private const WiiDevType DEV_CLASSIC		= WiiDevType.CLASSIC;
+	private const WiiDevType DEV_UNSUPPORTED	= WiiDevType.NotSupported;
+	private const WiiDevType DEV_NOT_FOUND		= WiiDevType.NOCONTROLLER;
+	private const WiiDevType DEV_UNKNOWN		= WiiDevType.UNKNOWN;
 	
 	public GameObject[] _Characters = new GameObject[7];
 	public Texture2D[] _HighLightTex;

@@ -73,7 +73,7 @@ public class UiKartsMP : UiInterface
 			WiiCursorManager.pShowCursor = false;
 
 		//back on controller error
-		if(mIsError && WiiInputControl.WiiCheckForButtonDown(0, WiiButton.Minus, WiiButton.HomeFc, KeyCode.B))
+		if(mIsError && WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicMinus, WiiButton.HomeFc, KeyCode.B))
 		{
 			// During a controller error only controller 0's back inputs leave the screen; the
 			// per-player panels return early while mIsError is set.

@@ -47,7 +47,7 @@ public class UiNumberOfPlayers : UiScrollButtons
                 }
                 return;
             }
-            if ((DelayInput.HasTimeElapsed() && WiiInputControl.WiiCheckForButtonDown(0, WiiButton.WiiButtonPlus, WiiButton.WiiButtonA, KeyCode.A))
+            if ((DelayInput.HasTimeElapsed() && WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicA, WiiButton.WiiButtonA, KeyCode.A))
                 || aRemote.error == WiiErrorStatus.Fine)
             {
 				DisableDialogBox();

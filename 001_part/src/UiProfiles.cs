@@ -82,7 +82,7 @@ public class UiProfiles : UiScrollButtons
 		}
 		
         // The minus button opens the delete dialog, and only when no save is still running.
-        bool clicked1 = WiiInputControl.WiiCheckForButtonDown(0, WiiButton.WiiButtonMinus, WiiButton.WiiButtonMinus, KeyCode.Minus);
+        bool clicked1 = WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicMinus, WiiButton.WiiButtonMinus, KeyCode.Minus);
         if (clicked1 && WiiManager.pLastSaveComplete)
         {
             // The hovered slot is taken only from a valid index; a slot that is still scaling
@@ -104,7 +104,7 @@ public class UiProfiles : UiScrollButtons
         }
 
         if (UiGenericDB.pInstance != null && !UiGenericDB.pInstance.enabled &&
-            WiiInputControl.WiiCheckForButtonDown(0, (WiiButton)64, WiiButton.WiiButtonOne, WiiButton.WiiButtonB, KeyCode.B))
+            WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicB, WiiButton.WiiButtonOne, WiiButton.WiiButtonB, KeyCode.B))
         {
             ProcessClicked(FindItem("BtnBack"));
         }

@@ -97,13 +97,13 @@ public class UiScrollButtons : UiInterface
         // Confirm is skipped when the pointer is over Back, so the focused button and Back are not
         // both clicked.
         if ((GetMouseOverItem() != mBtnBack) &&
-            WiiInputControl.WiiCheckForButtonDown(0, WiiButton.WiiButtonPlus, WiiButton.WiiButtonTwo, WiiButton.WiiButtonA, KeyCode.A) &&
+            WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicA, WiiButton.WiiButtonTwo, WiiButton.WiiButtonA, KeyCode.A) &&
             _Visible && mButtons[mItemIndex].GetState() == UiItemState.HIGHLIGHT)
         {
                 ProcessClicked(mButtons[mItemIndex]);
         }
         else if (!UiGenericDB.pInstance.enabled &&
-            WiiInputControl.WiiCheckForButtonDown(0, (WiiButton)64, WiiButton.WiiButtonOne, WiiButton.WiiButtonB, KeyCode.B) &&
+            WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicB, WiiButton.WiiButtonOne, WiiButton.WiiButtonB, KeyCode.B) &&
             _Visible)
         {
             if (!UiGenericDB.pInstance.enabled)
@@ -117,13 +117,13 @@ public class UiScrollButtons : UiInterface
         {
             // Right, down, keyboard E/S or the stick past 0.75 move focus forward; nothing moves
             // while the first button is scaling.
-            bool movedRight = ((WiiInputControl.WiiCheckForButtonDown(0, WiiButton.WiiButtonHome, WiiButton.WiiButtonRight, KeyCode.E) ||
-                WiiInputControl.WiiCheckForButtonDown(0, WiiButton.WiiButtonC, WiiButton.WiiButtonDown, KeyCode.S) ||
+            bool movedRight = ((WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicRight, WiiButton.WiiButtonRight, KeyCode.E) ||
+                WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicDown, WiiButton.WiiButtonDown, KeyCode.S) ||
                 WiiInputControl.WiiControlStickMovement(0, 0.75f, true))
                 ) && mButtons[0].pScaleTimer == 0;
 
-            bool movedLeft = ((WiiInputControl.WiiCheckForButtonDown(0, WiiButton.WiiButtonRight, WiiButton.WiiButtonLeft, KeyCode.Q) ||
-                WiiInputControl.WiiCheckForButtonDown(0, WiiButton.WiiButtonLeft, WiiButton.WiiButtonUp, KeyCode.W) ||
+            bool movedLeft = ((WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicLeft, WiiButton.WiiButtonLeft, KeyCode.Q) ||
+                WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicUp, WiiButton.WiiButtonUp, KeyCode.W) ||
                 WiiInputControl.WiiControlStickMovement(0, -0.75f, true))
                 ) && mButtons[0].pScaleTimer == 0;
 

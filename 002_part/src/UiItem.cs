@@ -1744,9 +1744,9 @@ public class UiItem
                 }
                 else
                 {
-                    // These raw device type values are skipped outside the editor in multi-pointer
-                    // mode.
-                    if (!Application.isEditor && ( (int)WiiInputControl.pRemote[i].deviceType == 253 || (int)WiiInputControl.pRemote[i].deviceType == 252 || (int)WiiInputControl.pRemote[i].deviceType == 255))
+                    // A missing, unsupported or unknown controller is skipped outside the editor in
+                    // multi-pointer mode.
+                    if (!Application.isEditor && ( WiiInputControl.pRemote[i].deviceType == WiiDevType.NOCONTROLLER || WiiInputControl.pRemote[i].deviceType == WiiDevType.NotSupported || WiiInputControl.pRemote[i].deviceType == WiiDevType.UNKNOWN))
                         continue;
 
                     if (Application.isEditor && Input.GetMouseButtonUp(0))
@@ -1756,7 +1756,7 @@ public class UiItem
 
                     if (WiiInputControl.pRemote[i].deviceType == WiiDevType.Classic)
                     {
-                        if (WiiInputControl.pRemote[i].classic.GetButtonDown(WiiButton.Plus) && UiInterface.mClickProcessedFrame != Time.frameCount)
+                        if (WiiInputControl.pRemote[i].classic.GetButtonDown(WiiButton.ClassicA) && UiInterface.mClickProcessedFrame != Time.frameCount)
                         {
                             mInterface.pActiveController = i;
                             mInterface.SetClickedItem(this);

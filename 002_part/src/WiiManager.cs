@@ -14,13 +14,13 @@ public sealed class WiiManager : MonoBehaviour
 
 	public const int NUM_SLOTS = 3;
 
-	private const WiiButton CONFIRM_BUTTON = (WiiButton)16;
+	private const WiiButton CONFIRM_BUTTON = WiiButton.ClassicA;
 
-	private const WiiButton CONFIRM_BUTTON_ALT = (WiiButton)2048;
+	private const WiiButton CONFIRM_BUTTON_ALT = WiiButton.A;
 
-	private const WiiButton BACK_BUTTON = (WiiButton)64;
+	private const WiiButton BACK_BUTTON = WiiButton.ClassicB;
 
-	private const WiiButton BACK_BUTTON_ALT = (WiiButton)1024;
+	private const WiiButton BACK_BUTTON_ALT = WiiButton.B;
 
 	private static WiiManager mWiiManagerInstance = null;
 
