@@ -100,7 +100,7 @@ public class BoostCell : MonoBehaviour
 		// respawn timer.
 		foreach(MonoBehaviour mono in mAllScr)
 		{
-			scr = (MonoBehaviour)mono;
+			scr = mono;
 			if(scr != this)
 			{
 				scr.enabled = inEnabled;	

@@ -33,7 +33,7 @@ public class Destructible : MonoBehaviour
 		
 		foreach(Rigidbody rgd in btmRigidbodies)
 		{
-			rb = (Rigidbody)rgd;
+			rb = rgd;
 			DestructiblePiece piece;
 			
 			piece.mInitPos = rb.position;
@@ -101,18 +101,14 @@ public class Destructible : MonoBehaviour
 		{
 			DestructiblePiece piece = mRigidbodies[i];
 			piece.mRigidbody.useGravity = inEnabled;
-			piece = mRigidbodies[i];
 			piece.mRigidbody.renderer.enabled = inEnabled;
 			
 			if(inEnabled == false)
 			{
 				piece = mRigidbodies[i];
 				piece.mRigidbody.velocity = Vector3.zero;
-				piece = mRigidbodies[i];
 				piece.mRigidbody.angularVelocity = Vector3.zero;
-				piece = mRigidbodies[i];
 				piece.mRigidbody.position = mRigidbodies[i].mInitPos;
-				piece = mRigidbodies[i];
 				piece.mRigidbody.rotation = mRigidbodies[i].mRotation;
 			}
 		}
