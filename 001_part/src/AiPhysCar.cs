@@ -505,15 +505,15 @@ public class AiPhysCar : AiBehaviour
 			Vector3 tempTargetPos = tempTarget.transform.position;
 			tempTargetPos.y = mKartTransform.position.y;
 
-			float sqrtDist = (mKartTransform.position - tempTargetPos).sqrMagnitude;
+			float sqrDist = (mKartTransform.position - tempTargetPos).sqrMagnitude;
 			Vector3 diffPos = tempTargetPos - mKartTransform.position;
 			float result = Vector3.Dot(diffPos.normalized, mKartTransform.forward);
 			// Only visible targets within about 53 degrees of the nose count; the nearest of them
 			// wins.
-			if (sqrtDist < minDist && tempTarget.renderer.enabled && result > 0.6f)
+			if (sqrDist < minDist && tempTarget.renderer.enabled && result > 0.6f)
 			{
 				minTarget = tempTarget;
-				minDist = sqrtDist;
+				minDist = sqrDist;
 			}
         }
 		if (minTarget == null) {
@@ -658,12 +658,12 @@ public class AiPhysCar : AiBehaviour
 
 					// Both rays skip cars, so only static geometry counts as blocking.
 					int layerMask = ~( 1 << GameUtilities.mVehicleMask );
-					Ray rightRay;
-					rightRay = new Ray( rayPos - radius * mKartTransform.right,  mKartTransform.forward  );
+					Ray leftRay;
+					leftRay = new Ray( rayPos - radius * mKartTransform.right,  mKartTransform.forward  );
 					bool leftCast, rightCast;
-					leftCast = Physics.Raycast(rightRay, radius * 4.0f , layerMask );
-					Ray leftRay = new Ray( rayPos + radius * mKartTransform.right, mKartTransform.forward );
-					rightCast = Physics.Raycast(leftRay, radius * 4.0f , layerMask );
+					leftCast = Physics.Raycast(leftRay, radius * 4.0f , layerMask );
+					Ray rightRay = new Ray( rayPos + radius * mKartTransform.right, mKartTransform.forward );
+					rightCast = Physics.Raycast(rightRay, radius * 4.0f , layerMask );
 					// Blocked only if both side rays hit within four radii ahead.
 					mBlockedPath = (leftCast && rightCast);	
                     if (mBlockedPath)
