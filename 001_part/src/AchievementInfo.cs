@@ -14,7 +14,7 @@ public class AchievementInfo : MonoBehaviour
 	public int _MinMedalsForGoldStar = 10;
 	public int _MinMedalsForSilverStar = 10;
 	public int _MinMedalsForBronzeStar = 10;
-	public StatuetteInfo[] _StatuetteInfo = new StatuetteInfo[16];
+	public StatuetteInfo[] _StatuetteInfo = new StatuetteInfo[(int)Characters.END];
 
 	public static AchievementInfo pInstance { get { return mInstance; } }
 

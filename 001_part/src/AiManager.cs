@@ -213,7 +213,7 @@ public class AiManager : MonoBehaviour
                 _usedChars.Add(PlayerData.GetPlayerCharacter(p));
             }
 
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < (int)Characters.END; i++)
             {
                 Characters _nextChar = (Characters)i;
 
@@ -269,7 +269,7 @@ public class AiManager : MonoBehaviour
                 _usedKarts.Add(PlayerData.GetPlayerKart(p));
             }
 
-            for (int i = 0; i < 18; i++)
+            for (int i = 0; i < (int)KartType.END; i++)
             {
                 KartType _nextKart = (KartType)i;
 

@@ -33,7 +33,7 @@ public sealed class GameManager : MonoBehaviour
 	private CollectibleItems mCurrentCollectibleItem = CollectibleItems.END;
 
 	// In-game UI
-	private UiGameInstance[]	mUiGameInstance = new UiGameInstance[4];
+	private UiGameInstance[]	mUiGameInstance = new UiGameInstance[MAX_HUMAN_PLAYERS];
 	#endregion
 
 	#region Structures
@@ -61,10 +61,10 @@ public sealed class GameManager : MonoBehaviour
 	/// when nothing is stored yet.
 	/// </summary>
 	private static PersistInt mTrackId		= new PersistInt("Fu_mTrackId", -1);
-	private static PersistInt mSelectedTheme= new PersistInt("Fu_mSelectedTheme", 4);
-	private static PersistInt mGameMode		= new PersistInt("Fu_mGameMode", 6);
-	private static PersistInt mDifficulty	= new PersistInt("Fu_mDifficulty", 3);
-	private static PersistInt mCharacters	= new PersistInt("Fu_mCharacters", 16);
+	private static PersistInt mSelectedTheme= new PersistInt("Fu_mSelectedTheme", (int)Themes.END);
+	private static PersistInt mGameMode		= new PersistInt("Fu_mGameMode", (int)GameModes.END);
+	private static PersistInt mDifficulty	= new PersistInt("Fu_mDifficulty", (int)Difficulty.END);
+	private static PersistInt mCharacters	= new PersistInt("Fu_mCharacters", (int)Characters.END);
 	private static LevelManager mLevelManager;
 
 	/// <summary>
@@ -610,9 +610,9 @@ public sealed class GameManager : MonoBehaviour
 	{
 		// The array is always created with 4 slots; slots never filled by GetUi stay null and are
 		// skipped.
-		if(mUiGameInstance != null && mUiGameInstance.Length == 4)
+		if(mUiGameInstance != null && mUiGameInstance.Length == MAX_HUMAN_PLAYERS)
 		{
-			for(int counter = 0; counter < 4; counter++)
+			for(int counter = 0; counter < MAX_HUMAN_PLAYERS; counter++)
 			{
 				if(mUiGameInstance[counter] != null)
 				{

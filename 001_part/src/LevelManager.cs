@@ -495,7 +495,7 @@ public class LevelManager : MonoBehaviour
 	
 		if (Application.isEditor)
 		{
-			bool[] playersToEnable = new bool[4];
+			bool[] playersToEnable = new bool[GameManager.MAX_HUMAN_PLAYERS];
 			
 			if (Input.GetKeyDown(KeyCode.Keypad0))
 			{
