@@ -66,17 +66,6 @@ public class FakePowerup : Powerup
 				else
 				{
 					Debug.LogError("Could not find ObPickups script for FakePowerup.");
-					if(sc != null)
-					{
-						sc.DeActivate();
-					}
-				}
-			}
-			else
-			{
-				if(sc != null)
-				{
-					sc.DeActivate();	
 				}
 			}
 		}
