@@ -15,7 +15,7 @@ public class MenuTests
 	static void SavedProfiles(params string[] names)
 	{
 		ProfileDisplayData display = new ProfileDisplayData();
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < WiiManager.NUM_SLOTS; i++)
 		{
 			ProfileData profile = new ProfileData();
 			for (int race = 0; i < names.Length && race <= i; race++)

@@ -72,7 +72,7 @@ public static class RaceScene
 		// The layer names of the project's settings that the race's code asks for, beside GameUtilities' layers 8 to 14.
 		LayerMask.SetName(GameUtilities.mVehicleMask, "Vehicle");
 		LayerMask.SetName(15, "Ramp");
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < GameManager.MAX_HUMAN_PLAYERS; i++)
 			LayerMask.SetName(16 + i, "Player" + i + "Only");
 	}
 

@@ -74,8 +74,8 @@ public static class SelectScene
 		for (int i = 0; i < 3; i++)
 		{
 			UiItemInfo anim = Item("AniTrack", UiItemType.ANIM2D, 10, 10, 100, 50);
-			anim._Anims = new UiAnimInfo[4];
-			for (int theme = 0; theme < 4; theme++)
+			anim._Anims = new UiAnimInfo[(int)Themes.END];
+			for (int theme = 0; theme < (int)Themes.END; theme++)
 				anim._Anims[theme] = new UiAnimInfo { _Textures = new Texture[] { new Texture2D(100, 50) } };
 			tracks[i]._ChildItems = new UiItemInfoC[] { anim };
 		}
@@ -94,15 +94,15 @@ public static class SelectScene
 		}
 
 		GameObject holder = new GameObject("PfCharacters");
-		GameObject[] characters = new GameObject[16];
-		for (int i = 0; i < 16; i++)
+		GameObject[] characters = new GameObject[(int)Characters.END];
+		for (int i = 0; i < (int)Characters.END; i++)
 		{
 			characters[i] = new GameObject(((Characters)i).ToString());
 			characters[i].transform.parent = holder.transform;
 			characters[i].active = false;
 		}
-		GameObject[] karts = new GameObject[18];
-		for (int i = 0; i < 18; i++)
+		GameObject[] karts = new GameObject[(int)KartType.END];
+		for (int i = 0; i < (int)KartType.END; i++)
 		{
 			karts[i] = new GameObject(((KartType)i).ToString());
 			GameObject colliders = new GameObject("Colliders");
@@ -111,12 +111,12 @@ public static class SelectScene
 			karts[i].active = false;
 		}
 		KartInfo info = new GameObject("KartInfo").AddComponent<KartInfo>();
-		info._KartData = new KartInfo.KartData[18];
-		for (int i = 0; i < 18; i++)
+		info._KartData = new KartInfo.KartData[(int)KartType.END];
+		for (int i = 0; i < (int)KartType.END; i++)
 			info._KartData[i] = new KartInfo.KartData { _Kart = (KartType)i, _Acceleration = 40 + i, _Speed = 60 - i, _Weight = 50, _Handling = 30 + 2 * i };
 		Bars("PfKartSelectionFillerBars");
 
-		UiItemInfo[] grid = Grid(16, 4, "BtnLeftCharacter", "BtnRightCharacter", "BtnOkay", "TxtCharacterName");
+		UiItemInfo[] grid = Grid((int)Characters.END, 4, "BtnLeftCharacter", "BtnRightCharacter", "BtnOkay", "TxtCharacterName");
 		UiCharacters single = Screen<UiCharacters>("PfUiCharacters", grid);
 		single._HighLightTex = new Texture2D(64, 64);
 		single._ParentObject = holder.transform;
@@ -125,14 +125,14 @@ public static class SelectScene
 		single._Characters = characters;
 
 		UiCharactersMPWithTab multi = Screen<UiCharactersMPWithTab>("PfUiCharactersMP",
-			Grid(16, 4, "BtnOkay", "TxtPlayer1", "TxtPlayer2", "TxtPlayer3", "TxtPlayer4", "AniReady1", "AniReady2", "AniReady3", "AniReady4"));
+			Grid((int)Characters.END, 4, "BtnOkay", "TxtPlayer1", "TxtPlayer2", "TxtPlayer3", "TxtPlayer4", "AniReady1", "AniReady2", "AniReady3", "AniReady4"));
 		multi._HighLightTex = new Texture2D[] { new Texture2D(64, 64), new Texture2D(64, 64), new Texture2D(64, 64), new Texture2D(64, 64) };
 		multi._MatCharacterSelectMP = new Material((Shader)null);
 		multi._MatKartSelectMP = new Material((Shader)null);
 		multi._Characters = characters;
 
-		UiItemInfo[] kartGrid = Grid(18, 2, "BtnLeftScroll", "BtnRightScroll", "BtnOkay", "TxtPage", "TxtCharacter");
-		for (int i = 6; i < 18; i++)
+		UiItemInfo[] kartGrid = Grid((int)KartType.END, 2, "BtnLeftScroll", "BtnRightScroll", "BtnOkay", "TxtPage", "TxtCharacter");
+		for (int i = 6; i < (int)KartType.END; i++)
 			kartGrid[i]._Invisible = true;
 		UiKarts kartScreen = Screen<UiKarts>("PfUiKarts", kartGrid);
 		kartScreen._LockedKarts = Skins("Kart");

@@ -44,8 +44,7 @@ namespace UnityEngine
 
 		void Rebase()
 		{
-			float t = time;
-			mBase = t;
+			mBase = time;
 			mStamp = Time.time;
 		}
 
