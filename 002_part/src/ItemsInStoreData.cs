@@ -151,7 +151,7 @@ public class ItemsInStoreData
 
     public static ItemsInStoreData ReadStoreData( byte[] inBytes )
     {
-        return ( ItemsInStoreData )UtSerialization.DeserializeBinary<ItemsInStoreData>( inBytes );
+        return UtSerialization.DeserializeBinary<ItemsInStoreData>( inBytes );
     }
 
     public static ItemsInStoreDataItemsAtStoreItem[] GetItems( int storeID )

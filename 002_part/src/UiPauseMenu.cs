@@ -221,7 +221,7 @@ public class UiPauseMenu : UiTabButton
 		}
 		
 		bool pauseGame = false;
-		int playerNum = (int) PlayerManager.pNumPlayers;
+		int playerNum = PlayerManager.pNumPlayers;
 		int controllerWhoPausedGame = 0;
 		
 		// The first player in index order whose PLUS is released toggles, so there is at most one

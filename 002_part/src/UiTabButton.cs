@@ -147,8 +147,8 @@ public class UiTabButton : UiInterface
             if (!Application.isEditor)
             {
                 Vector3 lWiiCursorPos = Vector3.zero;
-                lWiiCursorPos.x = (float)WiiCursorManager.pCursorPos[mActiveControllNum].x;
-                lWiiCursorPos.y = (float)WiiCursorManager.pCursorPos[mActiveControllNum].y;
+                lWiiCursorPos.x = WiiCursorManager.pCursorPos[mActiveControllNum].x;
+                lWiiCursorPos.y = WiiCursorManager.pCursorPos[mActiveControllNum].y;
                 lWiiCursorPos.z = 0;
 
                 lCanUpdate = (mOldCursorPos - lWiiCursorPos).sqrMagnitude > this._MouseSensitivity;
@@ -452,8 +452,8 @@ public class UiTabButton : UiInterface
 		}
 		else
 		{
-			mOldCursorPos.x = (float)WiiCursorManager.pCursorPos[mActiveControllNum].x;
-			mOldCursorPos.y = (float)WiiCursorManager.pCursorPos[mActiveControllNum].y;
+			mOldCursorPos.x = WiiCursorManager.pCursorPos[mActiveControllNum].x;
+			mOldCursorPos.y = WiiCursorManager.pCursorPos[mActiveControllNum].y;
 			mOldCursorPos.z = 0;
 		}
 		

@@ -121,7 +121,7 @@ public class WiiInputControl
             totalCount = (int)mNbControllers;
         else
         {
-            totalCount = (int)player + 1; //just that one
+            totalCount = player + 1; //just that one
             startIndex = player; //just that one
         }
 
@@ -201,7 +201,7 @@ public class WiiInputControl
             totalCount = (int)mNbControllers;
         else
         {
-            totalCount = (int)player + 1; //just that one
+            totalCount = player + 1; //just that one
             startIndex = player; //just that one
         }
 
@@ -255,7 +255,7 @@ public class WiiInputControl
             totalCount = (int)mNbControllers;
         else
         {
-            totalCount = (int)player + 1; //just that one
+            totalCount = player + 1; //just that one
             startIndex = player; //just that one
         }
 
@@ -301,7 +301,7 @@ public class WiiInputControl
             totalCount = (int)mNbControllers;
         else
         {
-            totalCount = (int)player + 1; //just that one
+            totalCount = player + 1; //just that one
             startIndex = player; //just that one
         }
 

@@ -50,7 +50,7 @@ public string _fileName;
 	private uint roundLength( uint l ) {
 		// Rounds a length up to the next multiple of 32: 1..32 gives 32, 33 gives 64, 64 stays 64.
 		// Zero wraps to 0xFFFFFFFF, so with an unsigned 0 input the result wraps back to 0.
-		return (uint)( ((l-1)|31)+1 );
+		return ((l-1)|31)+1;
 	}
 
 	private int CalcFileBlocksNeeded(AlignedBuffer buffer)
