@@ -25,7 +25,7 @@ public class ThemeData
     /// <summary>
     /// Also six null entries.
     /// </summary>
-    public GameModesData[] mGameModesData = new GameModesData[6];
+    public GameModesData[] mGameModesData = new GameModesData[(int)GameModes.END];
 	public int    mGoldMedalEarnedCount   = 0;
 	public int    mSilverMedalEarnedCount = 0;
 	public int    mBronzeMedalEarnedCount = 0;

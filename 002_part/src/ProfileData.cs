@@ -8,8 +8,8 @@ using UnityEngine;
 public class ProfileData
 {
 
-	private ThemeData[] mThemeData = new ThemeData[4];
-	private int[] mCharacterPlayCount = new int[16];
+	private ThemeData[] mThemeData = new ThemeData[(int)Themes.END];
+	private int[] mCharacterPlayCount = new int[(int)Characters.END];
 	private bool[] mUnlockedSecretCodes = new bool[16];
 	
 	public ProfileData ()

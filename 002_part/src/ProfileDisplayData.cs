@@ -5,7 +5,7 @@
 public class ProfileDisplayData
 {
 	private static ProfileDisplayData mInstance = null;
-	private string[] mDisplayNames = new string[3];
+	private string[] mDisplayNames = new string[WiiManager.NUM_SLOTS];
 	
 	public static ProfileDisplayData pInstance
 	{

@@ -1312,7 +1312,7 @@ public class UiInterface : MonoBehaviour
 		// interactivity is not toggled every frame.
 		if (!Application.isEditor)
 		{
-			if (WiiManager.pWiiMessage != 0)
+			if (WiiManager.pWiiMessage != WiiMessageType.NONE)
 			{
 				if (mIsError == false)
 				{

@@ -632,7 +632,7 @@ public class UiTabButton : UiInterface
 		if (lControllerIndex < 0 || lControllerIndex >= WiiInputControl.pNbControllers)
 			lControllerIndex = 0;
 		
-		if (WiiInputControl.mInputDevTypeInfo[lControllerIndex].pValue == 2)
+		if ((WiiDevType)WiiInputControl.mInputDevTypeInfo[lControllerIndex].pValue == WiiDevType.CLASSIC)
 		{
 			mNoteRemote.SetVisibility(false);
 			mNoteClassic.SetVisibility(true);

@@ -74,7 +74,7 @@ public class WiiCursorManager : MonoBehaviour
                 mCursorPos[(int)controller].x = float.MaxValue;
                 mCursorPos[(int)controller].y = float.MaxValue;
             }
-            else if ((int)controllerState.error != -1)
+            else if (controllerState.error != WiiErrorStatus.WIIERR_NOT_READY)
             {
                 ref Vector2 local1 = ref mCursorPos[(int)controller];
                 // Horizontal offset is scaled by 768/1024 = 0.75. With position.x 1, sensitivity 1
@@ -102,7 +102,7 @@ public class WiiCursorManager : MonoBehaviour
         for (uint i = 0U; i < WiiInputControl.pNbControllers; ++i)
         {
             WiiRemote wiiRemote = WiiInput.GetControllerState(i);
-            if ((int)wiiRemote.error == -1)
+            if (wiiRemote.error == WiiErrorStatus.WIIERR_NOT_READY)
                 continue;
             if (wiiRemote.deviceType == WiiDevType.classic)
                 continue;

@@ -410,7 +410,7 @@ public sealed class WiiManager : MonoBehaviour
 		yield return StartCoroutine(_NVAccess.WiiSaveNVFile(NVDirectory.home + "/Icondata.bin", mBuffer));
 		saveData = UtSerialization.GenerateBinary(PlayerData.pProfileData);
 		mBuffer.CopyFrom(saveData, 0, 0, saveData.Length);
-		for (int i = 1; i <= 3; i++)
+		for (int i = 1; i <= NUM_SLOTS; i++)
 		{
 			yield return StartCoroutine(_NVAccess.WiiSaveNVFile(NVDirectory.home + "/S" + i + "data.bin", mBuffer));
 		}
@@ -614,7 +614,7 @@ public sealed class WiiManager : MonoBehaviour
 	/// </summary>
 	public static void LoadUserDataBySlot(int slotIndex, bool forceLoad)
 	{
-		if (slotIndex > 0 && slotIndex <= 3)
+		if (slotIndex > 0 && slotIndex <= NUM_SLOTS)
 		{
 			if (!forceLoad && slotIndex == pSlotIndex)
 			{

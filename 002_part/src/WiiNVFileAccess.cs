@@ -230,36 +230,36 @@ public string _fileName;
 	public Error CheckAsyncError(Error asyncerror)
 	{
 		int errorMessage = 0;
-		switch( (int)asyncerror )
+		switch( asyncerror )
 		{
-			case -15:
-				errorMessage = 27;
+			case Error.AUTHENTICATION:
+				errorMessage = (int)WiiMessageType.CONT_27;
 				setStatus( WiiNVState.ERROR, "Wii system Authentication Error", errorMessage );
 				break;
-			case -11:
-				errorMessage = 23;
+			case Error.MAXFILES:
+				errorMessage = (int)WiiMessageType.CONT_23;
 				setStatus( WiiNVState.ERROR, "Insufficient free i-nodes under home directory", errorMessage );
 				break;
-			case -9:
-				errorMessage = 22;
+			case Error.MAXBLOCKS:
+				errorMessage = (int)WiiMessageType.CONT_22;
 				setStatus( WiiNVState.ERROR, "Insufficient free space under home directory", errorMessage );
 				break;
-			case -5:
-				errorMessage = 27;
+			case Error.ECC_CRIT:
+				errorMessage = (int)WiiMessageType.CONT_27;
 				setStatus( WiiNVState.ERROR, "Wii system memory damages", errorMessage );
 				break;
-			case -4:
-				errorMessage = 28;
+			case Error.CORRUPT:
+				errorMessage = (int)WiiMessageType.CONT_28;
 				setStatus( WiiNVState.ERROR, "memory corrupt", errorMessage );
 				break;			
-			// Both -3 and -2 show the same message.
-			case -3:
-			case -2:
-				errorMessage = 31;
+			// Both BUSY and ALLOC_FAILED show the same message.
+			case Error.BUSY:
+			case Error.ALLOC_FAILED:
+				errorMessage = (int)WiiMessageType.CONT_31;
 				setStatus( WiiNVState.ERROR, "memory alloc failed/busy", errorMessage );
 				break;
-			case -64:
-				errorMessage = 32;
+			case Error.UNKNOWN:
+				errorMessage = (int)WiiMessageType.CONT_32;
 				setStatus( WiiNVState.ERROR, "Wii system memory damages", errorMessage );
 				break;
 		}
@@ -280,9 +280,9 @@ public string _fileName;
 					// considered.
 					setStatus( WiiNVState.ERROR, "Failed to open the mFile", 0 );
 					CheckAsyncError( mFile.asyncResult );
-					// A missing file (-12 or -1) sets ERROR without a player message, because
+					// A missing file (NOEXISTS or ACCESS) sets ERROR without a player message, because
 					// callers treat it as the normal reason to create the file.
-					if ( (int)mFile.asyncResult == -12 || (int)mFile.asyncResult == -1)
+					if ( mFile.asyncResult == Error.NOEXISTS || mFile.asyncResult == Error.ACCESS )
 						setStatus( WiiNVState.ERROR, "Failed to open the mFile DOES NOT EXIST", 0 );
 										
 				}
@@ -370,8 +370,7 @@ public string _fileName;
 			else
 			{
 				Debug.Log("setStatus(WiiNVState.ERROR, FAILED"); 
-				int errorMessage = 23;
-				setStatus( WiiNVState.ERROR, "Failed: Not enough Inodes left", errorMessage );
+				setStatus( WiiNVState.ERROR, "Failed: Not enough Inodes left", (int)WiiMessageType.CONT_23 );
 			}
 			
 	
@@ -432,13 +431,13 @@ public string _fileName;
 				// Home and system shortages are checked independently, so when both are short the
 				// system message is set last and is the one shown.
 				if (_nvSystem.TestCheckResult(CheckResult.NOT_ENOUGH_BLOCKS_IN_HOME_DIR))
-					setStatus( WiiNVState.ERROR, "Insufficient free space under home directory", 22 );
+					setStatus( WiiNVState.ERROR, "Insufficient free space under home directory", (int)WiiMessageType.CONT_22 );
 				else if (_nvSystem.TestCheckResult(CheckResult.NOT_ENOUGH_NODES_IN_HOME_DIR))
-					setStatus( WiiNVState.ERROR, "Insufficient free i-nodes under home directory", 23 );
+					setStatus( WiiNVState.ERROR, "Insufficient free i-nodes under home directory", (int)WiiMessageType.CONT_23 );
 				if (_nvSystem.TestCheckResult(CheckResult.NOT_ENOUGH_BLOCKS_IN_SYS_DIR))
-					setStatus( WiiNVState.ERROR, "Insufficient free space under system directory", 22 );
+					setStatus( WiiNVState.ERROR, "Insufficient free space under system directory", (int)WiiMessageType.CONT_22 );
 				else if (_nvSystem.TestCheckResult(CheckResult.NOT_ENOUGH_NODES_IN_SYS_DIR))
-					setStatus( WiiNVState.ERROR, "Insufficient free i-nodes under system directory", 23 );
+					setStatus( WiiNVState.ERROR, "Insufficient free i-nodes under system directory", (int)WiiMessageType.CONT_23 );
 			}
 		}
 	
@@ -448,13 +447,13 @@ public string _fileName;
 			if (_nvSystem.checkResult != 0)
 			{
 				if (_nvSystem.TestCheckResult(CheckResult.NOT_ENOUGH_BLOCKS_IN_HOME_DIR))
-					setStatus( WiiNVState.ERROR, "Insufficient free space under home directory", 22 );
+					setStatus( WiiNVState.ERROR, "Insufficient free space under home directory", (int)WiiMessageType.CONT_22 );
 				else if (_nvSystem.TestCheckResult(CheckResult.NOT_ENOUGH_NODES_IN_HOME_DIR))
-					setStatus( WiiNVState.ERROR, "Insufficient free i-nodes under home directory", 23 );
+					setStatus( WiiNVState.ERROR, "Insufficient free i-nodes under home directory", (int)WiiMessageType.CONT_23 );
 				if (_nvSystem.TestCheckResult(CheckResult.NOT_ENOUGH_BLOCKS_IN_SYS_DIR))
-					setStatus( WiiNVState.ERROR, "Insufficient free space under system directory", 22 );
+					setStatus( WiiNVState.ERROR, "Insufficient free space under system directory", (int)WiiMessageType.CONT_22 );
 				else if (_nvSystem.TestCheckResult(CheckResult.NOT_ENOUGH_NODES_IN_SYS_DIR))
-					setStatus( WiiNVState.ERROR, "Insufficient free i-nodes under system directory", 23 );
+					setStatus( WiiNVState.ERROR, "Insufficient free i-nodes under system directory", (int)WiiMessageType.CONT_23 );
 			}
 				
 		}
