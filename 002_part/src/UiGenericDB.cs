@@ -305,25 +305,25 @@ public class UiGenericDB : UiTabButton
 
 	public void ShowControlSchemeUpdate(string message, WiiDevType devType)
 	{
-		UiItem button = FindItem("ControlSchemeUpdate");
+		UiItem panel = FindItem("ControlSchemeUpdate");
 
-		if (button != null)
+		if (panel != null)
 		{
 			SetPriority(1);
 			// Hides the yes/no buttons and clears mIsYesNoDialog, so the cursor stays disabled
 			// while the notice is up.
 			ShowDialogBox(false);
 
-			button.SetVisibility(true);
+			panel.SetVisibility(true);
 
-			UiItem text = button.FindChildItem("TxtMessage");
+			UiItem text = panel.FindChildItem("TxtMessage");
 			text.SetText(message);
-			text = button.FindChildItem("TxtPlayerNum");
+			text = panel.FindChildItem("TxtPlayerNum");
 			// Player numbers are 1-based: controller 0 shows "Player 1".
 			text.SetText("Player " + (mControllerNum + 1));
 
-			UiItem remButton = button.FindChildItem("ARemoteButton");
-			UiItem classButton = button.FindChildItem("AClassicButton");
+			UiItem remButton = panel.FindChildItem("ARemoteButton");
+			UiItem classButton = panel.FindChildItem("AClassicButton");
 
 			if (devType == WiiDevType.CLASSIC)
 			{

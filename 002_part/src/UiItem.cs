@@ -1662,14 +1662,14 @@ public class UiItem
     {
         bool mouseHover = false;
         // When an interface holds global exclusivity, items in any other interface ignore input.
-        UiInterface PcurrMouseOverInterface = UiInterface._GlobalExclusiveInt;
+        UiInterface exclusiveInterface = UiInterface._GlobalExclusiveInt;
 
         if (mInterface == null)
         {
             Debug.LogError("!!! item belongs to no interface " + GetName());
         }
 
-        if (PcurrMouseOverInterface != null && mInterface != PcurrMouseOverInterface)
+        if (exclusiveInterface != null && mInterface != exclusiveInterface)
         {
             return false;
         }

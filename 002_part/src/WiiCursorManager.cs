@@ -107,7 +107,7 @@ public class WiiCursorManager : MonoBehaviour
             if (wiiRemote.deviceType == WiiDevType.classic)
                 continue;
 
-            Vector2 mCursorPo = mCursorPos[(int)i];
+            Vector2 lCursorPos = mCursorPos[(int)i];
             // While paused, only the controller in focus draws a pointer.
             if (UiPauseMenu.pIsGamePaused && (long)i != (long)mControllerInFocus)
                 continue;
@@ -118,18 +118,18 @@ public class WiiCursorManager : MonoBehaviour
             {
                 if ((long)i == (long)mControllerInFocus)
                 {
-                    Rect r = new Rect(mCursorPo.x, mCursorPo.y, 55f, 55f);
+                    Rect r = new Rect(lCursorPos.x, lCursorPos.y, 55f, 55f);
                     GUI.DrawTexture(r, _MultiplayerCursorTextures[(int)i]);
                 }
                 else
                 {
-                    Rect r = new Rect(mCursorPo.x, mCursorPo.y, 55f, 55f);
+                    Rect r = new Rect(lCursorPos.x, lCursorPos.y, 55f, 55f);
                     GUI.DrawTexture(r, _MultiplayerCursorDisabledTextures[(int)i]);
                 }
             }
             else
             {
-                Rect r = new Rect(mCursorPo.x, mCursorPo.y, 55f, 55f);
+                Rect r = new Rect(lCursorPos.x, lCursorPos.y, 55f, 55f);
                 GUI.DrawTexture(r, _MultiplayerCursorTextures[(int)i]);
             }
         }

@@ -790,24 +790,24 @@ public class WiiInputControl
     {
         for (uint i = 0; i < mNbControllers; ++i)
         {
-			WiiRemote mDevRemote = WiiInput.GetControllerState(i);
+			WiiRemote lDevRemote = WiiInput.GetControllerState(i);
 			
-			if(mDevRemote.deviceType != WiiDevType.NOCONTROLLER)
+			if(lDevRemote.deviceType != WiiDevType.NOCONTROLLER)
 			{
 				// A non-working or null controller is cached as a plain remote. A missing
 				// controller leaves the cached type as it was.
-				if(mDevRemote.deviceType == WiiDevType.NONFUNCTIONINGREMOTE || mDevRemote.deviceType == WiiDevType.NULLCONTROLLER)
+				if(lDevRemote.deviceType == WiiDevType.NONFUNCTIONINGREMOTE || lDevRemote.deviceType == WiiDevType.NULLCONTROLLER)
 				{
 					mInputDevTypeInfo[i].pValue = (int)WiiDevType.REMOTE;
 					
 				}
 				else 
 				{
-					mInputDevTypeInfo[i].pValue = (int)mDevRemote.deviceType;
+					mInputDevTypeInfo[i].pValue = (int)lDevRemote.deviceType;
 					
 				}
 			}
-            Debug.LogError("Setting to " + mDevRemote.deviceType );
+            Debug.LogError("Setting to " + lDevRemote.deviceType );
         }
     }
 
