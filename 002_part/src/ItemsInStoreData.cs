@@ -124,8 +124,7 @@ public class ItemsInStoreData
 	        ed.mMsgObject = msgobj;
 	
 			mStores.Add( s );
-	        ItemsInStoreData sbj = ItemsInStoreData.ReadStoreData( inBytes );
-	        ed.mStore.SetStoreData( sbj );
+	        ed.mStore.SetStoreData( ItemsInStoreData.ReadStoreData( inBytes ) );
 	        Debug.Log( "Store data" + storeID + " loaded from byte stream" );
 	        ItemsInStoreData.OnStoreLoaded( ed.mMsgObject, ed.mStore );
 		}

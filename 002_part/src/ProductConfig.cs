@@ -39,9 +39,7 @@ public class ProductConfig
 	{
 		get 
 		{
-			Vector2 pos = new Vector2(Screen.width/2 - mResetTextureSize.x/2, Screen.height/2 - mResetTextureSize.y/2);
-			
-			return pos;
+			return new Vector2(Screen.width/2 - mResetTextureSize.x/2, Screen.height/2 - mResetTextureSize.y/2);
 		}
 	}
 	
@@ -74,9 +72,7 @@ public class ProductConfig
 	
 	public static int GetAdditiveLevelCount(string inLevel)
 	{
-		int levelCount = 0;
-		
-		return levelCount;
+		return 0;
 	}
 	
 	private static string[] GetResetTextures ()

@@ -737,8 +737,7 @@ public class UiInterface : MonoBehaviour
 	//! Get Offset to deal with 2DGUI. Since 2DGUI went one change, 2DGUI can start from anywhere on screen, no longer restricted to (0,0).
 	public virtual Vector2 Get2DOffset()
 	{
-		Vector2 pos = new Vector2(mRect.x, mRect.y);
-		return pos;
+		return new Vector2(mRect.x, mRect.y);
 	}
 
 	//! Convert an absolute mouse position to a relative G2 position.

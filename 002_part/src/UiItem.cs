@@ -231,7 +231,6 @@ public class UiItem
     /// <param name="t">Visibility.</param>
     public void Set3DItemVisibilityRecursive(bool t, bool save)
     {
-        UiItem me = this;
         // In save mode, hiding restores the saved visibility and showing saves it first; otherwise
         // visibility is set directly. Every child is visited either way.
         if (GetType() == UiItemType.ITEM3D)
@@ -239,10 +238,10 @@ public class UiItem
             if (save == true)
             {
                 if (t == true)
-                    ((UiItem3D)me).SaveAndSetVisibility(t);
+                    ((UiItem3D)this).SaveAndSetVisibility(t);
 
                 else
-                    ((UiItem3D)me).RestoreVisibility();
+                    ((UiItem3D)this).RestoreVisibility();
             }
             else
                 ((UiItem3D)this).SetVisibility(t);
@@ -448,8 +447,7 @@ public class UiItem
             {
                 // Children are built without recursing into their own child lists.
                 sui.mHasChild = false;
-                UiItem culd = CreateItem(sui);
-                AddChildItem(culd);
+                AddChildItem(CreateItem(sui));
             }
         }
     }
@@ -860,8 +858,7 @@ public class UiItem
     {
         Vector3 v3 = new Vector3(pos.x, pos.y);
         v3 = mMatrixFull.inverse.MultiplyPoint3x4(v3);
-        Vector2 p = new Vector2(v3.x, v3.y);
-        return p;
+        return new Vector2(v3.x, v3.y);
     }
     /// <summary>
     /// Project point from item plan space to mInterface._MatrixIdentityZ space
@@ -872,8 +869,7 @@ public class UiItem
     {
         Vector3 v3 = new Vector3(pos.x, pos.y);
         v3 = mMatrixFull.MultiplyPoint3x4(v3);
-        Vector2 p = new Vector2(v3.x, v3.y);
-        return p;
+        return new Vector2(v3.x, v3.y);
     }
 
     public virtual Vector2 ScreenToBitMapPos(Vector2 pos)
@@ -928,13 +924,11 @@ public class UiItem
                 x2 = Mathf.Max(Mathf.Max(Mathf.Max(wp1.x, wp2.x), wp3.x), wp4.x),
                 y1 = Mathf.Min(Mathf.Min(Mathf.Min(wp1.y, wp2.y), wp3.y), wp4.y),
                 y2 = Mathf.Max(Mathf.Max(Mathf.Max(wp1.y, wp2.y), wp3.y), wp4.y);
-            Rect gr = new Rect(x1, y1, x2 - x1, y2 - y1);
-            return gr;
+            return new Rect(x1, y1, x2 - x1, y2 - y1);
         }
         else
         {
-            Rect gr = new Rect(wp1.x, wp1.y, mRect.width, mRect.height);
-            return gr;
+            return new Rect(wp1.x, wp1.y, mRect.width, mRect.height);
         }
     }
     /// <summary>
@@ -1364,10 +1358,9 @@ public class UiItem
 
     public void PlayAnim2D()
     {
-        UiItem me = this;
         if (GetType() == UiItemType.ANIM2D)
         {
-            ((UiAnim2D)me).Play(0, -1, 1);
+            ((UiAnim2D)this).Play(0, -1, 1);
         }
 
         for (int i = 0, ni = mItems.Count; i < ni; ++i)
@@ -1379,10 +1372,9 @@ public class UiItem
 
     public void StopAnim2D()
     {
-        UiItem me = this;
         if (GetType() == UiItemType.ANIM2D)
         {
-            ((UiAnim2D)me).Stop();
+            ((UiAnim2D)this).Stop();
         }
 
         for (int i = 0, ni = mItems.Count; i < ni; ++i)
@@ -1417,8 +1409,7 @@ public class UiItem
             pos += mItemInfo._AttachCursorOffset;
         }
 
-        UiItem me = this;
-        me.mMatrix = Matrix4x4.TRS(new Vector3(pos.x, pos.y, 0), Quaternion.identity, Vector3.one);
+        mMatrix = Matrix4x4.TRS(new Vector3(pos.x, pos.y, 0), Quaternion.identity, Vector3.one);
         // Rotation is applied around the pivot by translating to the pivot, rotating, then
         // translating back, all in the item's local space after its position translation.
         if (mItemInfo._RotateAngle != 0)

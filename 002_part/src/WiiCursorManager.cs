@@ -76,14 +76,12 @@ public class WiiCursorManager : MonoBehaviour
             }
             else if (controllerState.error != WiiErrorStatus.WIIERR_NOT_READY)
             {
-                ref Vector2 local1 = ref mCursorPos[(int)controller];
                 // Horizontal offset is scaled by 768/1024 = 0.75. With position.x 1, sensitivity 1
                 // and width 640: (0.375 + 0.5) * 640 = 560; position 0 gives the centre, 320.
-                local1.x = (0.5f * controllerState.position.x * mSensitivity.x * 768f / 1024f + 0.5f) * Screen.width;
-                ref Vector2 local2 = ref mCursorPos[(int)controller];
+                mCursorPos[(int)controller].x = (0.5f * controllerState.position.x * mSensitivity.x * 768f / 1024f + 0.5f) * Screen.width;
                 // Vertical axis is flipped against GUI coordinates. With position.y 0 and height
                 // 480 the result is 240.
-                local2.y = Screen.height - (-0.5f * controllerState.position.y * mSensitivity.y + 0.5f) * Screen.height;
+                mCursorPos[(int)controller].y = Screen.height - (-0.5f * controllerState.position.y * mSensitivity.y + 0.5f) * Screen.height;
             }
         }
     }

@@ -422,8 +422,7 @@ public class WiiInputControl
                     UiGenericDB.pInstance.enabled = true;
                     UiGenericDB.pControllerNum = i;
                     UiGenericDB.pInstance.SetButtonVisibility(false, false, false, false, false);
-                    string countText = "Your control scheme has changed.";
-                    UiGenericDB.pInstance.ShowControlSchemeUpdate(countText, mRemote[i].deviceType);
+                    UiGenericDB.pInstance.ShowControlSchemeUpdate("Your control scheme has changed.", mRemote[i].deviceType);
                 }
                 // Stop at the first changed controller, so that each call raises at most one
                 // scheme-change message.

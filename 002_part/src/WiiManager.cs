@@ -522,8 +522,7 @@ public sealed class WiiManager : MonoBehaviour
 		{
 			byte[] array = new byte[1024 * _BufferSize];
 			_NVAccess._Buffer.CopyTo(array, 0, 1024 * _BufferSize);
-			ProfileData pProfileData = UtSerialization.DeserializeBinary<ProfileData>(array);
-			PlayerData.pProfileData = pProfileData;
+			PlayerData.pProfileData = UtSerialization.DeserializeBinary<ProfileData>(array);
 			if (PlayerData.pProfileData == null)
 			{
 				UnityEngine.Debug.Log("User profile data error! Prompt for reset user game data.");
@@ -687,15 +686,13 @@ public sealed class WiiManager : MonoBehaviour
 	{
 		if (inWiiState == WiiState.READY)
 		{
-			long num = 1L << (int)mWiiMessage;
-			mWiiErrorMessageFlag &= ~num;
+			mWiiErrorMessageFlag &= ~(1L << (int)mWiiMessage);
 			mWiiMessage = inWiiMessage;
 			pWiiState = inWiiState;
 			ProcessNextError();
 			return;
 		}
-		long num2 = 1L << (int)inWiiMessage;
-		mWiiErrorMessageFlag |= num2;
+		mWiiErrorMessageFlag |= 1L << (int)inWiiMessage;
 		pWiiState = inWiiState;
 		mWiiMessage = inWiiMessage;
 	}
@@ -1124,8 +1121,7 @@ public sealed class WiiManager : MonoBehaviour
 			}
 			GUI.depth = 0;
 			GUI.skin = _WiiErrorSkin;
-			Color color = new Color(1f, 1f, 1f, 0.85f);
-			GUI.backgroundColor = color;
+			GUI.backgroundColor = new Color(1f, 1f, 1f, 0.85f);
 			_WindowRect = GUI.Window(_WindowID, _WindowRect, OnGUIinfo, "");
 			// GUI.Window hands back the rect, so each frame the height is reset to the Inspector
 			// value and x is recentred. A 640 wide screen and a 400 wide window give x = 120.
