@@ -572,7 +572,7 @@ public class  UiGameInstance : UiInterface
 		{
 			// The mask shrinks as boost grows. For example, a height of 100 with boost 3 of 10
 			// gives 100 - 30 = 70. maxBoost must be non-zero.
-			float newHeight = mBoostMaskHeight - ((float)mBoostMaskHeight * (float)boost/(float)maxBoost);
+			float newHeight = mBoostMaskHeight - (mBoostMaskHeight * boost / maxBoost);
 			
 			// The clamp keeps boost values below 0 or above maxBoost from driving the height
 			// outside 0 to full.

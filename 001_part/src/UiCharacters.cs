@@ -58,12 +58,12 @@ public class UiCharacters : UiTabButton
 		SetKeyConfig(true);
 		// The 16 character buttons form a 4 by 4 grid at tab indices 0 to 15; higher indices are
 		// the other buttons.
-		mSkipItems			= (int)4;
-		mMinTab				= (int)0;
-		mMaxTab				= (int)15;
-		mRowSize			= (int)4;
-		mColumnSize			= (int)4;
-		mKartTabs			= (int)0;
+		mSkipItems			= 4;
+		mMinTab				= 0;
+		mMaxTab				= 15;
+		mRowSize			= 4;
+		mColumnSize			= 4;
+		mKartTabs			= 0;
 		mScrollAllFourDirections = true;
 		
 		UiItem	item			= FindItem("BtnBack");
@@ -417,14 +417,14 @@ public class UiCharacters : UiTabButton
         // Indices 0 to 4 give one button its own skin and make it clickable. Index 5 sets every
         // button listed in mLockedCharacterNames to skin 5 and makes it not clickable, but still
         // visible.
-        if (inIndex < (int)5)
+        if (inIndex < 5)
         {
             (inItem as UiButton).Initialize(_LockedCharacters[inIndex], inItem.mItemInfo._Pos.x,
                                     inItem.mItemInfo._Pos.y, inItem.mItemInfo._Priority);
             inItem.SetInteractive(true);
             inItem.SetVisibility(true );
         }
-        else if (inIndex == (int)5)
+        else if (inIndex == 5)
         {
             for (int i = 0; i < mLockedCharacterNames.Length; i++)
             {

@@ -59,7 +59,7 @@ public class UiMiniMap : UiInterface
 
         // Height keeps the terrain's aspect ratio; for example a width of 200 on 400 by 800
         // terrain gives a height of 400.
-        _MapPosition.height = _MapPosition.width / ((float)_TerrainWidth / (float)_TerrainHeight);
+        _MapPosition.height = _MapPosition.width / (_TerrainWidth / _TerrainHeight);
 
         // Must run after the width and height are final, since the position is based on them, and
         // before the centre is taken.
@@ -89,8 +89,8 @@ public class UiMiniMap : UiInterface
                  _MapPosition.y = Screen.height / 2 - _MapPosition.height / 2;
                 break;
             case 3:
-                _MapPosition.x = (Screen.width * .75f) - ((float)_MapPosition.width / 2);
-                _MapPosition.y = (Screen.height * .75f) - ((float)_MapPosition.height / 2);
+                _MapPosition.x = (Screen.width * .75f) - (_MapPosition.width / 2);
+                _MapPosition.y = (Screen.height * .75f) - (_MapPosition.height / 2);
                 break;
             case 4:
                 _MapPosition.x = Screen.width / 2 - _MapPosition.width / 2;

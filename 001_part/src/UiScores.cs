@@ -192,7 +192,7 @@ public partial class UiScores : UiInterface
 		if (SoundManager.pInstance != null)
 		{
 			SoundManager.pInstance.PlayNoMedalVO();
-			SoundManager.pInstance.PlayWinLose((uint)0, (int)0);
+			SoundManager.pInstance.PlayWinLose((uint)0, 0);
 		}
 	}
 	
@@ -204,16 +204,16 @@ public partial class UiScores : UiInterface
             {
                 if (GameManager.pGameMode == GameModes.GRAND_PRIX)
                 {
-                    SoundManager.pInstance.PlayWinLose((uint)0, (int)1);
+                    SoundManager.pInstance.PlayWinLose((uint)0, 1);
                 }
                 else
                 {
-                    SoundManager.pInstance.PlayWinLose((uint)0, (int)2);
+                    SoundManager.pInstance.PlayWinLose((uint)0, 2);
                 }
             }
             else
             {
-                SoundManager.pInstance.PlayWinLose((uint)0, (int)0);
+                SoundManager.pInstance.PlayWinLose((uint)0, 0);
             }
         }
 	}	

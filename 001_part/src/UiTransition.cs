@@ -90,7 +90,7 @@ public class UiTransition : MonoBehaviour
 		
 			// The width grows linearly and can pass mFinalWidth on the last frame; it is snapped
 			// back below.
-			mWidth = ((float) mElapsedTime / (float)_CloseTime) * mFinalWidth;
+			mWidth = (mElapsedTime / _CloseTime) * mFinalWidth;
 			
 			//Check for time elapsed
 			if (mElapsedTime >= _CloseTime)
@@ -114,7 +114,7 @@ public class UiTransition : MonoBehaviour
 		case Status.OPEN:
 		
 			// The width falls linearly and reaches zero at _OpenTime.
-			mWidth = (1 - ((float) mElapsedTime / (float)_OpenTime)) * mFinalWidth;
+			mWidth = (1 - (mElapsedTime / _OpenTime)) * mFinalWidth;
 			
 			//Check for time elapsed
 			if (mElapsedTime >= _OpenTime)

@@ -192,7 +192,7 @@ public class WiiDebugStats : MonoBehaviour
 			{
 				// Advance to the next page. DEBUGLOG is the only page that shows the log
 				// component, and every other page hides it.
-				_DisplayMode = (DisplayMode)(_DisplayMode + 1);
+				_DisplayMode = _DisplayMode + 1;
 				if(_DisplayMode == DisplayMode.DEBUGLOG)
 				{
 					pDebugLog._Visible = true;
