@@ -40,7 +40,7 @@ public class ParticleManager : MonoBehaviour
     /// <summary>
     /// There are four slots, so pNumPlayers must not exceed four.
     /// </summary>
-    private PlayerParticleInfo[] mPlayerParticles = new PlayerParticleInfo[4];
+    private PlayerParticleInfo[] mPlayerParticles = new PlayerParticleInfo[GameManager.MAX_HUMAN_PLAYERS];
     public bool _EnableParticles = true;
 
     public static ParticleManager pInstance // <summary>

@@ -163,7 +163,7 @@ public class SoundManager : MonoBehaviour
 	public static void StopPowerupPools()
 	{		
 		// Indexes 1 to 4 match the PowerupPool names built from player ids 0 to 3.
-		for ( int index = 1; index < 5; ++index  )
+		for ( int index = 1; index <= GameManager.MAX_HUMAN_PLAYERS; ++index  )
 		{
 			SnChannel.StopPool( "PowerupPool" + index );
 		}

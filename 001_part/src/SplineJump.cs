@@ -223,7 +223,7 @@ public class SplineJump : MonoBehaviour {
 			float lRadius = 2.0f;
 			// The wheels turn 360/(4π) ≈ 28.6 degrees per second of fixed time, about 0.57 degrees
 			// per call at 0.02 s.
-			float lPerimeter = lRadius * 3.1415927f * 2.0f;
+			float lPerimeter = lRadius * Mathf.PI * 2.0f;
 			float lSpeed = 1.0f;
 			
 			mCarInfo[inIdx].mWheel0.transform.Rotate( 360 * ( lSpeed/lPerimeter ) * Time.fixedDeltaTime, 0.0f, 0.0f );

@@ -213,7 +213,7 @@ public class  UiGameInstance : UiInterface
 			// Child 0 of "Powerups" is the scroll animation. Children 1 and up fill slots 0 and
 			// up, so (int)PowerupType indexes this array directly. More than 13 children would
 			// overflow the 12 slots.
-			mPowerupIcons = new UiItem[12];
+			mPowerupIcons = new UiItem[(int)PowerupType.END];
 			
 			for(int i=1;i<mPowerupsParent.GetNumChildren();i++)
 			{
@@ -295,9 +295,9 @@ public class  UiGameInstance : UiInterface
 			
 			mTxtCollectibleCount = mCollectibles.FindChildItem("TxtCollectibleCount");
 			
-			mCollectibleItems = new UiItem[6];
+			mCollectibleItems = new UiItem[(int)CollectibleItems.END];
 					
-			for(int i=0;i<6;i++)
+			for(int i=0;i<(int)CollectibleItems.END;i++)
 			{
 				// Children are found by name, "BkgCollectible1" to "BkgCollectible6", so array
 				// index i maps to the child with suffix i+1.

@@ -407,7 +407,7 @@ public class UiAchievements : UiInterface
         GameUtilities.SetChildrenVisibility(mBkgUnlockedStarAndStatuette, false);
         mBkgUnlockedStarAndStatuette.SetVisibility(true);
 
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < (int)UiCareerAchievements.Achievements.END; i++)
         {
             UiItem item = mBkgUnlockedStarAndStatuette.FindChildItemAt(i + 0);
             if (item != null)

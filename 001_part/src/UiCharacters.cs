@@ -22,7 +22,7 @@ public class UiCharacters : UiTabButton
     public GUISkin[] _LockedCharacters = new GUISkin[6];
 
 	// Objects on the plane.
-	public GameObject[]			_Characters = new GameObject[16];
+	public GameObject[]			_Characters = new GameObject[(int)Characters.END];
 
 	// Use this for initialization
 	public override void Start () 
@@ -98,7 +98,7 @@ public class UiCharacters : UiTabButton
 			if (mCharacterSelect < 0)
 			{
 				// Wrap it around
-				mCharacterSelect = 15;
+				mCharacterSelect = (int)Characters.END - 1;
 			}
 			
 			CharacterVisibilty(mCharacterSelect);
@@ -112,7 +112,7 @@ public class UiCharacters : UiTabButton
 			++mCharacterSelect;
 			
 			// Right from the last character wraps back to index 0.
-			if (mCharacterSelect >= 16)
+			if (mCharacterSelect >= (int)Characters.END)
 			{
 				// Wrap it around
 				mCharacterSelect = 0;
@@ -271,7 +271,7 @@ public class UiCharacters : UiTabButton
 
 		// Only tab indices 0 to 15 are characters; moving onto Back or Okay keeps the last shown
 		// character.
-		if (mCurrentTabIndex < (int)16)
+		if (mCurrentTabIndex < (int)Characters.END)
 		{
 			CharacterVisibilty(mCurrentTabIndex);
 			DisplayName();
@@ -282,7 +282,7 @@ public class UiCharacters : UiTabButton
 	{
 		base.ButtonNext ();
 	
-		if (mCurrentTabIndex < (int)16)
+		if (mCurrentTabIndex < (int)Characters.END)
 		{
 			CharacterVisibilty(mCurrentTabIndex);
 			DisplayName();
@@ -293,7 +293,7 @@ public class UiCharacters : UiTabButton
 	{
 		base.ButtonUp ();
 
-		if (mCurrentTabIndex < (int)16)
+		if (mCurrentTabIndex < (int)Characters.END)
 		{
 			CharacterVisibilty(mCurrentTabIndex);
 			DisplayName();
@@ -304,7 +304,7 @@ public class UiCharacters : UiTabButton
 	{
 		base.ButtonDown ();
 		
-		if (mCurrentTabIndex < (int)16)
+		if (mCurrentTabIndex < (int)Characters.END)
 		{
 			CharacterVisibilty(mCurrentTabIndex);
 			DisplayName();
@@ -339,7 +339,7 @@ public class UiCharacters : UiTabButton
 		if (item != null)
 		{
 			// Pointing at any item previews the character at the current tab index.
-			if (mCurrentTabIndex < (int)16)
+			if (mCurrentTabIndex < (int)Characters.END)
 			{
 				CharacterVisibilty(mCurrentTabIndex);
 				DisplayName();

@@ -48,7 +48,7 @@ public class UiCharactersMPWithTab : UiInterface
 	public GameObject[] _Characters = new GameObject[7];
 	public Texture2D[] _HighLightTex;
 	
-	private Vector3[] mPosition = new Vector3[NUM_ROW]{new Vector3(0,0,0),new Vector3(0,0,0),new Vector3(0,0,0),new Vector3(0,0,0)};
+	private Vector3[] mPosition = new Vector3[GameManager.MAX_HUMAN_PLAYERS]{new Vector3(0,0,0),new Vector3(0,0,0),new Vector3(0,0,0),new Vector3(0,0,0)};
 	private class PlayerTabInfo
 	{
 		public int mNexTabIdx = -1;
@@ -57,18 +57,18 @@ public class UiCharactersMPWithTab : UiInterface
 		public Vector3 mOldCursorPos = Vector3.zero;		
 	}
 	
-	private PlayerTabInfo[] mPlayerTabInfo = new PlayerTabInfo[4];
+	private PlayerTabInfo[] mPlayerTabInfo = new PlayerTabInfo[GameManager.MAX_HUMAN_PLAYERS];
 	
 	
-	private UiItem[] mShowCharacterReadyText = new UiItem[4];
-	private UiItem[] mTxtPlayer = new UiItem[4];
+	private UiItem[] mShowCharacterReadyText = new UiItem[GameManager.MAX_HUMAN_PLAYERS];
+	private UiItem[] mTxtPlayer = new UiItem[GameManager.MAX_HUMAN_PLAYERS];
 	private UiItem[] mNoCharacter = new UiItem[2];
-	private bool[] mCharacterReady = new bool[4];
+	private bool[] mCharacterReady = new bool[GameManager.MAX_HUMAN_PLAYERS];
 	private bool mAllPlayersReady = false;
 	
 	private int mCharacterIndex = -1;	
 	private int mCurrentTabIndex = 0;	
-	private int[] mActiveControllersNum = new int[4]{-1,-1,-1,-1};
+	private int[] mActiveControllersNum = new int[GameManager.MAX_HUMAN_PLAYERS]{-1,-1,-1,-1};
 	
 	#endregion
 	
@@ -668,7 +668,7 @@ public class UiCharactersMPWithTab : UiInterface
 		
 		// One highlight per player slot, drawn over the item at their selected character index;
 		// this assumes item order matches character index after the tab sort in Awake.
-		for(int i = 0;i<NUM_ROW;i++)		
+		for(int i = 0;i<GameManager.MAX_HUMAN_PLAYERS;i++)		
 		{		
 			int lSelectedCharIdx = mPlayerTabInfo[i].mSelectedCharIdx;
 			if (lSelectedCharIdx == -1)

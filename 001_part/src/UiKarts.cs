@@ -210,7 +210,7 @@ public class UiKarts : UiTabButton
 
 		// Hovering only changes the kart while the tab is inside the 18 kart buttons, 0 to 17, and
 		// differs from the kart shown, so the model is not rebuilt every frame.
-		if(GetMouseOverItem() != null && mCurrentKart != mCurrentTabIndex && mCurrentTabIndex < 18 && mCurrentTabIndex >= 0)
+		if(GetMouseOverItem() != null && mCurrentKart != mCurrentTabIndex && mCurrentTabIndex < (int)KartType.END && mCurrentTabIndex >= 0)
 		{
             mCurrentKart = mCurrentTabIndex; //the captured tab number will be the kart number
             DisplayKart();
@@ -435,7 +435,7 @@ public class UiKarts : UiTabButton
 
         // Tabs 18 and above are the extra items, such as the okay, back and scroll buttons, and
         // they do not select a kart.
-        if (mItems[mCurrentTabIndex].GetTab() < 18)
+        if (mItems[mCurrentTabIndex].GetTab() < (int)KartType.END)
         {
             mCurrentKart = mItems[mCurrentTabIndex].GetTab();
             DisplayKart();
@@ -448,7 +448,7 @@ public class UiKarts : UiTabButton
     {
         base.ButtonNext();
 
-        if (mItems[mCurrentTabIndex].GetTab() < 18)
+        if (mItems[mCurrentTabIndex].GetTab() < (int)KartType.END)
         {
             mCurrentKart = mItems[mCurrentTabIndex].GetTab();
             DisplayKart();
@@ -604,7 +604,7 @@ public class UiKarts : UiTabButton
     {
         base.ButtonUp();
 
-        if (mItems[mCurrentTabIndex].GetTab() < 18)
+        if (mItems[mCurrentTabIndex].GetTab() < (int)KartType.END)
         {
             mCurrentKart = mItems[mCurrentTabIndex].GetTab();
             DisplayKart();
@@ -618,7 +618,7 @@ public class UiKarts : UiTabButton
         UtDebug.LogError("xxx---------xxxxxxxxxx-xxxxxxx : ButtonDown");
         base.ButtonDown();
 
-        if (mItems[mCurrentTabIndex].GetTab() < 18)
+        if (mItems[mCurrentTabIndex].GetTab() < (int)KartType.END)
         {
             mCurrentKart = mItems[mCurrentTabIndex].GetTab();
             DisplayKart();

@@ -588,10 +588,10 @@ public class UiKartsMP : UiInterface
 		if(mSelectedKartIdx == null)
 		{
 			mSelectedKartIdx = new int[]{-1, -1, -1, -1};
-			mKartPosition = new Vector3[4];
-			mCharaterLocked = new bool[4];
-			mBkgLocked = new UiItem[4];
-			for(int i=0; i<4; i++)
+			mKartPosition = new Vector3[GameManager.MAX_HUMAN_PLAYERS];
+			mCharaterLocked = new bool[GameManager.MAX_HUMAN_PLAYERS];
+			mBkgLocked = new UiItem[GameManager.MAX_HUMAN_PLAYERS];
+			for(int i=0; i<GameManager.MAX_HUMAN_PLAYERS; i++)
 				mBkgLocked[i] = FindItem("BkgLocked" + (i + 1));
 			mKartName1 = FindItem("TxtKartName1");
 			mKartName2 = FindItem("TxtKartName2");

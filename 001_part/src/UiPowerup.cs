@@ -8,7 +8,7 @@ public class UiPowerup : MonoBehaviour
 {
 	// This a singleton
 	private static UiPowerup mInstance;
-	public PowerupTextureInfo []			_PowerupTextureInfo					= new PowerupTextureInfo[12];
+	public PowerupTextureInfo []			_PowerupTextureInfo					= new PowerupTextureInfo[(int)PowerupType.END];
 	
 	public static UiPowerup	pInstance		
 	{

@@ -5,7 +5,7 @@ public class UiProfiles : UiScrollButtons
 {
     string mProfileName = "";
     UiKbKeyboard mUiKeyboard;
-    Vector3[] mOrgScale = new Vector3[3];
+    Vector3[] mOrgScale = new Vector3[WiiManager.NUM_SLOTS];
     int mScaledButtonIndex = -1;
     UiItem mTxtProfileName;
     bool mScaleUp;
@@ -172,7 +172,7 @@ public class UiProfiles : UiScrollButtons
         base.SetDisabled(false);
         SetInteractive(true);
 
-        mButtons = new UiItem[3];
+        mButtons = new UiItem[WiiManager.NUM_SLOTS];
         mButtons[0] = FindItem("SaveSlot1");
         mButtons[1] = FindItem("SaveSlot2");
         mButtons[2] = FindItem("SaveSlot3");
@@ -207,7 +207,7 @@ public class UiProfiles : UiScrollButtons
         
         // Slots are named SaveSlot1..3 and map to display names 0..2; a null name leaves the label
         // empty.
-        for (int i = 1; i < 4; i++)
+        for (int i = 1; i <= WiiManager.NUM_SLOTS; i++)
         {
             UiItem item = FindItem("SaveSlot" + i);
             if (item != null)

@@ -1269,7 +1269,7 @@ public class Vehicle : MonoBehaviour
 			this.mCamera.pState = CarCamera.State.ORBIT;
 			// The int overload of Random.Range excludes the upper bound, so this picks 1..9, one
 			// per win clip (NUM_WIN_ANIM).
-			this.mAchivementAnimationIdx = UnityEngine.Random.Range(1, 10);
+			this.mAchivementAnimationIdx = UnityEngine.Random.Range(1, Vehicle.NUM_WIN_ANIM + 1);
 			bool flag = false;
 			if (this.mDriver != null)
 			{
@@ -1329,7 +1329,7 @@ public class Vehicle : MonoBehaviour
 		// Picks 1..10 (upper bound excluded), one per lose clip (NUM_LOSE_ANIM). The "Lose" call
 		// just above is replaced by the chosen variant below, unless that variant fails the
 		// current-name check.
-		this.mAchivementAnimationIdx = UnityEngine.Random.Range(1, 11);
+		this.mAchivementAnimationIdx = UnityEngine.Random.Range(1, Vehicle.NUM_LOSE_ANIM + 1);
 		bool flag = false;
 		if (this.mDriver != null)
 		{
@@ -1440,12 +1440,12 @@ public class Vehicle : MonoBehaviour
 		// event at 0.95, so the cup is moved into the hand while the jump is still playing.
 		GameUtilities.RegisterAnimEvent(this.mAnimation, base.gameObject, "Driver", this.GetAnimationString(8, "JumpWin"), 0, 0.78f);
 		// The range 1..9 matches NUM_WIN_ANIM and the win index range picked in OnWin.
-		for (byte b = 1; b <= 9; b += 1)
+		for (byte b = 1; b <= Vehicle.NUM_WIN_ANIM; b += 1)
 		{
 			GameUtilities.RegisterAnimEvent(this.mAnimation, base.gameObject, "Driver", this.GetAnimationString((int)b, "JumpWin"), 1, 0.95f);
 		}
 		// The range 1..10 matches NUM_LOSE_ANIM and the lose index range picked in OnLoose.
-		for (byte b2 = 1; b2 <= 10; b2 += 1)
+		for (byte b2 = 1; b2 <= Vehicle.NUM_LOSE_ANIM; b2 += 1)
 		{
 			GameUtilities.RegisterAnimEvent(this.mAnimation, base.gameObject, "Driver", this.GetAnimationString((int)b2, "JumpLose"), 1, 0.95f);
 		}
