@@ -19,8 +19,7 @@ public class NPC : MonoBehaviour
 	void Update()
 	{
 		// Update my Position
-		Vector3 vPos = transform.position + (mDirection * _Speed * Time.deltaTime);
-		transform.position = vPos;
+		transform.position = transform.position + (mDirection * _Speed * Time.deltaTime);
 		
 		// Arrival test: a squared distance under 2 means the walker is within about 1.41 units of
 		// the destination.

@@ -75,10 +75,9 @@ public class UiMiniMap : UiInterface
     //-------------------------------------------------------------------------
     private void SetMapPosition( int numPlayers )
     {
-        int i = numPlayers;
         // Places the map by number of players: bottom right, right middle, centre of the lower
         // right quarter, or screen centre; any other count leaves the position unchanged.
-        switch (i)
+        switch (numPlayers)
         {
             case 1:
                 _MapPosition.x = (Screen.width - _MapPosition.width) - 30;

@@ -989,8 +989,7 @@ public class Vehicle : MonoBehaviour
 		{
 			this.mUiGameInstance.SetText(string.Empty, false);
 			this.mUiGameInstance.ShowEliminatedMessage(false);
-			GameModes pGameMode = GameManager.pGameMode;
-			switch (pGameMode)
+			switch (GameManager.pGameMode)
 			{
 			case GameModes.TIMEATTACK:
 				this.mUiGameInstance.SetCheckPost(this.mNumCheckPointsReached + "/" + GameManager.pLevelManager.pNumCheckPosts);
@@ -1233,8 +1232,7 @@ public class Vehicle : MonoBehaviour
 	/// </summary>
 	public IEnumerator HidePetAfterDelay(float delay)
 	{
-		float cd = delay;
-		yield return new WaitForSeconds(cd);
+		yield return new WaitForSeconds(delay);
 		this.HidePet();
 		yield break;
 	}
