@@ -189,8 +189,8 @@ public class UiAchievements : UiInterface
         }
         else
         {
-            // VS ends on the end-game menu; other modes go through ShowResultsScreen, which only
-            // opens the result screen outside GP.
+            // Grand Prix ends on the end-game menu; other modes go through ShowResultsScreen,
+            // which only opens the result screen outside GP.
             if (GameManager.pGameMode == GameModes.GRAND_PRIX)
             {
                 enabled = false;

@@ -211,7 +211,7 @@ public class UiGrandPrix : UiScrollButtons
         {
             Medal inMedalPlace = PlayerData.pProfileData.GetMedalOnBestPosition(GameManager.pSelectedTheme, GameManager.pGameMode, mItemIndex);
             // Only the child that matches the medal is shown and the others are hidden; for
-            // example, Second shows child 1 and hides 0, 2 and 3.
+            // example, SILVER shows child 1 and hides 0, 2 and 3.
             for (int index = 0; index < 4; index++)
             {
                 if (inMedalPlace == Medal.GOLD && index == 0)
@@ -232,7 +232,7 @@ public class UiGrandPrix : UiScrollButtons
                 }
             }
 
-            // Fourth is handled after the loop because the loop's else branch has already hidden
+            // NONE is handled after the loop because the loop's else branch has already hidden
             // child 3.
             if (inMedalPlace == Medal.NONE)
             {

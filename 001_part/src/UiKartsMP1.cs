@@ -303,7 +303,7 @@ public class UiKartsMP1 : UiInterface
 		if(lCallUpdate)
 			base.Update();
 		
-		// A -1 index is read here before a kart is chosen; the stat bars below are driven from it.
+		// Before a kart is chosen this reads -1, which AdjustKartParamBars ignores.
 		mCurrentKart = UiKartsMP.mInstance.pSelectedKartIdx[_ControllerNumber]; 
 		AdjustKartParamBars();
 	}

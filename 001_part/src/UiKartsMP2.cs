@@ -280,7 +280,7 @@ public class UiKartsMP2 : UiInterface
 		if(lCallUpdate)
 			base.Update();
 		
-		// A -1 index is read here before a kart is chosen; the stat bars below are driven from it.
+		// Before a kart is chosen this reads -1, which AdjustKartParamBars ignores.
 		mCurrentKart = UiKartsMP.mInstance.pSelectedKartIdx[_ControllerNumber]; 
 		AdjustKartParamBars();
 	}
@@ -313,7 +313,7 @@ public class UiKartsMP2 : UiInterface
 			kartIndex = count-1;
 		}
 		
-		// dont want to go into an infinate loop
+		// No kart (-1 once Back has cleared the choices) leaves the bars as they are.
 		if (kartIndex < 0 || kartIndex >= lKartInfo._KartData.Length) {
 			return;
 		}
