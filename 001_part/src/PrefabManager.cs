@@ -215,9 +215,9 @@ public sealed class PrefabManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Despite its name this increases _Available, capped at _Count.
+	/// Increases _Available by one, capped at _Count.
 	/// </summary>
-	public void DecreaseAvailableCount (PowerupType type) {
+	public void IncreaseAvailableCount (PowerupType type) {
 		if(GameManager.pGameMode == GameModes.TIMEATTACK ||
 			GameManager.pGameMode == GameModes.TIME_TRIALS_CHALLENGE) {
 			return;

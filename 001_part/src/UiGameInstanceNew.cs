@@ -457,13 +457,12 @@ public class UiGameInstanceNew : MonoBehaviour
     /// <summary>
     /// Copy From
     /// </summary>
-    public void CopyFrom(UiGameInstanceNew fromUi, int sourceIdx, int dstIdx)
+    public void CopyFrom(UiGameInstanceNew fromUi, int dstIdx, int srcIdx)
     {
-        if (_Items.Length > sourceIdx
-            && fromUi._Items.Length > dstIdx)
+        if (_Items.Length > dstIdx
+            && fromUi._Items.Length > srcIdx)
         {
-            // Note the names: sourceIdx indexes this instance and dstIdx indexes fromUi.
-            _Items[sourceIdx] = fromUi._Items[dstIdx];
+            _Items[dstIdx] = fromUi._Items[srcIdx];
         }
     }
 

@@ -222,9 +222,8 @@ public class UiKartsMP : UiInterface
 		case(int)KartType.TOMAHAWK :
 		case(int)KartType.TM1000 :
 		{
-			// CharacterIsLocked(KartType) returns true when the kart is in the unlocked list, so
-			// this branch is the one for a kart that is not unlocked.
-			if(!CharacterIsLocked((KartType)nextKartId))
+			// A kart missing from mUnlockedkarts is locked.
+			if(!IsKartUnlocked((KartType)nextKartId))
 			{
 				//set the flag
 				CharacterIsLocked(inIdx, true);
@@ -232,7 +231,7 @@ public class UiKartsMP : UiInterface
 				//Remove pet from kart
 				RemoveCharacterFromKart(_Karts[mSelectedKartIdx[inIdx]]);
 			}
-			else  if(CharacterIsLocked((KartType)nextKartId))
+			else  if(IsKartUnlocked((KartType)nextKartId))
 			{
 				//set the flag
 				CharacterIsLocked(inIdx, false);
@@ -423,7 +422,7 @@ public class UiKartsMP : UiInterface
 	/// Check if kart is in the unlocked karts list
 	/// returns true
 	/// </summary>
-	bool CharacterIsLocked(KartType inKart)
+	bool IsKartUnlocked(KartType inKart)
 	{
 		// An empty or null mUnlockedkarts list makes every kart on the locked list count as
 		// locked.

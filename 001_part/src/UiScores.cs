@@ -391,13 +391,13 @@ public partial class UiScores : UiInterface
                 // this means new char is being unlocked
                 if (nowChars.Length > preChars.Length)
                 {
-                    script.pUnlockedCharacter = IsUnlocked(preChars, nowChars);
+                    script.pUnlockedCharacter = NewlyUnlocked(preChars, nowChars);
                 }
 
                 // this means new kart is being unlocked
                 if (nowKarts.Length > preKarts.Length)
                 {
-                    script.pUnlockedKart = IsUnlocked(preKarts, nowKarts);
+                    script.pUnlockedKart = NewlyUnlocked(preKarts, nowKarts);
                 }
             }
         }

@@ -5,7 +5,7 @@ public partial class UiScores
 	/// <summary>
 	/// The first entry of inNow that inPre lacks, END when there is none.
 	/// </summary>
-	Characters IsUnlocked(Characters[] inPre, Characters[] inNow)
+	Characters NewlyUnlocked(Characters[] inPre, Characters[] inNow)
 	{
 		foreach (Characters character in inNow)
 		{
@@ -17,7 +17,7 @@ public partial class UiScores
 		return Characters.END;
 	}
 
-	KartType IsUnlocked(KartType[] inPre, KartType[] inNow)
+	KartType NewlyUnlocked(KartType[] inPre, KartType[] inNow)
 	{
 		foreach (KartType kart in inNow)
 		{
