@@ -35,11 +35,11 @@ public class ObLerp : MonoBehaviour
 	{
 		mIsFromOrg = !mIsFromOrg;
 		
-		Vector3	_Distance = transform.forward * this._Distance;
+		Vector3	offset = transform.forward * _Distance;
 		
 		// The new target is measured from the current position, not the original one, and the
 		// height stays the same.
-		mDestination = transform.position + ((mIsFromOrg) ? _Distance: -_Distance);
+		mDestination = transform.position + ((mIsFromOrg) ? offset: -offset);
 		mDestination.y = transform.position.y;
 	}
 	

@@ -201,7 +201,7 @@ public class UiHelp : UiTabButton
             }
         }
 
-        string sndQueueIdx = "VO_Pool";
+        string poolName = "VO_Pool";
         // During a paused race the voice-over plays on the pause-mode channel, and engine sounds
         // are cleared so they do not play over it.
         if (UiPauseMenu.pIsGamePaused)
@@ -211,7 +211,7 @@ public class UiHelp : UiTabButton
             SnIChannel mMenuSnd = SnChannel.AcquireChannel("PAUSE_MODE_POOL", true);
             if (mMenuSnd != null)
             {
-                sndQueueIdx = "PAUSE_MODE_POOL";
+                poolName = "PAUSE_MODE_POOL";
                 AudioListener.pause = false;
                 mMenuSnd.Resume();
                 if (SoundManager.pInstance != null)
@@ -225,15 +225,15 @@ public class UiHelp : UiTabButton
         // Classic controller clips.
         if (mHelpIndex == 0)
         {
-            SoundManager.PlayQueuedClips(sndQueueIdx, _WiiMoteHelp, gameObject);
+            SoundManager.PlayQueuedClips(poolName, _WiiMoteHelp, gameObject);
         }
         else if (mHelpIndex == 1)
         {
-            SoundManager.PlayQueuedClips(sndQueueIdx, _NunchukHelp, gameObject);
+            SoundManager.PlayQueuedClips(poolName, _NunchukHelp, gameObject);
         }
         else
         {
-            SoundManager.PlayQueuedClips(sndQueueIdx, _ClassicHelp, gameObject);
+            SoundManager.PlayQueuedClips(poolName, _ClassicHelp, gameObject);
         }
     }
 

@@ -49,9 +49,9 @@ public class UiProfiles : UiScrollButtons
                 {
                     uiMode = GameObject.Find("PfUiGameModeMP");
                 }
-                UiInterface uiModeIndex = uiMode.GetComponent(typeof(UiInterface)) as UiInterface;
-                uiModeIndex.enabled = true;
-                uiModeIndex.Show(true);
+                UiInterface uiModeScreen = uiMode.GetComponent(typeof(UiInterface)) as UiInterface;
+                uiModeScreen.enabled = true;
+                uiModeScreen.Show(true);
             }
             return;
         }
@@ -82,8 +82,8 @@ public class UiProfiles : UiScrollButtons
 		}
 		
         // The minus button opens the delete dialog, and only when no save is still running.
-        bool clicked1 = WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicMinus, WiiButton.WiiButtonMinus, KeyCode.Minus);
-        if (clicked1 && WiiManager.pLastSaveComplete)
+        bool minusPressed = WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicMinus, WiiButton.WiiButtonMinus, KeyCode.Minus);
+        if (minusPressed && WiiManager.pLastSaveComplete)
         {
             // The hovered slot is taken only from a valid index; a slot that is still scaling
             // cancels the delete request for this frame.

@@ -67,13 +67,13 @@ public class UiResultScreen : UiInterface
 
         if (UiGenericDB.pIsClickOk)
         {
-            bool wiiButtonRelease = WiiInputControl.WiiCheckForButtonDown(
+            bool aPressed = WiiInputControl.WiiCheckForButtonDown(
                             0, WiiButton.ClassicA, WiiButton.One, KeyCode.A);
 
             if (enabled && DelayInput.HasTimeElapsed())
             {
-                //If wii button released or A key pressed
-                if (wiiButtonRelease)
+                //If wii button or A key pressed
+                if (aPressed)
                 {
                     bool bShowResultScreen = true;
 
@@ -193,7 +193,7 @@ public class UiResultScreen : UiInterface
 
         // Only used for the grand prix header; true once the stage index reaches the number of
         // themes.
-        bool bFormResultScreen = (UiGrandPrix.pGrandPrixIdx >= UiGrandPrix.mGrandPrixTheme.Length);
+        bool bFinalResults = (UiGrandPrix.pGrandPrixIdx >= UiGrandPrix.mGrandPrixTheme.Length);
 
         switch (GameManager.pGameMode)
         {
@@ -218,7 +218,7 @@ public class UiResultScreen : UiInterface
                     comparer.pComparisonMethod = PhysCarComparer.ComparisonMethod.POINTS;
                 }
 
-                if (bFormResultScreen)
+                if (bFinalResults)
                 {
                     mTxtHeader.SetText("Grand Prix Final Results :");
                 }

@@ -327,11 +327,11 @@ public partial class UiScores : UiInterface
         // while a save is still running.
         if (WiiManager.pLastSaveComplete && UiGenericDB.pIsClickOk)
 		{
-            bool wiiButtonRelease = WiiInputControl.WiiCheckForButtonDown(
+            bool aPressed = WiiInputControl.WiiCheckForButtonDown(
                             0, WiiButton.ClassicA, WiiButton.One, KeyCode.A);
 
-			//If wii button released or A key pressed
-			if (wiiButtonRelease)
+			//If wii button or A key pressed
+			if (aPressed)
 			{
 				//Change to achievement screen
 				ShowAchievementScreen();

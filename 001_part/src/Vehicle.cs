@@ -685,10 +685,10 @@ public class Vehicle : MonoBehaviour
 		this.EnableSpeedyLines(false);
 		this.SetupAnimEvents();
 		this.mCarController = (CarController)base.gameObject.GetComponent(typeof(CarController));
-		Transform transform = GameUtilities.FindChildRecursively(base.transform, "Driver");
-		if (transform != null)
+		Transform driver = GameUtilities.FindChildRecursively(base.transform, "Driver");
+		if (driver != null)
 		{
-			this.mDriver = transform.gameObject;
+			this.mDriver = driver.gameObject;
 		}
 		UtDebug.Assert(this.mDriver != null, " Driver is missing from kart: " + this.mKartType);
 		// Each call replaces mCurrentAnim, so Idle ends up as the current clip after the two turn
@@ -1244,8 +1244,8 @@ public class Vehicle : MonoBehaviour
 		{
 			if (PrefabManager.pInstance != null && PrefabManager.pInstance.pPet != null)
 			{
-				Transform transform = UnityEngine.Object.Instantiate(PrefabManager.pInstance.pPet) as Transform;
-				this.mPet = (Pet)transform.GetComponent(typeof(Pet));
+				Transform petTransform = UnityEngine.Object.Instantiate(PrefabManager.pInstance.pPet) as Transform;
+				this.mPet = (Pet)petTransform.GetComponent(typeof(Pet));
 				this.mPet.pTarget = base.transform;
 				this.mPet.pCamera = this.pCamera.transform;
 				this.mPet.pLayer = this.mThisPlayerOnlyMask;

@@ -48,9 +48,9 @@ public class Wheel : MonoBehaviour
         {
             RaycastHit rayHit = new RaycastHit();
 
-            Vector3 timeSet = mColliderTransform.TransformPoint(_CorrespondingCollider.center);
+            Vector3 wheelCenter = mColliderTransform.TransformPoint(_CorrespondingCollider.center);
             //cast a ray that's coming down from the wheel's center and ends at edge of the tire plus the suspension distance
-            if (Physics.Raycast(timeSet, -mColliderTransform.up, out rayHit, _CorrespondingCollider.suspensionDistance + _CorrespondingCollider.radius, mRaycastMask))
+            if (Physics.Raycast(wheelCenter, -mColliderTransform.up, out rayHit, _CorrespondingCollider.suspensionDistance + _CorrespondingCollider.radius, mRaycastMask))
             {
                 // Lifts the wheel centre one radius above the hit point so the tire rests on the
                 // surface.
@@ -59,7 +59,7 @@ public class Wheel : MonoBehaviour
             else
             {
                 //wheel is "in the air":
-                mTransform.position = timeSet - (mColliderTransform.up * _CorrespondingCollider.suspensionDistance);
+                mTransform.position = wheelCenter - (mColliderTransform.up * _CorrespondingCollider.suspensionDistance);
             }
 
             // The stored offset is in collider space and is applied after either placement,
