@@ -47,7 +47,7 @@ public class UiStartup : UiInterface
         base.Update();
 
         // The frame check stops one press from being consumed twice in the same frame.
-        if (DelayInput.HasTimeElapsed() && (Time.frameCount != mClickProcessedFrame) && WiiInputControl.WiiCheckForButtonDown(0, WiiButton.eWiiButton_A, WiiButton.eWiiButton_JOY_RIGHT, KeyCode.A))
+        if (DelayInput.HasTimeElapsed() && (Time.frameCount != mClickProcessedFrame) && WiiInputControl.WiiCheckForButtonDown(0, WiiButton.ClassicA, WiiButton.A, KeyCode.A))
         {
             // have at least 40 frames gone by (1 sec) so we can consume the input
             if (Time.frameCount > 40)

@@ -14,7 +14,7 @@ namespace UnityEngine
 		Two = 0x100, Button2 = Two, WiiButtonTwo = Two, ClickII = Two,
 		One = 0x200, Button1 = One, WiiButtonOne = One, RemoteButton1 = One, ClickI = One,
 		B = 0x400, B_Wait = B, Button_B = B, WiiButtonB = B,
-		A = 0x800, A_Wait = A, Button_A = A, WiiButtonA = A, eWiiButton_JOY_RIGHT = A,
+		A = 0x800, A_Wait = A, Button_A = A, WiiButtonA = A,
 		Minus = 0x1000, WiiButtonMinus = Minus, RemoteButtonMinus = Minus,
 		Z = 0x2000,
 		C = 0x4000, WiiButtonC = C,
@@ -22,7 +22,7 @@ namespace UnityEngine
 		// Classic controller.
 		ClassicUp = 0x1,
 		ClassicLeft = 0x2,
-		ClassicA = 0x10, ClassicButtonA = ClassicA, APro = ClassicA, eWiiButton_A = ClassicA,
+		ClassicA = 0x10, ClassicButtonA = ClassicA, APro = ClassicA,
 		ClassicB = 0x40, Classic_B = ClassicB, BPro = ClassicB,
 		ClassicR = 0x200,
 		PlusClassic = 0x400,
