@@ -45,7 +45,7 @@ public static class MenuScene
 		UiCredits credits = Hidden(TestHost.Screen<UiCrazyKartsCredits>("PfUiCredits", TestHost.Item("CloseBtn", UiItemType.BUTTON, 20, 520, 100, 60)));
 		UiCreditsScroll scroll = new GameObject("PfUiCreditsScroll").AddComponent<UiCreditsScroll>();
 		scroll.transform.parent = credits.transform;
-		scroll._CreditsDataTextAsset = new TextAsset(File.ReadAllBytes(Shipped("001_part/data/Credits.bytes")));
+		scroll._CreditsDataTextAsset = new TextAsset(File.ReadAllBytes(Shipped("Assets/Data/Credits.bytes")));
 		scroll.enabled = false;
 	}
 
