@@ -72,7 +72,6 @@ public class LightningObject : MonoBehaviour
         mAppearDuration = rainDuration;
         mLightningDuration = lightningDuration;
         mDisappearDuration = smokeTime;
-        mPowerupTransform = pwrupTransform;
 
         mKart = mCarComponent.transform;
         mOrgPos = mKart.transform.position;
