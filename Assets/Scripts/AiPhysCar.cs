@@ -115,6 +115,8 @@ public class AiPhysCar : AiBehaviour
     {
 		if (AiManager.mInstance._AiType == AiManager.AIType.SPLINE)
 			SplineMovement();
+		else if (AiManager.mInstance._AiType == AiManager.AIType.NODE)
+			NodeMovement();
 		CheckPowerUp();
 	}
 
