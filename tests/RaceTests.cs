@@ -157,7 +157,8 @@ public class RaceTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// Survival: once all but one of the karts still in have done a lap, the last of them is out, and the player is told.
+	// Survival: once all but one of the karts still in have done a lap, the last of them is out, and the player is told;
+	// the message stays 1.5 seconds, then fades out over 2.
 	[Fact]
 	public void SurvivalDropsTheLastKartOfTheLap()
 	{
@@ -174,6 +175,8 @@ public class RaceTests
 		Assert.Equal(5, LevelManager.pNumPlayers);
 		Assert.Equal("Eliminated : " + dropped.name, karts[0].pUiGameInstance.pTxtEliminationMessage.GetText());
 		Assert.True(WiiManager.pIsRacing);
+		EngineHost.Run(215);
+		Assert.True(karts[0].pUiGameInstance.pTxtEliminationMessage.GetBlendColor().a <= 0f);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 

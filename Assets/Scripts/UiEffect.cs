@@ -90,10 +90,9 @@ public class UiEffect
         mColor.a = 0;
         if (mElapsedTime >= _HoldTime)
         {
-            // Alpha rises from 0 once the hold ends; the divisor is mDuration, which includes the
-            // hold, so reaching alpha 1 takes hold + duration in total. For example, hold 1 and
-            // fade 1 reach full alpha at 3 s.
-            mColor.a = (mElapsedTime - _HoldTime) / mDuration;
+            // Alpha rises from 0 once the hold ends and reaches 1 after _FadeTime more seconds.
+            // For example, hold 1 and fade 1 reach full alpha at 2 s.
+            mColor.a = (mElapsedTime - _HoldTime) / _FadeTime;
             if (mColor.a >= 1)
             {
                 mActive = false;
@@ -107,7 +106,7 @@ public class UiEffect
         mColor.a = 1;
         if (mElapsedTime >= _HoldTime)
         {
-            mColor.a = 1.0f - ((mElapsedTime - _HoldTime) / mDuration);
+            mColor.a = 1.0f - ((mElapsedTime - _HoldTime) / _FadeTime);
 
             if (mColor.a <= 0)
             {
