@@ -165,6 +165,23 @@ public class HudTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
+	// Time attack: after the medal and the news, the results table gives the player's row the race time.
+	[Fact]
+	public void TheTimeAttackResultsShowTheRaceTime()
+	{
+		TestHost.Reset();
+		PhysCar kart = HudScene.Load(GameModes.TIMEATTACK, Difficulty.EASY, Characters.CJ)[0];
+		RaceScene.StartRace();
+		RaceScene.Drive(kart, 1500, () => kart.pGameCompleted);
+		EngineHost.Run(60);
+		Next(WiiButton.One);
+		Next(WiiButton.A);
+		string draws = Next(WiiButton.A);
+		Assert.Contains("\"Single Race Results :\"", draws);
+		Assert.Contains("Label (0, 35.2, 160, 16) \"" + GameUtilities.TimeFormat(kart.pRaceTime) + "\"", draws);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
 	// Grand Prix: after the third course's results and standings, the end-game menu's Next starts the last course; the
 	// player wins it but stays second on points, and the medal shown and saved is the place in the cup's standings.
 	[Fact]

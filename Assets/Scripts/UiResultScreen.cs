@@ -265,7 +265,7 @@ public class UiResultScreen : UiInterface
             carIcon.SetText("");
             txtName.SetText(mPhysCars[i].name);
 
-            if (GameManager.pGameMode == GameModes.SINGLERACE)
+            if (GameManager.pGameMode == GameModes.SINGLERACE || GameManager.pGameMode == GameModes.TIMEATTACK)
             {
                 txtPoints.SetVisibility(false);
                 txtScore.SetText(GameUtilities.TimeFormat(mPhysCars[i].pRaceTime));
