@@ -1,9 +1,9 @@
 using UnityEngine;
 
 // Powerups on the "Racing" scene and the test track (RaceScene): the twelve powerups on each kart's "Powerups" child,
-// the PrefabManager's pools (one object of each type; the boomerang's missiles come from the red shell each kart
-// makes), the steal display, the dirt splat, and a powerup box among the easy level objects on the track's second
-// straight. The karts' wheel colliders lie on the vehicle layer, their chassis on its own.
+// the PrefabManager's pools (one object of each type but two whirlwinds; the boomerang's missiles come from the red
+// shell each kart makes), the steal display, the dirt splat, and a powerup box among the easy level objects on the
+// track's second straight. The karts' wheel colliders lie on the vehicle layer, their chassis on its own.
 public static class PowerupScene
 {
 	public static readonly Vector3 BoxAt = new Vector3(30, 1, 80);
@@ -104,6 +104,7 @@ public static class PowerupScene
 			Pool(PowerupType.SHIELD, shield), Pool(PowerupType.OIL_SPILL, oil), Pool(PowerupType.FROST_BLOCK, pixie),
 			Pool(PowerupType.EMP, emp), Pool(PowerupType.BOXING_GLOVE, Missile("PfBoxingGlove"))
 		};
+		manager._PowerupInstances[1]._Count = 2;
 		GameObject shell = new GameObject("PfRedShell");
 		for (int i = 0; i < 3; i++)
 			Child(shell, "Missile", new Vector3(i - 1, 1, 0)).AddComponent<K9Missile>().enabled = false;

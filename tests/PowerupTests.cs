@@ -200,6 +200,19 @@ public class PowerupTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
+	// Pools: a kart that stops with its powerup unused gives the object back once, while another kart holds the pool's
+	// other whirlwind.
+	[Fact]
+	public void AStoppedKartGivesItsUnusedPowerupBackOnce()
+	{
+		PhysCar[] karts = Race();
+		karts[0].pPowerupManager.AddPowerupOfType(PowerupType.WHIRL_WIND);
+		karts[1].pPowerupManager.AddPowerupOfType(PowerupType.WHIRL_WIND);
+		karts[0].StopGame(true);
+		Assert.Equal(1, Available(PowerupType.WHIRL_WIND));
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
 	// Pools: a powerup used with no kart to reach (an EMP has just stopped all the others) gives its object back, so the
 	// box can deal that type again; lightning and frost find no kart to strike.
 	[Theory]

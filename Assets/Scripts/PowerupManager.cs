@@ -206,7 +206,6 @@ public class PowerupManager : MonoBehaviour
                 }
                 else
                 {
-                    PrefabManager.pInstance.Done(mPowerups[i].pType, mPowerups[i].pPrefab);
                     mPowerups[i].OnPowerupRemoved();
                 }
             }
