@@ -74,9 +74,9 @@ public class UiEffect
         if (mEffectStyle == EffectStyle.FADE_OUT ||
             mEffectStyle == EffectStyle.FADE_IN)
         {
-            // For the fades, duration is recomputed when the effect starts, so _HoldTime and
-            // _FadeTime must be set before Start.
-            mDuration = (_HoldTime + _FadeTime);
+            // For the fades, duration is the fade time after the hold, taken when the effect
+            // starts, so _FadeTime must be set before Start.
+            mDuration = _FadeTime;
         }
         mActive = true;
         if (mTarget != null)
@@ -90,9 +90,9 @@ public class UiEffect
         mColor.a = 0;
         if (mElapsedTime >= _HoldTime)
         {
-            // Alpha rises from 0 once the hold ends and reaches 1 after _FadeTime more seconds.
-            // For example, hold 1 and fade 1 reach full alpha at 2 s.
-            mColor.a = (mElapsedTime - _HoldTime) / _FadeTime;
+            // Alpha rises from 0 once the hold ends and reaches 1 after mDuration (the fade time)
+            // more seconds. For example, hold 1 and fade 1 reach full alpha at 2 s.
+            mColor.a = (mElapsedTime - _HoldTime) / mDuration;
             if (mColor.a >= 1)
             {
                 mActive = false;
@@ -106,7 +106,7 @@ public class UiEffect
         mColor.a = 1;
         if (mElapsedTime >= _HoldTime)
         {
-            mColor.a = 1.0f - ((mElapsedTime - _HoldTime) / _FadeTime);
+            mColor.a = 1.0f - ((mElapsedTime - _HoldTime) / mDuration);
 
             if (mColor.a <= 0)
             {
