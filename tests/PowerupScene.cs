@@ -99,12 +99,12 @@ public static class PowerupScene
 		GameObject emp = new GameObject("PfEmp");
 		manager._PowerupInstances = new PrefabManager.PowerupInstances[]
 		{
-			Pool(PowerupType.DRAGON, dragon), Pool(PowerupType.WHIRL_WIND, whirlwind), Pool(PowerupType.K9MISSILE, Missile("PfK9Missile")),
+			Pool(PowerupType.DRAGON, dragon), Pool(PowerupType.WHIRL_WIND, whirlwind, 2),
+			Pool(PowerupType.K9MISSILE, Missile("PfK9Missile")),
 			Pool(PowerupType.LIGHTNING, lightning), Pool(PowerupType.FAKE_POWERUP, fake), Pool(PowerupType.TOMATO, tomato),
 			Pool(PowerupType.SHIELD, shield), Pool(PowerupType.OIL_SPILL, oil), Pool(PowerupType.FROST_BLOCK, pixie),
 			Pool(PowerupType.EMP, emp), Pool(PowerupType.BOXING_GLOVE, Missile("PfBoxingGlove"))
 		};
-		manager._PowerupInstances[1]._Count = 2;
 		GameObject shell = new GameObject("PfRedShell");
 		for (int i = 0; i < 3; i++)
 			Child(shell, "Missile", new Vector3(i - 1, 1, 0)).AddComponent<K9Missile>().enabled = false;
@@ -124,12 +124,12 @@ public static class PowerupScene
 		return missile;
 	}
 
-	static PrefabManager.PowerupInstances Pool(PowerupType type, GameObject prefab)
+	static PrefabManager.PowerupInstances Pool(PowerupType type, GameObject prefab, int count = 1)
 	{
 		PrefabManager.PowerupInstances pool = new PrefabManager.PowerupInstances();
 		pool._Type = type;
 		pool._Prefab = Prefab(prefab);
-		pool._Count = 1;
+		pool._Count = count;
 		return pool;
 	}
 
